@@ -9,4 +9,17 @@ namespace EVMEMEX.USBHid
     /// <param name="sender">Object instance calling the method.</param>
     /// <param name="args">(byte[]) to be passed to the client</param>
     public delegate void DataRecievedEventHandler(object sender, DataRecievedEventArgs args);
+
+    /// <summary>
+    /// One input report received from the device: the report ID followed by its payload.
+    /// </summary>
+    public class DataRecievedEventArgs : EventArgs
+    {
+        public byte[] data;
+
+        public DataRecievedEventArgs(byte[] newData)
+        {
+            data = newData;
+        }
+    }
 }

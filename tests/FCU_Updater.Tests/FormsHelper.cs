@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace FCU_Updater.Tests
+{
+    /// <summary>
+    /// Runs form code on an STA thread, reaches private handlers and controls, and closes the
+    /// message boxes the code opens (recording their text) so that no test hangs on one.
+    /// </summary>
+    static class FormsHelper
+    {
+        const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
+        public static void RunOnUiThread(Action action, int timeoutMs = 120000)
+        {
+            Exception error = null;
+            var thread = new Thread(() =>
+            {
+                try { action(); }
+                catch (Exception e) { error = e; }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(thread.Join(timeoutMs), "UI thread did not finish in time");
+            if (error != null)
+                throw new Exception("UI thread failed", error);
+        }
+
+        public static object Call(object target, string method, params object[] args)
+        {
+            var type = target as Type ?? target.GetType();
+            var info = type.GetMethods(All).First(m => m.Name == method && m.GetParameters().Length == args.Length);
+            try { return info.Invoke(target is Type ? null : target, args); }
+            catch (TargetInvocationException e) { throw e.InnerException; }
+        }
+
+        public static void Click(object form, string handler) => Call(form, handler, form, EventArgs.Empty);
+
+        public static T Get<T>(object target, string name)
+        {
+            var type = target.GetType();
+            while (type != null)
+            {
+                var field = type.GetField(name, All);
+                if (field != null) return (T)field.GetValue(target);
+                var property = type.GetProperty(name, All);
+                if (property != null) return (T)property.GetValue(target);
+                type = type.BaseType;
+            }
+            throw new MissingMemberException(target.GetType().Name, name);
+        }
+
+        /// <summary>
+        /// Starts a UI timer that closes every message box; returns the list their texts go to.
+        /// Call it on the UI thread before the code that shows them.
+        /// </summary>
+        public static List<string> DismissMessageBoxes(DialogResult answer = DialogResult.OK)
+        {
+            var texts = new List<string>();
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (!form.GetType().Name.Contains("MessageBox")) continue;
+                    var text = form.GetType().GetField("msgbox_text", All)?.GetValue(form) as string;
+                    texts.Add(text ?? form.Text);
+                    form.DialogResult = answer;
+                    form.Close();
+                }
+            };
+            timer.Start();
+            return texts;
+        }
+
+        public static string NewTempFolder()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "fcu_tests_" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            Directory.CreateDirectory(path);
+            return path;
+        }
+    }
+}
