@@ -1,6 +1,6 @@
 // Part of the device stand-in (stubs/FcuSimulator): its end of the serial bus. Reads the pty, cuts
-// the byte stream into Modbus RTU requests (a silence ends a frame, as on a real line), and answers
-// those addressed to one of its devices. The custom function encodings are those of
+// the byte stream into Modbus RTU requests (a silence ends a frame, as on a real line) or MS/TP frames
+// (told apart by the MS/TP preamble 55 FF), and answers those addressed to one of its devices. The custom function encodings are those of
 // stubs/Links/Modbus.cs.
 using System;
 using System.Collections.Generic;
@@ -8,11 +8,12 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using System.IO.BACnet;
 using EVMEMEX.Modbus;
 
 namespace FcuSimulator
 {
-    class Bus
+    partial class Bus
     {
         const int SilenceMs = 50;
 
@@ -57,6 +58,14 @@ namespace FcuSimulator
         {
             while (pending.Count >= 4)
             {
+                if (pending[0] == 0x55 && pending[1] == 0xFF)
+                {
+                    Mstp.MstpFrame mstp = Mstp.Take(pending);
+                    if (mstp == null)
+                        return;
+                    AnswerMstp(mstp);
+                    continue;
+                }
                 int length = ModbusRequestLength();
                 if (length < 0)
                 {

@@ -21,6 +21,8 @@ namespace FcuSimulator
         public byte[] Application;          // the app.sab the device runs
         public byte[] SavedApplication;     // the readable app.sab made by SAVE_APPLICATION
         public byte[] DefaultApplication;   // brought by a firmware image "with default application"
+        public string Model;                // BACnet MODEL_NAME, running and in the bootloader
+        public string BootloaderModel;
 
         /// <summary>Raised after the device restarted (a USB device re-enumerates).</summary>
         public event Action Rebooted;

@@ -1,6 +1,6 @@
 // Stand-in for the fan-coil controllers the program manages: no device exists on these machines.
 // It holds the devices of one bus (devices.xml beside it, or --devices FILE) and answers for them as
-// they would: Modbus RTU frames on its end of a pty pair (--bus PATH, made by socat), and one
+// they would: Modbus RTU and BACnet MS/TP frames on its end of a pty pair (--bus PATH, made by socat), and one
 // USB-attached device on a loopback TCP port. See shared/docs/PROTOCOL.md for what each link expects.
 //
 //   mono FcuSimulator.exe --bus /path/to/pty [--devices devices.xml] [--verbose]
@@ -58,6 +58,8 @@ namespace FcuSimulator
                 VmStatus = (ushort?)(int?)e.Attribute("vmStatus") ?? 0,
                 DefaultApplication = defaultApplication,
                 Application = defaultApplication,
+                Model = (string)e.Parent.Attribute("model"),
+                BootloaderModel = (string)e.Parent.Attribute("bootloaderModel"),
             };
             var version = new Version((string)e.Attribute("version"));
             device.Version = version.Major * 10 + version.Minor;
