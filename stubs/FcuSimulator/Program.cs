@@ -3,7 +3,8 @@
 // they would: Modbus RTU and BACnet MS/TP frames on its end of a pty pair (--bus PATH, made by socat), and one
 // USB-attached device on a loopback TCP port. See shared/docs/PROTOCOL.md for what each link expects.
 //
-//   mono FcuSimulator.exe --bus /path/to/pty [--devices devices.xml] [--verbose]
+//   mono FcuSimulator.exe --bus /path/to/pty [--usb fcu|boot|lp] [--usb-port N] [--devices devices.xml] [--verbose]
+// --usb plugs in the <usb name=".."> device of devices.xml; the port defaults to FCU_USB_PORT or 47800.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,12 +24,18 @@ namespace FcuSimulator
             string folder = AppDomain.CurrentDomain.BaseDirectory;
             string devicesFile = Path.Combine(folder, "devices.xml");
             string busPath = null;
+            string usb = null;
+            int usbPort;
+            if (!int.TryParse(Environment.GetEnvironmentVariable("FCU_USB_PORT"), out usbPort))
+                usbPort = EVMEMEX.USBHid.USBHid.DefaultPort;
             for (int i = 0; i < args.Length; i++)
             {
                 switch (args[i])
                 {
                     case "--bus": busPath = args[++i]; break;
                     case "--devices": devicesFile = args[++i]; break;
+                    case "--usb": usb = args[++i]; break;
+                    case "--usb-port": usbPort = int.Parse(args[++i]); break;
                     case "--verbose": Verbose = true; break;
                     default:
                         System.Console.Error.WriteLine("unknown option " + args[i]);
@@ -42,6 +49,14 @@ namespace FcuSimulator
 
             if (busPath != null)
                 new Bus(busPath, bus).Start();
+            XElement usbDevice = root.Elements("usb").FirstOrDefault(e => (string)e.Attribute("name") == usb);
+            if (usb != null && usbDevice == null)
+            {
+                System.Console.Error.WriteLine("no <usb name=\"" + usb + "\"> in " + devicesFile);
+                return 2;
+            }
+            if (usbDevice != null)
+                new UsbPort(LoadDevice(usbDevice, defaultApplication), usbPort).Start();
             Log("simulator ready: " + bus.Count + " bus devices");
             Thread.Sleep(Timeout.Infinite);
             return 0;
