@@ -747,12 +747,12 @@ namespace FCU_Updater
                                         {
                                             PerformActionsForUsbFcuInBootloader();
                                             Thread.Sleep(2500);
-                                            usbDevice.FwStatus = (int)FirmwareChecker.DeviceStatus.DEVICE_FW_UPDATED;
+                                            usbDevice.FwStatus = (int)DeviceStatusHelper.DeviceStatus.ONLINE;
                                         }
                                     }
                                     else if (dataFromDevice[0] == 0b01101110)
                                     {
-                                        usbDevice.FwStatus = (int)FirmwareChecker.DeviceStatus.DEVICE_FW_UPDATED;
+                                        usbDevice.FwStatus = (int)DeviceStatusHelper.DeviceStatus.ONLINE;
                                     }
                                     else
                                     {
@@ -768,7 +768,7 @@ namespace FCU_Updater
                             }
                             else
                             {
-                                usbDevice.FwStatus = (int)FirmwareChecker.DeviceStatus.DEVICE_BOOTLOADER;
+                                usbDevice.FwStatus = (int)DeviceStatusHelper.DeviceStatus.BOOTLOADER;
                             }
                         }
                         else
@@ -782,7 +782,7 @@ namespace FCU_Updater
                     else if ((typeOfDevice & 0b01111111) == 0b01101111)
                     {
                         usbDevice.Name = "iSMA-B-LP - USB";
-                        usbDevice.FwStatus = (int)FirmwareChecker.DeviceStatus.DEVICE_BOOTLOADER;
+                        usbDevice.FwStatus = (int)DeviceStatusHelper.DeviceStatus.BOOTLOADER;
                     }
                     #endregion
                 }
@@ -791,13 +791,13 @@ namespace FCU_Updater
                 else if (typeOfDevice == 0b01101110)
                 {
                     usbDevice.Name = "iSMA-B-FCU - USB";
-                    usbDevice.FwStatus = (int)FirmwareChecker.DeviceStatus.DEVICE_FW_UPDATED;
+                    usbDevice.FwStatus = (int)DeviceStatusHelper.DeviceStatus.ONLINE;
                 }
 
                 else if (typeOfDevice == 0b01101111)
                 {
                     usbDevice.Name = "iSMA-B-LP - USB";
-                    usbDevice.FwStatus = (int)FirmwareChecker.DeviceStatus.DEVICE_FW_UPDATED;
+                    usbDevice.FwStatus = (int)DeviceStatusHelper.DeviceStatus.ONLINE;
                 }
                 #endregion
                 #region Checking if it's any device using USB
@@ -878,7 +878,7 @@ namespace FCU_Updater
                 {
                     if ((dataFromDevice[0] & 0b01111111) == 0b01101110 || (dataFromDevice[0] & 0b01111111) == 0b01101111)
                     {
-                        usbDevice.FwStatus = (int)FirmwareChecker.DeviceStatus.DEVICE_BOOTLOADER;
+                        usbDevice.FwStatus = (int)DeviceStatusHelper.DeviceStatus.BOOTLOADER;
                     }
                 }
                 #endregion
@@ -887,7 +887,7 @@ namespace FCU_Updater
                     #region Checking if device is running its firmware
                     if (dataFromDevice[0] == 0b01101110 || dataFromDevice[0] == 0b01101111)
                     {
-                        usbDevice.FwStatus = (int)FirmwareChecker.DeviceStatus.DEVICE_FW_UPDATED;
+                        usbDevice.FwStatus = (int)DeviceStatusHelper.DeviceStatus.ONLINE;
                     }
                     #endregion
                 }
@@ -908,7 +908,7 @@ namespace FCU_Updater
                     usbDevice.FirmwareVersion = new Version("0.0");
                 }
                 #region Checking if it's an LP with FW older than 1.2
-                if (usbDevice.Name.Contains("LP") && usbDevice.FwStatus == (int)FirmwareChecker.DeviceStatus.DEVICE_BOOTLOADER &&
+                if (usbDevice.Name.Contains("LP") && usbDevice.FwStatus == (int)DeviceStatusHelper.DeviceStatus.BOOTLOADER &&
                     usbDevice.FirmwareVersion < new Version("1.2"))
                 {
                     usbDevice.MacAddress = "0";
@@ -927,15 +927,15 @@ namespace FCU_Updater
 
                     #region Checking firmware version of a device
                     Version versionOfFw = usbDevice.Name.Contains("LP") ? new Version(firmwareChecker.LPActualFirmwareVersion()) : new Version(firmwareChecker.FCUActualFirmwareVersion());
-                    if (usbDevice.FwStatus != (int)FirmwareChecker.DeviceStatus.DEVICE_BOOTLOADER)
+                    if (usbDevice.FwStatus != (int)DeviceStatusHelper.DeviceStatus.BOOTLOADER)
                     {
                         if (usbDevice.FirmwareVersion > versionOfFw)
                         {
-                            usbDevice.FwStatus = (int)FirmwareChecker.DeviceStatus.DEVICE_FW_NEWER_THAN_REQUIRED;
+                            usbDevice.FwStatus = (int)DeviceStatusHelper.DeviceStatus.NOTCOMPATIBLE;
                         }
                         else if (usbDevice.FirmwareVersion < versionOfFw)
                         {
-                            usbDevice.FwStatus = (int)FirmwareChecker.DeviceStatus.DEVICE_FW_OUTDATED;
+                            usbDevice.FwStatus = (int)DeviceStatusHelper.DeviceStatus.OUTDATED;
                         }
                         #region Reading application status of FCU
                         if (usbDevice.Name.Contains("FCU") && usbDevice.FirmwareVersion > new Version("1.3"))
@@ -1345,7 +1345,7 @@ namespace FCU_Updater
         private void btn_SelectOutdated_Click(object sender, EventArgs e)
         {
             #region Check if there are devices on the grid in bootloader or with firmware outdated
-            if (SortedListOfDevices.FirstOrDefault(o => o.FwStatus == (int)FirmwareChecker.DeviceStatus.DEVICE_BOOTLOADER || o.FwStatus == (int)FirmwareChecker.DeviceStatus.DEVICE_FW_OUTDATED) == null)
+            if (SortedListOfDevices.FirstOrDefault(o => o.FwStatus == (int)DeviceStatusHelper.DeviceStatus.BOOTLOADER || o.FwStatus == (int)DeviceStatusHelper.DeviceStatus.OUTDATED) == null)
                 return;
             #endregion
 
@@ -1354,7 +1354,7 @@ namespace FCU_Updater
             foreach (FcuDevice device in SortedListOfDevices)
             {
 
-                if (device.FwStatus == (int)FirmwareChecker.DeviceStatus.DEVICE_BOOTLOADER || device.FwStatus == (int)FirmwareChecker.DeviceStatus.DEVICE_FW_OUTDATED)
+                if (device.FwStatus == (int)DeviceStatusHelper.DeviceStatus.BOOTLOADER || device.FwStatus == (int)DeviceStatusHelper.DeviceStatus.OUTDATED)
                 {
                     foreach (DataGridViewRow row in devicesDataGridView.Rows)
                     {
@@ -1509,7 +1509,7 @@ namespace FCU_Updater
 
         private void btn_TransmissionSettings_Click(object sender, EventArgs e)
         {
-            string iSMAFilePath = string.Format("{0}\\config.ISMA", CurrentProject.Instance.ProjectFolder);
+            string iSMAFilePath = string.Format("{0}\\config.ELDALIO", CurrentProject.Instance.ProjectFolder);
 
             if (File.Exists(iSMAFilePath))
             {
@@ -1828,10 +1828,10 @@ namespace FCU_Updater
             }));
             switch ((int)e.Result)
             {
-                case (int)FirmwareChecker.DeviceFirmwareCheckResult.FIRMWARE_NEWEST_VERSION:
+                case (int)FirmwareChecker.FirmwareCheckerWorkFinishedMessages.NoNewFirmwares:
                     MessageBox.Show("No new firmware available.", "Done", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     break;
-                case (int)FirmwareChecker.DeviceFirmwareCheckResult.FIRMWARE_DOWNLOADED:
+                case (int)FirmwareChecker.FirmwareCheckerWorkFinishedMessages.OperationCompleted:
                     MessageBox.Show("Latest firmware versions downloaded.", "Done", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     break;
             }
@@ -1841,18 +1841,18 @@ namespace FCU_Updater
         {
             switch ((int)e.Result)
             {
-                case (int)FirmwareChecker.DeviceFirmwareCheckResult.FIRMWARE_NO_FILES:
-                case (int)FirmwareChecker.DeviceFirmwareCheckResult.FIRMWARE_NO_INTERNET_ACCESS:
+                case (int)FirmwareChecker.FirmwareCheckerWorkFinishedMessages.NoFirmwareFiles:
+                case (int)FirmwareChecker.FirmwareCheckerWorkFinishedMessages.NoNecessaryFiles:
                     NoNecessaryFilesPerformActions();
                     break;
-                case (int)FirmwareChecker.DeviceFirmwareCheckResult.FIRMWARE_AVAILABLE_TO_DOWNLOAD:
+                case (int)FirmwareChecker.FirmwareCheckerWorkFinishedMessages.NewFirmwaresAvailableToDownload:
                     necessaryFilesAvailable = true;
                     FirmwaresAvailableActions();
                     break;
-                case (int)FirmwareChecker.DeviceFirmwareCheckResult.FIRMWARE_NEWEST_VERSION:
+                case (int)FirmwareChecker.FirmwareCheckerWorkFinishedMessages.NoNewFirmwares:
                     necessaryFilesAvailable = true;
                     break;
-                case (int)FirmwareChecker.DeviceFirmwareCheckResult.FIRMWARE_DOWNLOADED:
+                case (int)FirmwareChecker.FirmwareCheckerWorkFinishedMessages.OperationCompleted:
                     necessaryFilesAvailable = true;
                     MessageBox.Show("It seems that the FCU Updater is started for the first time.\n" 
                         + "Firmwares have been downloaded successfully.", 
@@ -2038,7 +2038,7 @@ namespace FCU_Updater
                 {
                     if (device.FirmwareVersion != null)
                     {
-                        string firmwareVersion = device.FwStatus == (int)FirmwareChecker.DeviceStatus.DEVICE_BOOTLOADER ? string.Format("BOOT {0}", device.FirmwareVersion) : device.FirmwareVersion.ToString();
+                        string firmwareVersion = device.FwStatus == (int)DeviceStatusHelper.DeviceStatus.BOOTLOADER ? string.Format("BOOT {0}", device.FirmwareVersion) : device.FirmwareVersion.ToString();
                         devicesDataGridView.Rows[i].Cells["firmwareVersionColumn"].Value = firmwareVersion;
                     }
                 }
@@ -2102,7 +2102,7 @@ namespace FCU_Updater
                     {
                         if (!transmissionDisabled)
                         {
-                            if (device.FwStatus != (int)FirmwareChecker.DeviceStatus.DEVICE_OFFLINE)
+                            if (device.FwStatus != (int)DeviceStatusHelper.DeviceStatus.OFFLINE)
                             {
                                 devicesDataGridView.Rows[i].Cells["checkedColumn"].Style.BackColor = DeviceDataGridColorHelper.OnlineColor;
                                 devicesDataGridView.Rows[i].Cells["macAddressColumn"].Style.BackColor = DeviceDataGridColorHelper.OnlineColor;
@@ -2138,7 +2138,7 @@ namespace FCU_Updater
 
         private void UpdateBackupsInTableOfDevices()
         {
-            string iSMAFilePath = string.Format("{0}\\config.ISMA", CurrentProject.Instance.ProjectFolder);
+            string iSMAFilePath = string.Format("{0}\\config.ELDALIO", CurrentProject.Instance.ProjectFolder);
 
             if (File.Exists(iSMAFilePath))
             {
@@ -2241,15 +2241,15 @@ namespace FCU_Updater
         {
             switch (status)
             {
-                case (int)FirmwareChecker.DeviceStatus.DEVICE_OFFLINE:
+                case (int)DeviceStatusHelper.DeviceStatus.OFFLINE:
                     return "OFFLINE";
-                case (int)FirmwareChecker.DeviceStatus.DEVICE_FW_UPDATED:
+                case (int)DeviceStatusHelper.DeviceStatus.ONLINE:
                     return "ONLINE";
-                case (int)FirmwareChecker.DeviceStatus.DEVICE_FW_OUTDATED:
+                case (int)DeviceStatusHelper.DeviceStatus.OUTDATED:
                     return "OUTDATED";
-                case (int)FirmwareChecker.DeviceStatus.DEVICE_BOOTLOADER:
+                case (int)DeviceStatusHelper.DeviceStatus.BOOTLOADER:
                     return "BOOTLOADER";
-                case (int)FirmwareChecker.DeviceStatus.DEVICE_FW_NEWER_THAN_REQUIRED:
+                case (int)DeviceStatusHelper.DeviceStatus.NOTCOMPATIBLE:
                     return "NOT COMPATIBLE";
                 default:
                     return "UNKNOWN";
@@ -2329,7 +2329,7 @@ namespace FCU_Updater
             int numberOfDevicesChecked = GetCheckedDevicesFromDeviceList().Count;
             SetTextOfSelectedDevicesLabel(numberOfDevicesChecked.ToString(), devicesDataGridView.Rows.Count.ToString());
 
-            string iSMAFilePath = string.Format("{0}\\config.ISMA", CurrentProject.Instance.ProjectFolder);
+            string iSMAFilePath = string.Format("{0}\\config.ELDALIO", CurrentProject.Instance.ProjectFolder);
 
             foreach (DataGridViewRow row in devicesDataGridView.Rows)
             {
@@ -2371,8 +2371,8 @@ namespace FCU_Updater
             #endregion
             int numberOfDevicesChecked = GetCheckedDevicesFromDeviceList().Count;
             SetTextOfSelectedDevicesLabel(numberOfDevicesChecked.ToString(), devicesDataGridView.Rows.Count.ToString());
-            #region Updating devices in config.ISMA file
-            string iSMAFilePath = string.Format("{0}\\config.ISMA", CurrentProject.Instance.ProjectFolder);
+            #region Updating devices in config.ELDALIO file
+            string iSMAFilePath = string.Format("{0}\\config.ELDALIO", CurrentProject.Instance.ProjectFolder);
             if (File.Exists(iSMAFilePath))
             {
                 XDocument configDoc;
@@ -2449,7 +2449,7 @@ namespace FCU_Updater
                 if (blockTableUpdate)
                     return;
             
-                string iSMAFilePath = string.Format("{0}\\config.ISMA", CurrentProject.Instance.ProjectFolder);
+                string iSMAFilePath = string.Format("{0}\\config.ELDALIO", CurrentProject.Instance.ProjectFolder);
                 if (File.Exists(iSMAFilePath))
                 {
                     XDocument configDoc;

@@ -19,7 +19,7 @@ namespace FCU_Updater.Widgets
 
             // Under Modbus the BACnet ID box is disabled. Its text is never validated or copied to
             // BacnetId.
-            if (CurrentProject.Instance.Protocol == ProtocolType.Modbus)
+            if (CurrentProject.Instance.Protocol == MainForm.SelectedProtocol.ModbusRTU)
             {
                 bacnetIdLabel.Enabled = false;
                 bacnetIdTextBox.Enabled = false;
@@ -40,14 +40,14 @@ namespace FCU_Updater.Widgets
 
         private bool CheckValuesInTextBoxes()
         {
-            if (CurrentProject.Instance.Protocol == ProtocolType.Bacnet)
+            if (CurrentProject.Instance.Protocol == MainForm.SelectedProtocol.BACnetMSTP)
             {
                 uint _bacnetId = 0; byte _macAddress = 0;
                 if (uint.TryParse(bacnetIdTextBox.Text, out _bacnetId) &&
                    byte.TryParse(macAddressTextBox.Text, out _macAddress))
                     return true;
             }
-            else if (CurrentProject.Instance.Protocol == ProtocolType.Modbus)
+            else if (CurrentProject.Instance.Protocol == MainForm.SelectedProtocol.ModbusRTU)
             {
                 byte _macAddress = 0;
                 if (byte.TryParse(macAddressTextBox.Text, out _macAddress))
@@ -63,7 +63,7 @@ namespace FCU_Updater.Widgets
             byte a;
             if (byte.TryParse(macAddressTextBox.Text, out a))
             {
-                if (CurrentProject.Instance.Protocol == ProtocolType.Bacnet)
+                if (CurrentProject.Instance.Protocol == MainForm.SelectedProtocol.BACnetMSTP)
                 {
                     // The BACnet ID is 826000 plus the MAC address, so MAC 5 gives 826005, and the
                     // designer default "1" gives "826001". The range is 826000 to 826255.
@@ -99,7 +99,7 @@ namespace FCU_Updater.Widgets
             }
             
             // Checks if Mac Address and BACnet ID are used by other devices.
-            if (CurrentProject.Instance.Protocol == ProtocolType.Bacnet)
+            if (CurrentProject.Instance.Protocol == MainForm.SelectedProtocol.BACnetMSTP)
             {
                 foreach (FcuDevice fcuDevice in listOfDevices)
                 {
