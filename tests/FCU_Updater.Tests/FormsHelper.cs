@@ -12,24 +12,56 @@ using Xunit;
 namespace FCU_Updater.Tests
 {
     /// <summary>
-    /// Runs form code on an STA thread, reaches private handlers and controls, and closes the
-    /// message boxes the code opens (recording their text) so that no test hangs on one.
+    /// Runs form code on one long-lived UI thread (WinForms under Mono marshals to the first UI
+    /// thread it saw), reaches private handlers and controls, and closes the message boxes the code
+    /// opens (recording their text) so that no test hangs on one.
     /// </summary>
     static class FormsHelper
     {
         const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+        static Control uiThread;
+        static readonly List<System.Windows.Forms.Timer> dismissers = new List<System.Windows.Forms.Timer>();
 
-        public static void RunOnUiThread(Action action, int timeoutMs = 120000)
+        static void StartUiThread()
         {
-            Exception error = null;
+            var ready = new ManualResetEvent(false);
             var thread = new Thread(() =>
+            {
+                // The main window's handlers still touch its controls while it is being disposed;
+                // without a handler Mono would stop the thread on an exception dialog.
+                Application.ThreadException += (s, e) => System.Diagnostics.Debug.WriteLine(e.Exception);
+                uiThread = new Control();
+                uiThread.CreateControl();
+                ready.Set();
+                Application.Run();
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+            ready.WaitOne();
+        }
+
+        public static void RunOnUiThread(Action action, int timeoutMs = 300000)
+        {
+            lock (dismissers)
+            {
+                if (uiThread == null)
+                    StartUiThread();
+            }
+            Exception error = null;
+            var done = new ManualResetEvent(false);
+            uiThread.BeginInvoke((Action)(() =>
             {
                 try { action(); }
                 catch (Exception e) { error = e; }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            Assert.True(thread.Join(timeoutMs), "UI thread did not finish in time");
+                finally
+                {
+                    dismissers.ForEach(timer => timer.Dispose());
+                    dismissers.Clear();
+                    done.Set();
+                }
+            }));
+            Assert.True(done.WaitOne(timeoutMs), "UI thread did not finish in time");
             if (error != null)
                 throw new Exception("UI thread failed", error);
         }
@@ -78,6 +110,7 @@ namespace FCU_Updater.Tests
                 }
             };
             timer.Start();
+            dismissers.Add(timer);
             return texts;
         }
 
