@@ -142,4 +142,40 @@ namespace FCU_Updater.Tests
 
         public void Dispose() => StandIns.Stop(process);
     }
+
+    /// <summary>
+    /// The serial bus as stubs/run.sh brings it up: a socat pty pair whose program end is COM1 in a
+    /// fresh folder, and the device simulator with a fresh copy of devices.xml on the other end.
+    /// The program's serial port needs the pty shim preloaded (the README test command does that).
+    /// </summary>
+    sealed class BusStandIn : IDisposable
+    {
+        public readonly string Folder = FormsHelper.NewTempFolder();
+        public string Port => Path.Combine(Folder, "COM1");
+        readonly Process socat;
+        readonly Process simulator;
+
+        public BusStandIn(string usb = null)
+        {
+            string simulatorFolder = Path.Combine(StandIns.RepoRoot, "stubs", "FcuSimulator");
+            File.Copy(Path.Combine(simulatorFolder, "devices.xml"), Path.Combine(Folder, "devices.xml"));
+            File.Copy(Path.Combine(simulatorFolder, "default.sax"), Path.Combine(Folder, "default.sax"));
+            socat = Process.Start(new ProcessStartInfo("socat", string.Format("pty,raw,echo=0,link={0}/COM1 pty,raw,echo=0,link={0}/bus", Folder)) { UseShellExecute = false });
+            for (int i = 0; i < 100 && !(File.Exists(Port) && File.Exists(Path.Combine(Folder, "bus"))); i++)
+                Thread.Sleep(50);
+            UsbPort = StandIns.FreePort();
+            Environment.SetEnvironmentVariable("FCU_USB_PORT", UsbPort.ToString());
+            simulator = StandIns.StartMono(StandIns.StubBinary("FcuSimulator", "FcuSimulator.exe"),
+                string.Format("--bus \"{0}/bus\" --devices \"{0}/devices.xml\" --usb-port {1}{2}", Folder, UsbPort, usb == null ? "" : " --usb " + usb));
+            Thread.Sleep(1500);
+        }
+
+        public int UsbPort { get; }
+
+        public void Dispose()
+        {
+            StandIns.Stop(simulator);
+            StandIns.Stop(socat);
+        }
+    }
 }

@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using FCU_Updater.Classes;
+using FCU_Updater.Widgets;
+using Xunit;
+using static FCU_Updater.Tests.FormsHelper;
+
+namespace FCU_Updater.Tests
+{
+    /// <summary>
+    /// Drives the main window as a user does: its buttons and the dialogs they open. Runs on the
+    /// test UI thread.
+    /// </summary>
+    static class ProgramDriver
+    {
+        public static string WriteProject(string comPort, string protocol, short softwareBacnetId, params string[] macAndBacnetIds)
+        {
+            string folder = Path.Combine(NewTempFolder(), "Project");
+            Directory.CreateDirectory(folder);
+            string config = Path.Combine(folder, "config.ELDALIO");
+            new XElement("project",
+                new XElement("comPort", comPort), new XElement("baudrate", "115200"), new XElement("parityBits", "None"),
+                new XElement("softwareBacnetId", softwareBacnetId), new XElement("protocol", protocol),
+                new XElement("devices", macAndBacnetIds.Select(d => new XElement("device",
+                    new XElement("name", "FCU"), new XElement("firmwareVersion", "0.0"),
+                    new XElement("macAddress", d.Split(':')[0]), new XElement("bacnetId", d.Split(':')[1])))),
+                new XElement("backups")).Save(config);
+            return config;
+        }
+
+        /// <summary>Once a dialog of type T is open, acts on it (from a UI timer, inside its modal loop).</summary>
+        public static void WhenOpens<T>(Action<T> act) where T : Form
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (dialog == null)
+                    return;
+                timer.Stop();
+                act(dialog);
+            };
+            timer.Start();
+        }
+
+        /// <summary>Starts the main window and opens the project through the Open Project dialog.</summary>
+        public static MainForm Start(string config)
+        {
+            var form = new MainForm();
+            form.Show();
+            Assert.True(StandIns.PumpUntil(() => Get<bool>(form, "necessaryFilesAvailable"), 60000), "the firmware check did not finish");
+            WhenOpens<OpenProject>(dialog =>
+            {
+                Get<RadioButton>(dialog, "rb_Open").Checked = true;
+                Get<TextBox>(dialog, "tb_ProjectName").Text = config;
+                Click(dialog, "OK_Click");
+            });
+            Click(form, "btn_OpenProject_Click");
+            return form;
+        }
+
+        public static void Press(MainForm form, string button)
+        {
+            Call(form, button + "_Click", Get<Button>(form, button), EventArgs.Empty);
+        }
+
+        /// <summary>The table's row of a device: name, BACnet ID, VM status, firmware, status.</summary>
+        public static Dictionary<string, string> Row(MainForm form, string mac)
+        {
+            var grid = Get<DataGridView>(form, "devicesDataGridView");
+            var row = grid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => Convert.ToString(r.Cells["macAddressColumn"].Value) == mac);
+            if (row == null)
+                return null;
+            return grid.Columns.Cast<DataGridViewColumn>().ToDictionary(c => c.Name.Replace("Column", ""), c => Convert.ToString(row.Cells[c.Index].Value));
+        }
+
+        public static bool WaitForRow(MainForm form, string mac, Func<Dictionary<string, string>, bool> condition, int timeoutMs = 60000)
+        {
+            return StandIns.PumpUntil(() => { var row = Row(form, mac); return row != null && condition(row); }, timeoutMs);
+        }
+
+        public static void Check(MainForm form, params string[] macs)
+        {
+            foreach (DataGridViewRow row in Get<DataGridView>(form, "devicesDataGridView").Rows)
+                row.Cells["checkedColumn"].Value = macs.Contains(Convert.ToString(row.Cells["macAddressColumn"].Value));
+        }
+
+        /// <summary>Closes the main window and waits until its workers have stopped.</summary>
+        public static void Close(MainForm form)
+        {
+            foreach (var name in new[] { "bw_TransmissionListRefresh", "bw_ReadUSB" })
+            {
+                var worker = Get<BackgroundWorker>(form, name);
+                worker.CancelAsync();
+                StandIns.PumpUntil(() => !worker.IsBusy, 30000);
+            }
+            form.Close();
+        }
+    }
+
+    /// <summary>The update server with everything downloaded, and the bus with its simulated devices.</summary>
+    public sealed class BusFixture : IDisposable
+    {
+        readonly UpdateServerStandIn server;
+        internal readonly BusStandIn Bus;
+
+        public BusFixture()
+        {
+            server = new UpdateServerStandIn();
+            StandIns.ClearUserData();
+            var done = new ManualResetEvent(false);
+            new FirmwareChecker().PerformFirmwareCheck((s, e) => done.Set(), false);
+            done.WaitOne(60000);
+            Bus = new BusStandIn();
+        }
+
+        public void Dispose()
+        {
+            Bus.Dispose();
+            server.Dispose();
+        }
+    }
+}
