@@ -71,7 +71,7 @@ namespace FCU_Updater.Tests
             var type = target as Type ?? target.GetType();
             var info = type.GetMethods(All).First(m => m.Name == method && m.GetParameters().Length == args.Length);
             try { return info.Invoke(target is Type ? null : target, args); }
-            catch (TargetInvocationException e) { throw e.InnerException; }
+            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
         }
 
         public static void Click(object form, string handler) => Call(form, handler, form, EventArgs.Empty);
@@ -92,9 +92,10 @@ namespace FCU_Updater.Tests
 
         /// <summary>
         /// Starts a UI timer that closes every message box; returns the list their texts go to.
-        /// Call it on the UI thread before the code that shows them.
+        /// Call it on the UI thread before the code that shows them. Questions are answered Yes, but
+        /// the offer to view a log is declined.
         /// </summary>
-        public static List<string> DismissMessageBoxes(DialogResult answer = DialogResult.OK)
+        public static List<string> DismissMessageBoxes()
         {
             var texts = new List<string>();
             var timer = new System.Windows.Forms.Timer { Interval = 200 };
@@ -105,7 +106,7 @@ namespace FCU_Updater.Tests
                     if (!form.GetType().Name.Contains("MessageBox")) continue;
                     var text = form.GetType().GetField("msgbox_text", All)?.GetValue(form) as string;
                     texts.Add(text ?? form.Text);
-                    form.DialogResult = answer;
+                    form.DialogResult = (text ?? "").Contains("view log") || (text ?? "").Contains("cancel the update") ? DialogResult.No : DialogResult.Yes;
                     form.Close();
                 }
             };

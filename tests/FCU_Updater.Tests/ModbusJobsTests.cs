@@ -1,4 +1,6 @@
+using System.IO;
 using System.Linq;
+using System.Text;
 using Xunit;
 using static FCU_Updater.Tests.FormsHelper;
 using static FCU_Updater.Tests.ProgramDriver;
@@ -40,6 +42,30 @@ namespace FCU_Updater.Tests
                 Assert.True(WaitForRow(form, "1", r => r["status"] == "OFFLINE", 30000));
                 Close(form);
             });
+        }
+    
+        [Fact]
+        public void Backup_WritesEachDeviceApplicationIntoTheProject()
+        {
+            string config = WriteProject(fixture.Bus.Port, "Modbus RTU", 0, "1:0", "2:0");
+            string project = Path.GetDirectoryName(config);
+            RunOnUiThread(() =>
+            {
+                DismissMessageBoxes();
+                var form = Start(config);
+                Press(form, "btn_StartTransmission");
+                Assert.True(WaitForRow(form, "2", r => r["status"] == "OUTDATED"));
+                Check(form, "1", "2");
+                RunWizard(form, "rb_BackupApplicationsFromDevices");
+                Close(form);
+            });
+
+            string backup = Directory.GetDirectories(project, "Backup_*_Manual").Single();
+            string expected = "SAB1" + File.ReadAllText(Path.Combine(fixture.Bus.Folder, "default.sax"));
+            foreach (var mac in new[] { "1", "2" })
+                Assert.Equal(expected, Encoding.UTF8.GetString(File.ReadAllBytes(Path.Combine(backup, mac + ".sab"))));
+            Assert.Contains(Path.GetFileName(backup), File.ReadAllText(config));
+            Assert.Contains("succedded: 2, failed: 0", File.ReadAllText(Path.Combine(project, "UploadDownload.log")));
         }
     }
 }

@@ -91,6 +91,26 @@ namespace FCU_Updater.Tests
                 row.Cells["checkedColumn"].Value = macs.Contains(Convert.ToString(row.Cells["macAddressColumn"].Value));
         }
 
+        /// <summary>
+        /// Runs the Update Wizard on the checked devices with the option the radio button names;
+        /// returns when the upload window has closed.
+        /// </summary>
+        public static void RunWizard(MainForm form, string option, string customApplication = null)
+        {
+            WhenOpens<UploadFormFCU>(dialog =>
+            {
+                if (customApplication != null)
+                    WhenOpens<ApplicationPathChooser>(chooser =>
+                    {
+                        Get<TextBox>(chooser, "tb_ApplicationPath").Text = customApplication;
+                        Click(chooser, "OK_Click");
+                    });
+                Get<RadioButton>(dialog, option).Checked = true;
+                Click(dialog, "OK_Click");
+            });
+            Press(form, "btn_UpdateWizard");
+        }
+
         /// <summary>Closes the main window and waits until its workers have stopped.</summary>
         public static void Close(MainForm form)
         {
