@@ -135,6 +135,8 @@ namespace FCU_Updater.Widgets
 			// InvalidCastException.
 			this.mainForm = (MainForm)Application.OpenForms[0];
 			this.customApplicationPath = customApplicationPath;
+			// The worker reports through Invoke, which needs the window handle before ShowDialog.
+			this.CreateHandle();
 			if(!this.bw_UploadProcess.IsBusy)
 			{
 				this.bw_UploadProcess.RunWorkerAsync();
@@ -151,6 +153,8 @@ namespace FCU_Updater.Widgets
 			this.firmwareChecker = modbusProperties.firmwareChecker;
 			this.mainForm = (MainForm)Application.OpenForms[0];
 			this.customApplicationPath = customApplicationPath;
+			// The worker reports through Invoke, which needs the window handle before ShowDialog.
+			this.CreateHandle();
 			if(!this.bw_UploadProcess.IsBusy)
 			{
 				this.bw_UploadProcess.RunWorkerAsync();
@@ -174,6 +178,8 @@ namespace FCU_Updater.Widgets
 			this.mainForm = (MainForm)Application.OpenForms[0];
 			this.firmwareChecker = usbProperties.firmwareChecker;
 			this.customApplicationPath = customApplicationPath;
+			// The worker reports through Invoke, which needs the window handle before ShowDialog.
+			this.CreateHandle();
 			if(!this.bw_UploadProcess.IsBusy)
 			{
 				this.bw_UploadProcess.RunWorkerAsync();

@@ -1,0 +1,100 @@
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using Xunit;
+using static FCU_Updater.Tests.FormsHelper;
+using static FCU_Updater.Tests.ProgramDriver;
+
+namespace FCU_Updater.Tests
+{
+    /// <summary>The Update Wizard's uploads over Modbus RTU, one simulated device each.</summary>
+    public class ModbusWizardTests : IClassFixture<BusFixture>
+    {
+        readonly BusFixture fixture;
+
+        public ModbusWizardTests(BusFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        string Application(string project, string mac, string backupKind) =>
+            Encoding.UTF8.GetString(File.ReadAllBytes(Path.Combine(Directory.GetDirectories(project, "Backup_*_" + backupKind).Single(), mac + ".sab")));
+
+        static void RunOnDevice(string config, string mac, string expectedStatusBefore, System.Action<MainForm> job, string expectedStatusAfter)
+        {
+            RunOnUiThread(() =>
+            {
+                DismissMessageBoxes();
+                var form = Start(config);
+                Press(form, "btn_StartTransmission");
+                Assert.True(WaitForRow(form, mac, r => r["status"] == expectedStatusBefore));
+                Check(form, mac);
+                job(form);
+                Assert.True(WaitForRow(form, mac, r => r["status"] == expectedStatusAfter), string.Join(" ", Row(form, mac).Values));
+                Close(form);
+            });
+        }
+
+        [Fact]
+        public void FirmwareUpload_KeepsTheApplicationRecompiled()
+        {
+            string config = WriteProject(fixture.Bus.Port, "Modbus RTU", 0, "2:0");
+            string project = Path.GetDirectoryName(config);
+            RunOnDevice(config, "2", "OUTDATED", form => RunWizard(form, "rb_UploadFirmware"), "ONLINE");
+
+            Assert.Contains("checksum=\"d4e5f6a7\"", Application(project, "2", "Before"));
+            string after = Application(project, "2", "After");
+            Assert.Contains("checksum=\"e5f6a7b8\"", after);
+            Assert.Contains("appName", after);
+            Assert.Contains("succedded: 1, failed: 0", File.ReadAllText(Path.Combine(project, "UploadDownload.log")));
+        }
+
+        [Fact]
+        public void FirmwareWithDefaultApplication_BringsTheDeviceOutOfTheBootloader()
+        {
+            string config = WriteProject(fixture.Bus.Port, "Modbus RTU", 0, "4:0");
+            string project = Path.GetDirectoryName(config);
+            RunOnDevice(config, "4", "BOOTLOADER", form => RunWizard(form, "rb_UploadFirmwareAndDefaultApplication"), "ONLINE");
+
+            Assert.StartsWith("SAB1", Application(project, "4", "After"));
+        }
+
+        [Fact]
+        public void CustomApplication_IsUploadedWithKitsAdded()
+        {
+            string custom = Path.Combine(NewTempFolder(), "custom.sax");
+            File.WriteAllText(custom, "<sedonaApp><schema><kit name=\"sys\" checksum=\"a1b2c3d4\"/></schema><app><prop name=\"appName\" val=\"custom\"/></app></sedonaApp>");
+            string config = WriteProject(fixture.Bus.Port, "Modbus RTU", 0, "3:0");
+            string project = Path.GetDirectoryName(config);
+            RunOnDevice(config, "3", "NOT COMPATIBLE", form => RunWizard(form, "rb_UploadCustomApplicationAndFirmwareOptionally", custom), "NOT COMPATIBLE");
+
+            string after = Application(project, "3", "After");
+            Assert.Contains("val=\"custom\"", after);
+            Assert.Contains("name=\"control\" checksum=\"e5f6a7b8\"", after);
+        }
+
+        [Fact]
+        public void Restore_PutsTheChosenBackupBack()
+        {
+            string custom = Path.Combine(NewTempFolder(), "other.sax");
+            File.WriteAllText(custom, "<sedonaApp><schema><kit name=\"sys\" checksum=\"a1b2c3d4\"/></schema><app><prop name=\"appName\" val=\"other\"/></app></sedonaApp>");
+            string config = WriteProject(fixture.Bus.Port, "Modbus RTU", 0, "1:0");
+            string project = Path.GetDirectoryName(config);
+            RunOnDevice(config, "1", "ONLINE", form =>
+            {
+                RunWizard(form, "rb_BackupApplicationsFromDevices");
+                RunWizard(form, "rb_UploadCustomApplicationAndFirmwareOptionally", custom);
+                var global = Get<ComboBox>(form, "cb_GlobalBackupTimestamp");
+                global.SelectedItem = global.Items.Cast<string>().Single(b => b.EndsWith("_Manual"));
+                Assert.EndsWith("_Manual", Row(form, "1")["availableBackup"]);
+                Check(form, "1");
+                RunWizard(form, "rb_RestoreBackupToDevices");
+            }, "ONLINE");
+
+            string restored = Encoding.UTF8.GetString(File.ReadAllBytes(Path.Combine(Directory.GetDirectories(project, "Backup_*_After").OrderBy(d => d).Last(), "1.sab")));
+            Assert.Contains("val=\"default\"", restored);
+            Assert.DoesNotContain("val=\"other\"", restored);
+        }
+    }
+}
