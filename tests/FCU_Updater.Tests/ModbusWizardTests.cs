@@ -96,5 +96,35 @@ namespace FCU_Updater.Tests
             Assert.Contains("val=\"default\"", restored);
             Assert.DoesNotContain("val=\"other\"", restored);
         }
+    
+        [Fact]
+        public void UploadToAnAbsentAddress_IsCountedFailedAndLogged()
+        {
+            string config = WriteProject(fixture.Bus.Port, "Modbus RTU", 0, "9:0");
+            string project = Path.GetDirectoryName(config);
+            RunOnDevice(config, "9", "OFFLINE", form => RunWizard(form, "rb_UploadFirmware"), "OFFLINE");
+
+            string log = File.ReadAllText(Path.Combine(project, "UploadDownload.log"));
+            Assert.Contains("Error downloading application from device with MAC Address 9", log);
+            Assert.Contains("PROCESS FINISHED (succedded: 0, failed: 1)", log);
+        }
+
+        [Fact]
+        public void ApplicationLog_ReceivesTheCompilerOutputOfAnUpload()
+        {
+            string appLog = Path.Combine(System.Windows.Forms.Application.UserAppDataPath, "applicationLogFile.txt");
+            File.Delete(appLog);
+            string custom = Path.Combine(NewTempFolder(), "broken.sax");
+            File.WriteAllText(custom, "<sedonaApp><schema><kit name=\"sys\" checksum=\"00000000\"/></schema></sedonaApp>");
+            string config = WriteProject(fixture.Bus.Port, "Modbus RTU", 0, "1:0");
+            RunOnUiThread(() =>
+            {
+                DismissMessageBoxes();
+                var form = Start(config);
+                Assert.False(form.CheckIfApplicationIsCompatibleWithFirmware(custom));
+                Close(form);
+            });
+            Assert.Contains("Missing manifest for kit sys checksum 00000000", File.ReadAllText(appLog));
+        }
     }
 }
