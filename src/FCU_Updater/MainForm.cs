@@ -2897,7 +2897,7 @@ namespace FCU_Updater
 
         private void PrepareBacnetSpecialCommand(CommunicationHelper.SpecialCommands specialCommand)
         {
-            #region Stop continuous refreshing, prepare actions to be taken and perform actions
+            #region Stop continuous refreshing, prepare actions to be taken, perform actions and start continuous refreshing
             StopContinuousRefreshing();
             #region Getting list of devices
             Dictionary<Int16, uint> listOfDevices = GetCheckedDevicesFromDeviceList();
@@ -2906,6 +2906,8 @@ namespace FCU_Updater
             Dictionary<uint, bool> listOfResults = SendBacnetSpecialCommand(listOfDevices, specialCommand);
             #endregion
             string response = ParseSpecialCommandResponse(listOfResults, specialCommand); 
+            Thread.Sleep(150);
+            StartContinuousRefreshing();
             #endregion
         }
 

@@ -1565,7 +1565,7 @@ namespace FCU_Updater.Widgets
 								// WaitForBacnetDeviceToGoToBootloader and BacnetUploadApplication
 								// read a different property, the object name, and only look for
 								// "BOOT" inside it.
-								if(answer[0].ToString().Equals("eldaLio-B-FCU-BOOT"))
+								if(answer[0].ToString().Equals("iSMA-B-FCU-BOOT"))
 								{
 									deviceInBootloader = true;
 								}
