@@ -50,6 +50,7 @@ namespace FcuSimulator
                 stream = client.GetStream();
                 Program.Log("usb: connected");
                 rebooting = false;
+                device.Print(string.Format("Device {0} ready, firmware {1}{2}", device.Mac, device.VersionText, device.Bootloader ? " (bootloader)" : ""));
                 byte[] report = new byte[ReportLength];
                 while (!rebooting && ReadReport(report))
                 {

@@ -60,7 +60,7 @@ namespace FCU_Updater.Tests
                     Directory.Delete(Path.Combine(data, folder), true);
         }
 
-        public static Process StartMono(string exe, string arguments)
+        public static Process StartMono(string exe, string arguments, string logFile = null)
         {
             var start = new ProcessStartInfo("mono", "\"" + exe + "\" " + arguments)
             {
@@ -69,7 +69,8 @@ namespace FCU_Updater.Tests
                 RedirectStandardError = true,
             };
             var process = Process.Start(start);
-            process.OutputDataReceived += (s, e) => { };
+            var log = logFile == null ? null : TextWriter.Synchronized(new StreamWriter(logFile) { AutoFlush = true });
+            process.OutputDataReceived += (s, e) => log?.WriteLine(e.Data);
             process.ErrorDataReceived += (s, e) => { };
             process.BeginOutputReadLine();
             process.BeginErrorReadLine();
@@ -166,7 +167,8 @@ namespace FCU_Updater.Tests
             UsbPort = StandIns.FreePort();
             Environment.SetEnvironmentVariable("FCU_USB_PORT", UsbPort.ToString());
             simulator = StandIns.StartMono(StandIns.StubBinary("FcuSimulator", "FcuSimulator.exe"),
-                string.Format("--bus \"{0}/bus\" --devices \"{0}/devices.xml\" --usb-port {1}{2}", Folder, UsbPort, usb == null ? "" : " --usb " + usb));
+                string.Format("--verbose --bus \"{0}/bus\" --devices \"{0}/devices.xml\" --usb-port {1}{2}", Folder, UsbPort, usb == null ? "" : " --usb " + usb),
+                Path.Combine(Folder, "simulator.log"));
             Thread.Sleep(1500);
         }
 

@@ -2745,7 +2745,7 @@ namespace FCU_Updater.Widgets
 				return false;
 			}
 			//check obtained response
-			if((this.receivedData[1] != 0x66) && (this.receivedData[2] != 0))
+			if((this.receivedData[1] != 0x66) || (this.receivedData[2] != 0))
 			{
 				//close app.apn file and return - response is not as we expected
 				buffer[1] = 0x69; //CANCEL MODE
@@ -2813,7 +2813,7 @@ namespace FCU_Updater.Widgets
 					return false;
 				}
 				//check response
-				if((this.receivedData[1] != 0x68) && (this.receivedData[2] != 0))
+				if((this.receivedData[1] != 0x68) || (this.receivedData[2] != 0))
 				{
 					//close app.apn file and return
 					buffer[1] = 0x69; //CANCEL MODE
