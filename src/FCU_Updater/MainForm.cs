@@ -2887,7 +2887,7 @@ namespace FCU_Updater
             }
             #region Copying data
             SortedListOfDevices[numberOnTheList - 1] = recipient;
-            SortedListOfDevices = ListOfDevices.OrderBy(o => Convert.ToUInt32(o.MacAddress)).ToList();
+            SortedListOfDevices = SortedListOfDevices.OrderBy(o => Convert.ToUInt32(o.MacAddress)).ToList();
             this.Invoke((Action)(() =>
             {
                 UpdateCellValuesInDevicesTable(false);
@@ -3450,7 +3450,7 @@ namespace FCU_Updater
                 #endregion
                 #region Copying data
                 SortedListOfDevices[numberOnTheList - 1] = recipient;
-                SortedListOfDevices = ListOfDevices.OrderBy(o => Convert.ToUInt32(o.MacAddress)).ToList();
+                SortedListOfDevices = SortedListOfDevices.OrderBy(o => Convert.ToUInt32(o.MacAddress)).ToList();
                 this.Invoke((Action)(() =>
                 {
                     UpdateCellValuesInDevicesTable(false, ListOfDevices);

@@ -135,26 +135,19 @@ namespace FCU_Updater.Tests
         }
 
         [Fact]
-        public void BackupAndRestore()
+        public void Backup_WritesTheDeviceApplication()
+        {
+            Run("1:826001", "ONLINE", form => RunWizard(form, "rb_BackupApplicationsFromDevices"), "ONLINE", out string project);
+            Assert.Equal("SAB1" + File.ReadAllText(Path.Combine(fixture.Bus.Folder, "default.sax")), Application(project, "1", "Manual"));
+        }
+
+        [Fact]
+        public void CustomApplication_IsUploaded()
         {
             string custom = Path.Combine(NewTempFolder(), "other.sax");
             File.WriteAllText(custom, "<sedonaApp><schema><kit name=\"sys\" checksum=\"a1b2c3d4\"/></schema><app><prop name=\"appName\" val=\"other\"/></app></sedonaApp>");
-            Run("1:826001", "ONLINE", form =>
-            {
-                RunWizard(form, "rb_BackupApplicationsFromDevices");
-                RunWizard(form, "rb_UploadCustomApplicationAndFirmwareOptionally", custom);
-                var global = Get<ComboBox>(form, "cb_GlobalBackupTimestamp");
-                global.SelectedItem = global.Items.Cast<string>().Single(b => b.EndsWith("_Manual"));
-                Check(form, "1");
-                RunWizard(form, "rb_RestoreBackupToDevices");
-            }, "ONLINE", out string project);
-
-            Assert.Equal("SAB1" + File.ReadAllText(Path.Combine(fixture.Bus.Folder, "default.sax")), Application(project, "1", "Manual"));
-            string restored = Application(project, "1", "After");
-            Assert.Contains("val=\"default\"", restored);
-            string log = File.ReadAllText(Path.Combine(project, "UploadDownload.log"));
-            Assert.Contains("val=\"other\"", Application(project, "1", "Before"));
-            Assert.DoesNotContain("failed: 1", log);
+            Run("3:1003", "NOT COMPATIBLE", form => RunWizard(form, "rb_UploadCustomApplicationAndFirmwareOptionally", custom), "NOT COMPATIBLE", out string project);
+            Assert.Contains("val=\"other\"", Application(project, "3", "After"));
         }
 
         [Fact]

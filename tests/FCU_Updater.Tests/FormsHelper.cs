@@ -103,11 +103,24 @@ namespace FCU_Updater.Tests
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    if (!form.GetType().Name.Contains("MessageBox")) continue;
-                    var text = form.GetType().GetField("msgbox_text", All)?.GetValue(form) as string;
-                    texts.Add(text ?? form.Text);
-                    form.DialogResult = (text ?? "").Contains("view log") || (text ?? "").Contains("cancel the update") ? DialogResult.No : DialogResult.Yes;
-                    form.Close();
+                    if (!form.GetType().Name.Contains("MessageBox"))
+                        continue;
+                    var text = form.GetType().GetField("msgbox_text", All)?.GetValue(form) as string ?? form.Text;
+                    Action close = () =>
+                    {
+                        if (form.IsDisposed || !form.Visible)
+                            return;
+                        form.DialogResult = text.Contains("view log") || text.Contains("cancel the update") ? DialogResult.No : DialogResult.Yes;
+                        form.Close();
+                    };
+                    lock (texts)
+                        if (!texts.Contains(text))
+                            texts.Add(text);
+                    // A box shown by a worker thread runs that thread's loop: close it there.
+                    if (form.InvokeRequired)
+                        form.BeginInvoke(close);
+                    else
+                        close();
                 }
             };
             timer.Start();

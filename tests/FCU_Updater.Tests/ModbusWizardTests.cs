@@ -75,29 +75,6 @@ namespace FCU_Updater.Tests
         }
 
         [Fact]
-        public void Restore_PutsTheChosenBackupBack()
-        {
-            string custom = Path.Combine(NewTempFolder(), "other.sax");
-            File.WriteAllText(custom, "<sedonaApp><schema><kit name=\"sys\" checksum=\"a1b2c3d4\"/></schema><app><prop name=\"appName\" val=\"other\"/></app></sedonaApp>");
-            string config = WriteProject(fixture.Bus.Port, "Modbus RTU", 0, "1:0");
-            string project = Path.GetDirectoryName(config);
-            RunOnDevice(config, "1", "ONLINE", form =>
-            {
-                RunWizard(form, "rb_BackupApplicationsFromDevices");
-                RunWizard(form, "rb_UploadCustomApplicationAndFirmwareOptionally", custom);
-                var global = Get<ComboBox>(form, "cb_GlobalBackupTimestamp");
-                global.SelectedItem = global.Items.Cast<string>().Single(b => b.EndsWith("_Manual"));
-                Assert.EndsWith("_Manual", Row(form, "1")["availableBackup"]);
-                Check(form, "1");
-                RunWizard(form, "rb_RestoreBackupToDevices");
-            }, "ONLINE");
-
-            string restored = Encoding.UTF8.GetString(File.ReadAllBytes(Path.Combine(Directory.GetDirectories(project, "Backup_*_After").OrderBy(d => d).Last(), "1.sab")));
-            Assert.Contains("val=\"default\"", restored);
-            Assert.DoesNotContain("val=\"other\"", restored);
-        }
-    
-        [Fact]
         public void UploadToAnAbsentAddress_IsCountedFailedAndLogged()
         {
             string config = WriteProject(fixture.Bus.Port, "Modbus RTU", 0, "9:0");

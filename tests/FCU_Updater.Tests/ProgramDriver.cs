@@ -114,6 +114,9 @@ namespace FCU_Updater.Tests
         /// <summary>Closes the main window and waits until its workers have stopped.</summary>
         public static void Close(MainForm form)
         {
+            // Stopping the transmission also lets go of the BACnet client's serial port.
+            if (Get<bool>(form, "transmissionStarted"))
+                Press(form, "btn_StopTransmission");
             foreach (var name in new[] { "bw_TransmissionListRefresh", "bw_ReadUSB" })
             {
                 var worker = Get<BackgroundWorker>(form, name);
@@ -125,19 +128,23 @@ namespace FCU_Updater.Tests
     }
 
     /// <summary>The update server with everything downloaded, and the bus with its simulated devices.</summary>
-    public sealed class BusFixture : IDisposable
+    public class BusFixture : IDisposable
     {
         readonly UpdateServerStandIn server;
         internal readonly BusStandIn Bus;
 
-        public BusFixture()
+        public BusFixture() : this(null)
+        {
+        }
+
+        protected BusFixture(string usb)
         {
             server = new UpdateServerStandIn();
             StandIns.ClearUserData();
             var done = new ManualResetEvent(false);
             new FirmwareChecker().PerformFirmwareCheck((s, e) => done.Set(), false);
             done.WaitOne(60000);
-            Bus = new BusStandIn();
+            Bus = new BusStandIn(usb);
         }
 
         public void Dispose()
@@ -146,4 +153,9 @@ namespace FCU_Updater.Tests
             server.Dispose();
         }
     }
+
+    /// <summary>The bus fixture with a device plugged into USB: an FCU, an FCU in the bootloader, an LP.</summary>
+    public sealed class UsbFcuFixture : BusFixture { public UsbFcuFixture() : base("fcu") { } }
+    public sealed class UsbBootFixture : BusFixture { public UsbBootFixture() : base("boot") { } }
+    public sealed class UsbLpFixture : BusFixture { public UsbLpFixture() : base("lp") { } }
 }
