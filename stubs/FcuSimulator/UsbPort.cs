@@ -114,8 +114,8 @@ namespace FcuSimulator
                         }
                         else if (address == 0 && length == 2)
                         {
-                            bool reboots = report[8] == 0x01 || report[8] == 0x03 || report[8] == 0x04;
-                            if (device.Command(report[7] | report[8] << 8) && !reboots)
+                            // A command that reboots the device (its Rebooted event set the flag) gets no reply.
+                            if (device.Command(report[7] | report[8] << 8) && !rebooting)
                                 Send(Reply(0x02));
                         }
                         break;

@@ -71,8 +71,7 @@ namespace FCU_Updater.Widgets
                 if ((modbus.serialPortOpen || modbus.Open(project.ComPort, (int)project.Baudrate, 8, parity, StopBits.One, 1000)) &&
                     modbus.SendFc3((byte)address, 0, 1, ref registers))
                 {
-                    lock (ListOfFoundModbusDevices)
-                        ListOfFoundModbusDevices.Add((byte)address);
+                    ListOfFoundModbusDevices.Add((byte)address);
                     ShowFoundDevices(ListOfFoundModbusDevices.Count);
                 }
                 ShowProgress(address - startAddress + 1);
