@@ -2423,7 +2423,7 @@ namespace FCU_Updater
                             DisableButtonsAvailableAfterDeviceCheck();
                         }
                     }
-                    else
+                    else if (Convert.ToBoolean(devicesDataGridView.Rows[e.RowIndex].Cells[0].Value))
                     {
                         devicesDataGridView.Rows[e.RowIndex].Cells[0].Value = false;
                     }

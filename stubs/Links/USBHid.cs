@@ -5,8 +5,8 @@
 //
 // A watch thread connects whenever the device is listening and notices when the connection drops; it
 // raises the arrived and removed events, as a Windows device-change notice would, on the UI thread of
-// the control whose handle RegisterHandle gave. Received reports are raised as OnDataRecieved on a
-// background thread, a fresh 65-byte array each.
+// the control whose handle RegisterHandle gave, until that window is destroyed. Received reports are
+// raised as OnDataRecieved on a background thread, a fresh 65-byte array each.
 using System;
 using System.Net.Sockets;
 using System.Threading;
@@ -35,6 +35,7 @@ namespace EVMEMEX.USBHid
         private Control control;
         private readonly ManualResetEvent handleRegistered = new ManualResetEvent(false);
         private Thread watch;
+        private volatile bool windowGone;
 
         public USBHid()
         {
@@ -59,12 +60,20 @@ namespace EVMEMEX.USBHid
         public void RegisterHandle(IntPtr handle)
         {
             control = Control.FromHandle(handle);
+            // Notices go to that window: once it is gone, the device is let go for another one.
+            control.HandleDestroyed += (s, e) =>
+            {
+                if (control.RecreatingHandle)
+                    return;
+                windowGone = true;
+                SpecifiedDevice?.Close();
+            };
             handleRegistered.Set();
         }
 
         private void Watch()
         {
-            while (true)
+            while (!windowGone)
             {
                 TcpClient client = new TcpClient();
                 try
@@ -79,6 +88,8 @@ namespace EVMEMEX.USBHid
                 }
                 var device = new SpecifiedDevice(client);
                 SpecifiedDevice = device;
+                if (windowGone)
+                    device.Close();
                 Raise(OnDeviceArrived);
                 Raise(OnSpecifiedDeviceArrived);
                 byte[] report;

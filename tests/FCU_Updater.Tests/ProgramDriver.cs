@@ -52,6 +52,9 @@ namespace FCU_Updater.Tests
         /// <summary>Starts the main window and opens the project through the Open Project dialog.</summary>
         public static MainForm Start(string config)
         {
+            // As at a fresh start of the program: no project yet.
+            CurrentProject.Instance.ProjectName = null;
+            CurrentProject.Instance.ProjectFolder = null;
             var form = new MainForm();
             form.Show();
             Assert.True(StandIns.PumpUntil(() => Get<bool>(form, "necessaryFilesAvailable"), 60000), "the firmware check did not finish");

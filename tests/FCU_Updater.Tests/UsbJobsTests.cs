@@ -1,0 +1,210 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Windows.Forms;
+using FCU_Updater.Helpers;
+using FCU_Updater.Widgets;
+using Xunit;
+using static FCU_Updater.Tests.FormsHelper;
+using static FCU_Updater.Tests.ProgramDriver;
+
+namespace FCU_Updater.Tests
+{
+    /// <summary>USB jobs with a simulated FCU plugged in.</summary>
+    public class UsbJobsTests : IClassFixture<UsbFcuFixture>
+    {
+        const string Usb = "20";
+        readonly UsbFcuFixture fixture;
+
+        public UsbJobsTests(UsbFcuFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        MainForm StartWithUsb()
+        {
+            DismissMessageBoxes();
+            var form = Start(WriteProject(fixture.Bus.Port, "Modbus RTU", 0, "1:0", "2:0"));
+            Assert.True(WaitForRow(form, Usb, r => r["status"] == "ONLINE"), "the USB device did not show");
+            return form;
+        }
+
+        [Fact]
+        public void PluggedDevice_ShowsInGreenWithItsStatus_AndTheButtonsFollow()
+        {
+            RunOnUiThread(() =>
+            {
+                var form = StartWithUsb();
+                var row = Row(form, Usb);
+                Assert.Contains("USB", row["deviceName"]);
+                Assert.Equal("1.5", row["firmwareVersion"]);
+                Assert.Equal("826020", row["bacnetId"]);
+                Assert.Equal("OK", row["sedonaVirtualMachineStatus"]);
+                var grid = Get<DataGridView>(form, "devicesDataGridView");
+                Assert.Equal(DeviceDataGridColorHelper.UsbColor, RowOf(grid, Usb).Cells["macAddressColumn"].Style.BackColor);
+                Assert.Equal(DeviceDataGridColorHelper.OfflineColor, RowOf(grid, "1").Cells["macAddressColumn"].Style.BackColor);
+                Assert.True(Get<Button>(form, "btn_Console").Enabled && Get<Button>(form, "btn_SOX").Enabled);
+                Assert.False(Get<Button>(form, "btn_StartTransmission").Enabled || Get<Button>(form, "btn_AddDevice").Enabled);
+                Close(form);
+            });
+        }
+
+        [Fact]
+        public void ResetAndDefaultSettings_TheDeviceRebootsAndComesBack_TheConsoleShowsAndLogsIt()
+        {
+            string consoleLog = Path.Combine(System.Windows.Forms.Application.UserAppDataPath, "consoleLogFile.txt");
+            File.Delete(consoleLog);
+            RunOnUiThread(() =>
+            {
+                var form = StartWithUsb();
+                Press(form, "btn_Console");
+                var console = System.Windows.Forms.Application.OpenForms.OfType<Console>().Single();
+                foreach (var command in new[] { "btn_ResetDevices", "btn_DefaultSettings" })
+                {
+                    Check(form, Usb);
+                    Press(form, command);
+                    // Gone: the table and the serial buttons are as before the device came; back: the USB row again.
+                    Assert.True(StandIns.PumpUntil(() => Get<Button>(form, "btn_StartTransmission").Enabled, 10000), command + ": the device did not reboot");
+                    Assert.Equal("OFFLINE", Row(form, Usb)["status"]);
+                    Assert.True(WaitForRow(form, Usb, r => r["status"] == "ONLINE" && r["deviceName"].Contains("USB"), 30000), command + ": the device did not come back");
+                }
+                Assert.True(StandIns.PumpUntil(() => console.richTextBox1.Text.Contains("Default settings"), 10000), console.richTextBox1.Text);
+                Assert.Contains("Reset", console.richTextBox1.Text);
+                console.Close();
+                Assert.True(Get<Button>(form, "btn_Console").Enabled);
+                Close(form);
+            });
+            Assert.Contains("Reset", File.ReadAllText(consoleLog));
+        }
+
+        [Fact]
+        public void Sox_RelaysADatagramToTheDeviceAndBack()
+        {
+            int port = StandIns.FreePort();
+            byte[] datagram = Enumerable.Range(0, 150).Select(i => (byte)i).ToArray();
+            RunOnUiThread(() =>
+            {
+                var form = StartWithUsb();
+                Press(form, "btn_SOX");
+                var sox = System.Windows.Forms.Application.OpenForms.OfType<SOX>().Single();
+                Get<TextBox>(sox, "tb_SoxPort").Text = port.ToString();
+                Call(sox, "btn_SOXBeginCommunication_Click", Get<Button>(sox, "btn_SOXBeginCommunication"), EventArgs.Empty);
+                using (var workplace = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+                {
+                    StandIns.PumpUntil(() => false, 500);
+                    workplace.Send(datagram, datagram.Length, new IPEndPoint(IPAddress.Loopback, port));
+                    IPEndPoint from = null;
+                    byte[] echo = null;
+                    var receive = workplace.BeginReceive(null, null);
+                    Assert.True(StandIns.PumpUntil(() => receive.IsCompleted, 10000), "no answer through the relay");
+                    echo = workplace.EndReceive(receive, ref from);
+                    Assert.Equal(datagram, echo);
+                }
+                Call(sox, "btn_SOXStopCommunication_Click", Get<Button>(sox, "btn_SOXStopCommunication"), EventArgs.Empty);
+                sox.Close();
+                Assert.False(Get<bool>(form, "blockedUsbRefreshing"));
+                Close(form);
+            });
+        }
+
+        [Fact]
+        public void WizardOverUsb_BacksUpAndUploadsFirmwareKeepingTheApplication()
+        {
+            string project = null;
+            RunOnUiThread(() =>
+            {
+                var form = StartWithUsb();
+                project = CurrentProjectFolder();
+                Check(form, Usb);
+                RunWizard(form, "rb_BackupApplicationsFromDevices");
+                Assert.True(WaitForRow(form, Usb, r => r["status"] == "ONLINE", 30000));
+                Check(form, Usb);
+                RunWizard(form, "rb_UploadFirmware");
+                Assert.True(WaitForRow(form, Usb, r => r["status"] == "ONLINE", 30000));
+                Close(form);
+            }, 600000);
+
+            string backup = Directory.GetDirectories(project, "Backup_*_Manual").Single();
+            Assert.Equal("SAB1" + File.ReadAllText(Path.Combine(fixture.Bus.Folder, "default.sax")), Encoding.UTF8.GetString(File.ReadAllBytes(Path.Combine(backup, Usb + ".sab"))));
+            string after = Encoding.UTF8.GetString(File.ReadAllBytes(Path.Combine(Directory.GetDirectories(project, "Backup_*_After").Single(), Usb + ".sab")));
+            Assert.Contains("checksum=\"e5f6a7b8\"", after);
+            Assert.Contains("succedded: 1, failed: 0", File.ReadAllText(Path.Combine(project, "UploadDownload.log")));
+        }
+
+        [Fact]
+        public void ApplicationTheDeviceRefuses_CountsAsFailed()
+        {
+            string custom = Path.Combine(NewTempFolder(), "large.sax");
+            File.WriteAllText(custom, "<sedonaApp><schema><kit name=\"sys\" checksum=\"a1b2c3d4\"/></schema><app><prop name=\"appName\" val=\"" + new string('x', 70000) + "\"/></app></sedonaApp>");
+            string project = null;
+            RunOnUiThread(() =>
+            {
+                var form = StartWithUsb();
+                project = CurrentProjectFolder();
+                Check(form, Usb);
+                RunWizard(form, "rb_UploadCustomApplicationAndFirmwareOptionally", custom);
+                Close(form);
+            }, 600000);
+            Assert.Contains("succedded: 0, failed: 1", File.ReadAllText(Path.Combine(project, "UploadDownload.log")));
+        }
+
+        static DataGridViewRow RowOf(DataGridView grid, string mac) =>
+            grid.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells["macAddressColumn"].Value) == mac);
+
+        static string CurrentProjectFolder() => FCU_Updater.Classes.CurrentProject.Instance.ProjectFolder;
+    }
+
+    /// <summary>An FCU plugged in while in the bootloader below 1.4.</summary>
+    public class UsbBootloaderTests : IClassFixture<UsbBootFixture>
+    {
+        readonly UsbBootFixture fixture;
+
+        public UsbBootloaderTests(UsbBootFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        [Fact]
+        public void Prompt_Yes_UploadsFirmwareAndTheDeviceComesBackOnline()
+        {
+            RunOnUiThread(() =>
+            {
+                var messages = DismissMessageBoxes();
+                var form = Start(WriteProject(fixture.Bus.Port, "Modbus RTU", 0));
+                Assert.True(WaitForRow(form, "21", r => r["status"] == "ONLINE" && r["firmwareVersion"] == "1.5", 120000));
+                Assert.Contains(messages, m => m.Contains("Connected FCU device is in bootloader state"));
+                Close(form);
+            }, 600000);
+        }
+    }
+
+    /// <summary>An LP plugged into USB.</summary>
+    public class UsbLpTests : IClassFixture<UsbLpFixture>
+    {
+        readonly UsbLpFixture fixture;
+
+        public UsbLpTests(UsbLpFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        [Fact]
+        public void LpFirmwareUpload_WhenTheLpRowIsChecked()
+        {
+            RunOnUiThread(() =>
+            {
+                DismissMessageBoxes();
+                var form = Start(WriteProject(fixture.Bus.Port, "Modbus RTU", 0));
+                Assert.True(WaitForRow(form, "22", r => r["deviceName"].Contains("LP") && r["firmwareVersion"] == "1.1"));
+                Check(form, "22");
+                WhenOpens<UploadFormLP>(dialog => Click(dialog, "OK_Click"));
+                Press(form, "btn_UpdateWizard");
+                Assert.True(WaitForRow(form, "22", r => r["firmwareVersion"] == "1.2", 60000), string.Join(" ", Row(form, "22")?.Values.ToArray() ?? new string[0]));
+                Close(form);
+            }, 600000);
+        }
+    }
+}
