@@ -1326,6 +1326,8 @@ namespace FCU_Updater
                     if (updateFirmwareForm != null)
                     {
                         updateFirmwareForm.ShowDialog();
+                        // The upload window disposes itself; under Mono that leaves this window disabled.
+                        this.Enabled = true;
                     }
                     blockedUsbRefreshing = false;
                 }
@@ -1629,6 +1631,8 @@ namespace FCU_Updater
                             if (updateFirmwareForm != null)
                             {
                                 updateFirmwareForm.ShowDialog();
+                                // The upload window disposes itself; under Mono that leaves this window disabled.
+                                this.Enabled = true;
                             }
                             blockedUsbRefreshing = false;
                             uploadProcessInProgress = false;
@@ -1699,6 +1703,8 @@ namespace FCU_Updater
                 if (updateFirmwareForm != null)
                 {
                     updateFirmwareForm.ShowDialog();
+                    // The upload window disposes itself; under Mono that leaves this window disabled.
+                    this.Enabled = true;
                 }
 
                 blockedUsbRefreshing = false;

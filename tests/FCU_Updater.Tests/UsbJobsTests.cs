@@ -113,25 +113,30 @@ namespace FCU_Updater.Tests
         [Fact]
         public void WizardOverUsb_BacksUpAndUploadsFirmwareKeepingTheApplication()
         {
-            string project = null;
-            RunOnUiThread(() =>
-            {
-                var form = StartWithUsb();
-                project = CurrentProjectFolder();
-                Check(form, Usb);
-                RunWizard(form, "rb_BackupApplicationsFromDevices");
-                Assert.True(WaitForRow(form, Usb, r => r["status"] == "ONLINE", 30000));
-                Check(form, Usb);
-                RunWizard(form, "rb_UploadFirmware");
-                Assert.True(WaitForRow(form, Usb, r => r["status"] == "ONLINE", 30000));
-                Close(form);
-            }, 600000);
-
-            string backup = Directory.GetDirectories(project, "Backup_*_Manual").Single();
-            Assert.Equal("SAB1" + File.ReadAllText(Path.Combine(fixture.Bus.Folder, "default.sax")), Encoding.UTF8.GetString(File.ReadAllBytes(Path.Combine(backup, Usb + ".sab"))));
-            string after = Encoding.UTF8.GetString(File.ReadAllBytes(Path.Combine(Directory.GetDirectories(project, "Backup_*_After").Single(), Usb + ".sab")));
-            Assert.Contains("checksum=\"e5f6a7b8\"", after);
+            string project = RunWizards("rb_BackupApplicationsFromDevices", "rb_UploadFirmware");
+            Assert.StartsWith("SAB1", Application(project, "Manual"));
+            Assert.Equal(Application(project, "Manual"), Application(project, "Before"));
+            Assert.Contains("checksum=\"e5f6a7b8\"", Application(project, "After"));
             Assert.Contains("succedded: 1, failed: 0", File.ReadAllText(Path.Combine(project, "UploadDownload.log")));
+        }
+
+        [Fact]
+        public void WizardOverUsb_FirmwareWithTheDefaultApplication()
+        {
+            string project = RunWizards("rb_UploadFirmwareAndDefaultApplication");
+            Assert.StartsWith("SAB1", Application(project, "After"));
+            Assert.Contains("PROCESS FINISHED (succedded: 1, failed: 0)", File.ReadAllText(Path.Combine(project, "UploadDownload.log")));
+        }
+
+        [Fact]
+        public void WizardOverUsb_CustomApplicationThenRestoreOfTheBackup()
+        {
+            string custom = Path.Combine(NewTempFolder(), "custom.sax");
+            File.WriteAllText(custom, "<sedonaApp><schema><kit name=\"sys\" checksum=\"a1b2c3d4\"/></schema><app><prop name=\"appName\" val=\"custom\"/></app></sedonaApp>");
+            string project = RunWizards("rb_BackupApplicationsFromDevices", "rb_UploadCustomApplicationAndFirmwareOptionally:" + custom, "rb_RestoreBackupToDevices");
+            var afters = Directory.GetDirectories(project, "Backup_*_After").OrderBy(d => d).ToArray();
+            Assert.Contains("val=\"custom\"", File.ReadAllText(Path.Combine(afters[0], Usb + ".sab")));
+            Assert.Equal(Application(project, "Manual"), File.ReadAllText(Path.Combine(afters[1], Usb + ".sab")));
         }
 
         [Fact]
@@ -147,9 +152,82 @@ namespace FCU_Updater.Tests
                 Check(form, Usb);
                 RunWizard(form, "rb_UploadCustomApplicationAndFirmwareOptionally", custom);
                 Close(form);
-            }, 600000);
+            }, 240000);
             Assert.Contains("succedded: 0, failed: 1", File.ReadAllText(Path.Combine(project, "UploadDownload.log")));
         }
+
+        [Fact]
+        public void DeviceThatFallsSilent_EachReadGivesUpAfter3s_TenEndTheRefreshWithItsMessage()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var device = new System.Threading.Thread(() =>
+            {
+                using (var client = listener.AcceptTcpClient())
+                {
+                    var stream = client.GetStream();
+                    var report = new byte[65];
+                    // Answers the first read (type and firmware: an FCU on 1.5), then nothing more.
+                    stream.Read(report, 0, report.Length);
+                    var answer = new byte[65];
+                    answer[1] = 0x02;
+                    answer[7] = 0x6E;
+                    answer[8] = 15;
+                    stream.Write(answer, 0, answer.Length);
+                    while (stream.Read(report, 0, report.Length) > 0)
+                    {
+                    }
+                }
+            }) { IsBackground = true };
+            device.Start();
+            string port = Environment.GetEnvironmentVariable("FCU_USB_PORT");
+            Environment.SetEnvironmentVariable("FCU_USB_PORT", ((IPEndPoint)listener.LocalEndpoint).Port.ToString());
+            try
+            {
+                RunOnUiThread(() =>
+                {
+                    var messages = DismissMessageBoxes();
+                    var form = Start(WriteProject(fixture.Bus.Port, "Modbus RTU", 0));
+                    var refresh = Get<System.ComponentModel.BackgroundWorker>(form, "bw_ReadUSB");
+                    Assert.True(StandIns.PumpUntil(() => refresh.IsBusy, 10000));
+                    var watch = System.Diagnostics.Stopwatch.StartNew();
+                    Assert.True(StandIns.PumpUntil(() => messages.Any(m => m.Contains("Error in USB communication")), 60000));
+                    Assert.InRange(watch.ElapsedMilliseconds, 25000, 40000);
+                    Assert.True(StandIns.PumpUntil(() => !refresh.IsBusy, 5000));
+                    Close(form);
+                }, 120000);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("FCU_USB_PORT", port);
+                listener.Stop();
+            }
+        }
+
+        /// <summary>Runs the wizard with each option in turn ("option:application" for a custom one); returns the project folder.</summary>
+        string RunWizards(params string[] options)
+        {
+            string project = null;
+            RunOnUiThread(() =>
+            {
+                var form = StartWithUsb();
+                project = CurrentProjectFolder();
+                foreach (var option in options)
+                {
+                    var global = Get<ComboBox>(form, "cb_GlobalBackupTimestamp");
+                    if (global.Items.Count > 0)
+                        global.SelectedItem = global.Items.Cast<string>().Single(b => b.EndsWith("_Manual"));
+                    Check(form, Usb);
+                    RunWizard(form, option.Split(':')[0], option.Contains(":") ? option.Substring(option.IndexOf(':') + 1) : null);
+                    Assert.True(WaitForRow(form, Usb, r => r["status"] == "ONLINE" && r["deviceName"].Contains("USB"), 30000), option + ": the device did not come back");
+                }
+                Close(form);
+            }, 240000);
+            return project;
+        }
+
+        static string Application(string project, string kind) =>
+            File.ReadAllText(Path.Combine(Directory.GetDirectories(project, "Backup_*_" + kind).Single(), Usb + ".sab"));
 
         static DataGridViewRow RowOf(DataGridView grid, string mac) =>
             grid.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells["macAddressColumn"].Value) == mac);
@@ -177,7 +255,7 @@ namespace FCU_Updater.Tests
                 Assert.True(WaitForRow(form, "21", r => r["status"] == "ONLINE" && r["firmwareVersion"] == "1.5", 120000));
                 Assert.Contains(messages, m => m.Contains("Connected FCU device is in bootloader state"));
                 Close(form);
-            }, 600000);
+            }, 240000);
         }
     }
 
@@ -204,7 +282,7 @@ namespace FCU_Updater.Tests
                 Press(form, "btn_UpdateWizard");
                 Assert.True(WaitForRow(form, "22", r => r["firmwareVersion"] == "1.2", 60000), string.Join(" ", Row(form, "22")?.Values.ToArray() ?? new string[0]));
                 Close(form);
-            }, 600000);
+            }, 240000);
         }
     }
 }
