@@ -142,12 +142,20 @@ namespace FCU_Updater.Tests
         }
 
         [Fact]
-        public void CustomApplication_IsUploaded()
+        public void CustomApplication_IsUploaded_ThenTheBackupIsRestored()
         {
             string custom = Path.Combine(NewTempFolder(), "other.sax");
             File.WriteAllText(custom, "<sedonaApp><schema><kit name=\"sys\" checksum=\"a1b2c3d4\"/></schema><app><prop name=\"appName\" val=\"other\"/></app></sedonaApp>");
-            Run("3:1003", "NOT COMPATIBLE", form => RunWizard(form, "rb_UploadCustomApplicationAndFirmwareOptionally", custom), "NOT COMPATIBLE", out string project);
-            Assert.Contains("val=\"other\"", Application(project, "3", "After"));
+            Run("3:1003", "NOT COMPATIBLE", form =>
+            {
+                RunWizard(form, "rb_BackupApplicationsFromDevices");
+                RunWizard(form, "rb_UploadCustomApplicationAndFirmwareOptionally", custom);
+                SelectBackup(form, "_Manual");
+                RunWizard(form, "rb_RestoreBackupToDevices");
+            }, "NOT COMPATIBLE", out string project);
+            var afters = Directory.GetDirectories(project, "Backup_*_After").OrderBy(d => d).Select(d => File.ReadAllText(Path.Combine(d, "3.sab"))).ToArray();
+            Assert.Contains("val=\"other\"", afters[0]);
+            Assert.Equal(Application(project, "3", "Manual"), afters[1]);
         }
 
         [Fact]

@@ -61,17 +61,24 @@ namespace FCU_Updater.Tests
         }
 
         [Fact]
-        public void CustomApplication_IsUploadedWithKitsAdded()
+        public void CustomApplication_IsUploadedWithKitsAdded_ThenTheBackupIsRestored()
         {
             string custom = Path.Combine(NewTempFolder(), "custom.sax");
             File.WriteAllText(custom, "<sedonaApp><schema><kit name=\"sys\" checksum=\"a1b2c3d4\"/></schema><app><prop name=\"appName\" val=\"custom\"/></app></sedonaApp>");
             string config = WriteProject(fixture.Bus.Port, "Modbus RTU", 0, "3:0");
             string project = Path.GetDirectoryName(config);
-            RunOnDevice(config, "3", "NOT COMPATIBLE", form => RunWizard(form, "rb_UploadCustomApplicationAndFirmwareOptionally", custom), "NOT COMPATIBLE");
+            RunOnDevice(config, "3", "NOT COMPATIBLE", form =>
+            {
+                RunWizard(form, "rb_BackupApplicationsFromDevices");
+                RunWizard(form, "rb_UploadCustomApplicationAndFirmwareOptionally", custom);
+                SelectBackup(form, "_Manual");
+                RunWizard(form, "rb_RestoreBackupToDevices");
+            }, "NOT COMPATIBLE");
 
-            string after = Application(project, "3", "After");
-            Assert.Contains("val=\"custom\"", after);
-            Assert.Contains("name=\"control\" checksum=\"e5f6a7b8\"", after);
+            var afters = Directory.GetDirectories(project, "Backup_*_After").OrderBy(d => d).Select(d => File.ReadAllText(Path.Combine(d, "3.sab"))).ToArray();
+            Assert.Contains("val=\"custom\"", afters[0]);
+            Assert.Contains("name=\"control\" checksum=\"e5f6a7b8\"", afters[0]);
+            Assert.Equal(Application(project, "3", "Manual"), afters[1]);
         }
 
         [Fact]

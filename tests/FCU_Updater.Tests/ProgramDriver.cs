@@ -114,6 +114,13 @@ namespace FCU_Updater.Tests
             Press(form, "btn_UpdateWizard");
         }
 
+        /// <summary>Chooses in the global backup combo the backup whose name ends with kind, as a user does before a restore.</summary>
+        public static void SelectBackup(MainForm form, string kind)
+        {
+            var global = Get<ComboBox>(form, "cb_GlobalBackupTimestamp");
+            global.SelectedItem = global.Items.Cast<string>().Single(b => b.EndsWith(kind));
+        }
+
         /// <summary>Closes the main window and waits until its workers have stopped.</summary>
         public static void Close(MainForm form)
         {

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Text;
 using System.Windows.Forms;
 using FCU_Updater.Helpers;
 using FCU_Updater.Widgets;
@@ -214,9 +213,8 @@ namespace FCU_Updater.Tests
                 project = CurrentProjectFolder();
                 foreach (var option in options)
                 {
-                    var global = Get<ComboBox>(form, "cb_GlobalBackupTimestamp");
-                    if (global.Items.Count > 0)
-                        global.SelectedItem = global.Items.Cast<string>().Single(b => b.EndsWith("_Manual"));
+                    if (option == "rb_RestoreBackupToDevices")
+                        SelectBackup(form, "_Manual");
                     Check(form, Usb);
                     RunWizard(form, option.Split(':')[0], option.Contains(":") ? option.Substring(option.IndexOf(':') + 1) : null);
                     Assert.True(WaitForRow(form, Usb, r => r["status"] == "ONLINE" && r["deviceName"].Contains("USB"), 30000), option + ": the device did not come back");
