@@ -66,7 +66,10 @@ namespace EVMEMEX.USBHid
                 if (control.RecreatingHandle)
                     return;
                 windowGone = true;
-                SpecifiedDevice?.Close();
+                // Closed off the UI thread: the watch thread may be blocked reading this socket.
+                SpecifiedDevice device = SpecifiedDevice;
+                if (device != null)
+                    ThreadPool.QueueUserWorkItem(state => device.Close());
             };
             handleRegistered.Set();
         }
@@ -107,7 +110,7 @@ namespace EVMEMEX.USBHid
 
         private void Raise(EventHandler handler)
         {
-            if (handler == null)
+            if (handler == null || windowGone)
                 return;
             handleRegistered.WaitOne();
             try
