@@ -53,7 +53,13 @@ namespace FCU_Updater.Tests
             uiThread.BeginInvoke((Action)(() =>
             {
                 try { action(); }
-                catch (Exception e) { error = e; }
+                catch (Exception e)
+                {
+                    error = e;
+                    // A main window left open by a failed test would keep its link and workers for the next one.
+                    foreach (var form in Application.OpenForms.OfType<MainForm>().ToList())
+                        try { ProgramDriver.Close(form); } catch (Exception) { }
+                }
                 finally
                 {
                     dismissers.ForEach(timer => timer.Dispose());
