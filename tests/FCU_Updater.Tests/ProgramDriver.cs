@@ -164,7 +164,8 @@ namespace FCU_Updater.Tests
         }
     }
 
-    /// <summary>The bus fixture with a device plugged into USB: an FCU, an LP.</summary>
+    /// <summary>The bus fixture with a device plugged into USB: an FCU, an FCU in the bootloader, an LP.</summary>
     public sealed class UsbFcuFixture : BusFixture { public UsbFcuFixture() : base("fcu") { } }
+    public sealed class UsbBootFixture : BusFixture { public UsbBootFixture() : base("boot") { } }
     public sealed class UsbLpFixture : BusFixture { public UsbLpFixture() : base("lp") { } }
 }

@@ -233,6 +233,30 @@ namespace FCU_Updater.Tests
         static string CurrentProjectFolder() => FCU_Updater.Classes.CurrentProject.Instance.ProjectFolder;
     }
 
+    /// <summary>An FCU plugged in while in the bootloader below 1.4.</summary>
+    public class UsbBootloaderTests : IClassFixture<UsbBootFixture>
+    {
+        readonly UsbBootFixture fixture;
+
+        public UsbBootloaderTests(UsbBootFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        [Fact]
+        public void Prompt_Yes_UploadsFirmwareAndTheDeviceComesBackOnline()
+        {
+            RunOnUiThread(() =>
+            {
+                var messages = DismissMessageBoxes();
+                var form = Start(WriteProject(fixture.Bus.Port, "Modbus RTU", 0));
+                Assert.True(WaitForRow(form, "21", r => r["status"] == "ONLINE" && r["firmwareVersion"] == "1.5", 120000));
+                Assert.Contains(messages, m => m.Contains("Connected FCU device is in bootloader state"));
+                Close(form);
+            }, 240000);
+        }
+    }
+
     /// <summary>An LP plugged into USB.</summary>
     public class UsbLpTests : IClassFixture<UsbLpFixture>
     {
