@@ -113,9 +113,6 @@ namespace FCU_Updater.Tests
             this.fixture = fixture;
         }
 
-        static string Application(string project, string mac, string kind) =>
-            Encoding.UTF8.GetString(File.ReadAllBytes(Path.Combine(Directory.GetDirectories(project, "Backup_*_" + kind).OrderBy(d => d).Last(), mac + ".sab")));
-
         void Run(string device, string status, System.Action<MainForm> job, string statusAfter, out string project)
         {
             string config = WriteProject(fixture.Bus.Port, "BACnet MSTP", 99, device);
@@ -153,7 +150,7 @@ namespace FCU_Updater.Tests
                 SelectBackup(form, "_Manual");
                 RunWizard(form, "rb_RestoreBackupToDevices");
             }, "NOT COMPATIBLE", out string project);
-            var afters = Directory.GetDirectories(project, "Backup_*_After").OrderBy(d => d).Select(d => File.ReadAllText(Path.Combine(d, "3.sab"))).ToArray();
+            var afters = Applications(project, "3", "After");
             Assert.Contains("val=\"other\"", afters[0]);
             Assert.Equal(Application(project, "3", "Manual"), afters[1]);
         }

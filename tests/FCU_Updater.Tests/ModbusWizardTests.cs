@@ -18,9 +18,6 @@ namespace FCU_Updater.Tests
             this.fixture = fixture;
         }
 
-        string Application(string project, string mac, string backupKind) =>
-            Encoding.UTF8.GetString(File.ReadAllBytes(Path.Combine(Directory.GetDirectories(project, "Backup_*_" + backupKind).Single(), mac + ".sab")));
-
         static void RunOnDevice(string config, string mac, string expectedStatusBefore, System.Action<MainForm> job, string expectedStatusAfter)
         {
             RunOnUiThread(() =>
@@ -75,7 +72,7 @@ namespace FCU_Updater.Tests
                 RunWizard(form, "rb_RestoreBackupToDevices");
             }, "NOT COMPATIBLE");
 
-            var afters = Directory.GetDirectories(project, "Backup_*_After").OrderBy(d => d).Select(d => File.ReadAllText(Path.Combine(d, "3.sab"))).ToArray();
+            var afters = Applications(project, "3", "After");
             Assert.Contains("val=\"custom\"", afters[0]);
             Assert.Contains("name=\"control\" checksum=\"e5f6a7b8\"", afters[0]);
             Assert.Equal(Application(project, "3", "Manual"), afters[1]);

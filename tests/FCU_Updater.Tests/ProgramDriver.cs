@@ -40,7 +40,7 @@ namespace FCU_Updater.Tests
             var timer = new System.Windows.Forms.Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
-                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                var dialog = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
                 if (dialog == null)
                     return;
                 timer.Stop();
@@ -113,6 +113,13 @@ namespace FCU_Updater.Tests
             });
             Press(form, "btn_UpdateWizard");
         }
+
+        /// <summary>The device's application in each backup of that kind in the project, oldest first.</summary>
+        public static string[] Applications(string project, string mac, string kind) =>
+            Directory.GetDirectories(project, "Backup_*_" + kind).OrderBy(d => d).Select(d => File.ReadAllText(Path.Combine(d, mac + ".sab"))).ToArray();
+
+        /// <summary>The device's application in the project's one backup of that kind.</summary>
+        public static string Application(string project, string mac, string kind) => Applications(project, mac, kind).Single();
 
         /// <summary>Chooses in the global backup combo the backup whose name ends with kind, as a user does before a restore.</summary>
         public static void SelectBackup(MainForm form, string kind)

@@ -113,9 +113,9 @@ namespace FCU_Updater.Tests
         public void WizardOverUsb_BacksUpAndUploadsFirmwareKeepingTheApplication()
         {
             string project = RunWizards("rb_BackupApplicationsFromDevices", "rb_UploadFirmware");
-            Assert.StartsWith("SAB1", Application(project, "Manual"));
-            Assert.Equal(Application(project, "Manual"), Application(project, "Before"));
-            Assert.Contains("checksum=\"e5f6a7b8\"", Application(project, "After"));
+            Assert.StartsWith("SAB1", Application(project, Usb, "Manual"));
+            Assert.Equal(Application(project, Usb, "Manual"), Application(project, Usb, "Before"));
+            Assert.Contains("checksum=\"e5f6a7b8\"", Application(project, Usb, "After"));
             Assert.Contains("succedded: 1, failed: 0", File.ReadAllText(Path.Combine(project, "UploadDownload.log")));
         }
 
@@ -123,7 +123,7 @@ namespace FCU_Updater.Tests
         public void WizardOverUsb_FirmwareWithTheDefaultApplication()
         {
             string project = RunWizards("rb_UploadFirmwareAndDefaultApplication");
-            Assert.StartsWith("SAB1", Application(project, "After"));
+            Assert.StartsWith("SAB1", Application(project, Usb, "After"));
             Assert.Contains("PROCESS FINISHED (succedded: 1, failed: 0)", File.ReadAllText(Path.Combine(project, "UploadDownload.log")));
         }
 
@@ -133,9 +133,9 @@ namespace FCU_Updater.Tests
             string custom = Path.Combine(NewTempFolder(), "custom.sax");
             File.WriteAllText(custom, "<sedonaApp><schema><kit name=\"sys\" checksum=\"a1b2c3d4\"/></schema><app><prop name=\"appName\" val=\"custom\"/></app></sedonaApp>");
             string project = RunWizards("rb_BackupApplicationsFromDevices", "rb_UploadCustomApplicationAndFirmwareOptionally:" + custom, "rb_RestoreBackupToDevices");
-            var afters = Directory.GetDirectories(project, "Backup_*_After").OrderBy(d => d).ToArray();
-            Assert.Contains("val=\"custom\"", File.ReadAllText(Path.Combine(afters[0], Usb + ".sab")));
-            Assert.Equal(Application(project, "Manual"), File.ReadAllText(Path.Combine(afters[1], Usb + ".sab")));
+            var afters = Applications(project, Usb, "After");
+            Assert.Contains("val=\"custom\"", afters[0]);
+            Assert.Equal(Application(project, Usb, "Manual"), afters[1]);
         }
 
         [Fact]
@@ -223,9 +223,6 @@ namespace FCU_Updater.Tests
             }, 240000);
             return project;
         }
-
-        static string Application(string project, string kind) =>
-            File.ReadAllText(Path.Combine(Directory.GetDirectories(project, "Backup_*_" + kind).Single(), Usb + ".sab"));
 
         static DataGridViewRow RowOf(DataGridView grid, string mac) =>
             grid.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells["macAddressColumn"].Value) == mac);
