@@ -96,6 +96,9 @@ namespace FCU_Updater.Tests
             throw new MissingMemberException(target.GetType().Name, name);
         }
 
+        /// <summary>The texts of the message boxes since the last DismissMessageBoxes.</summary>
+        public static List<string> Shown { get; private set; } = new List<string>();
+
         /// <summary>
         /// Starts a UI timer that closes every message box; returns the list their texts go to.
         /// Call it on the UI thread before the code that shows them. Questions are answered Yes, but
@@ -103,7 +106,7 @@ namespace FCU_Updater.Tests
         /// </summary>
         public static List<string> DismissMessageBoxes()
         {
-            var texts = new List<string>();
+            var texts = Shown = new List<string>();
             var timer = new System.Windows.Forms.Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
@@ -116,7 +119,7 @@ namespace FCU_Updater.Tests
                     {
                         if (form.IsDisposed || !form.Visible)
                             return;
-                        form.DialogResult = text.Contains("view log") || text.Contains("cancel the update") ? DialogResult.No : DialogResult.Yes;
+                        form.DialogResult = text.Contains("view log") ? DialogResult.No : DialogResult.Yes;
                         form.Close();
                     };
                     lock (texts)

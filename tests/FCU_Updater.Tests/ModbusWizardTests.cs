@@ -79,6 +79,48 @@ namespace FCU_Updater.Tests
         }
 
         [Fact]
+        public void CancelDuringAnUpload_StopsTheRunAndClosesItsWindow()
+        {
+            string config = WriteProject(fixture.Bus.Port, "Modbus RTU", 0, "1:0", "2:0");
+            string project = Path.GetDirectoryName(config);
+            RunOnUiThread(() =>
+            {
+                DismissMessageBoxes();
+                var form = Start(config);
+                Press(form, "btn_StartTransmission");
+                // Another test of this bus may have brought 2 up to date already.
+                Assert.True(WaitForRow(form, "2", r => r["status"] == "OUTDATED" || r["status"] == "ONLINE"));
+                Check(form, "1", "2");
+                // Cancel once the run has gone past its first backup, as a user would press it.
+                WhenOpens<FCU_Updater.Widgets.BackupRestoreUploadForm>(upload =>
+                {
+                    var timer = new Timer { Interval = 100 };
+                    timer.Tick += (s, e) =>
+                    {
+                        if (!Get<Label>(upload, "PhaseLabel").Text.StartsWith("Phase 2"))
+                            return;
+                        timer.Dispose();
+                        Call(upload, "Cancel_Click", Get<Button>(upload, "Cancel"), System.EventArgs.Empty);
+                    };
+                    timer.Start();
+                });
+                WhenOpens<UploadFormFCU>(dialog =>
+                {
+                    Get<RadioButton>(dialog, "rb_UploadFirmware").Checked = true;
+                    Click(dialog, "OK_Click");
+                });
+                Press(form, "btn_UpdateWizard");
+                Assert.True(form.Enabled, "the main window stayed disabled");
+                Assert.Contains(Shown, text => text.Contains("cancel the update"));
+                Close(form);
+            });
+
+            string log = File.ReadAllText(Path.Combine(project, "UploadDownload.log"));
+            Assert.Contains("Process cancelled by user.", log);
+            Assert.Contains("PROCESS FINISHED", log);
+        }
+
+        [Fact]
         public void UploadToAnAbsentAddress_IsCountedFailedAndLogged()
         {
             string config = WriteProject(fixture.Bus.Port, "Modbus RTU", 0, "9:0");

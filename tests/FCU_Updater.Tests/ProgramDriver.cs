@@ -96,7 +96,7 @@ namespace FCU_Updater.Tests
 
         /// <summary>
         /// Runs the Update Wizard on the checked devices with the option the radio button names;
-        /// returns when the upload window has closed.
+        /// returns when the upload window has closed, which it does by itself once the run has ended.
         /// </summary>
         public static void RunWizard(MainForm form, string option, string customApplication = null)
         {
@@ -112,6 +112,9 @@ namespace FCU_Updater.Tests
                 Click(dialog, "OK_Click");
             });
             Press(form, "btn_UpdateWizard");
+            lock (Shown)
+                Assert.DoesNotContain(Shown, text => text.Contains("cancel the update"));
+            Assert.True(form.Enabled, "the main window stayed disabled");
         }
 
         /// <summary>The device's application in each backup of that kind in the project, oldest first.</summary>

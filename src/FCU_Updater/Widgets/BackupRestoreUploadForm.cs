@@ -190,7 +190,8 @@ namespace FCU_Updater.Widgets
 		{
 			if(sender is Form)
 			{
-				if(!string.IsNullOrEmpty((sender as Form).Text))
+				// The question is for a run still going; a finished run has disposed the window.
+				if(!string.IsNullOrEmpty((sender as Form).Text) && this.bw_UploadProcess.IsBusy)
 				{
 					if(MessageBox.Show("Do you want to cancel the update process and close this window?", "Are you sure?",
 					                   MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes)
@@ -199,14 +200,8 @@ namespace FCU_Updater.Widgets
 						this.Invoke(new Action(() => { this.Cancel.Enabled = false; }));
 						this.SetInformationLabel("CANCELLING PROCEDURE... PLEASE WAIT");
 						this.bw_UploadProcess.CancelAsync();
-						while(this.bw_UploadProcess.IsBusy)
-						{
-							// DoEvents keeps the message loop running while waiting. The worker
-							// updates labels through Invoke, which blocks until the UI thread
-							// handles it, so a plain wait here would stall both threads.
-							Application.DoEvents();
-							Thread.Sleep(15);
-						}
+						// As on Cancel, the window closes itself when the cancelled run ends.
+						e.Cancel = true;
 					}
 					else
 					{
@@ -289,14 +284,9 @@ namespace FCU_Updater.Widgets
 			{
 				(sender as Button).Enabled = false;
 				this.SetInformationLabel("CANCELLING PROCEDURE... PLEASE WAIT");
+				// The window closes itself when the cancelled run ends. No wait here: under Mono a
+				// window disposed inside a DoEvents loop leaves its ShowDialog running for ever.
 				this.bw_UploadProcess.CancelAsync();
-				while(this.bw_UploadProcess.IsBusy)
-				{
-					// The loop pumps messages for the same reason as in FormClosing: the worker's
-					// Invoke calls must still be served while it winds down.
-					Application.DoEvents();
-					Thread.Sleep(15);
-				}
 			}
 		}
 
