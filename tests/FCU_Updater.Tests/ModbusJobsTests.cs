@@ -80,15 +80,25 @@ namespace FCU_Updater.Tests
                 DismissMessageBoxes();
                 var form = Start(config);
                 Press(form, "btn_StartTransmission");
-                WhenOpens<DiscoverRTU>(dialog =>
-                {
-                    Get<NumericUpDown>(dialog, "nud_StartAddress").Value = 1;
-                    Get<NumericUpDown>(dialog, "nud_StopAddress").Value = 3;
-                    Click(dialog, "OK_Click");
-                });
-                Press(form, "btn_DiscoverDevices");
                 var rows = Get<DataGridView>(form, "devicesDataGridView").Rows;
-                Assert.Equal(new[] { "1", "2", "3" }, rows.Cast<DataGridViewRow>().Select(r => r.Cells["macAddressColumn"].Value.ToString()));
+                // A second discovery in the same run, after 2 was removed from the table, adds it back.
+                for (int run = 0; run < 2; run++)
+                {
+                    if (run == 1)
+                    {
+                        Check(form, "2");
+                        Press(form, "btn_RemoveDevice");
+                        Assert.Null(Row(form, "2"));
+                    }
+                    WhenOpens<DiscoverRTU>(dialog =>
+                    {
+                        Get<NumericUpDown>(dialog, "nud_StartAddress").Value = 1;
+                        Get<NumericUpDown>(dialog, "nud_StopAddress").Value = 3;
+                        Click(dialog, "OK_Click");
+                    });
+                    Press(form, "btn_DiscoverDevices");
+                    Assert.Equal(new[] { "1", "2", "3" }, rows.Cast<DataGridViewRow>().Select(r => r.Cells["macAddressColumn"].Value.ToString()));
+                }
                 Assert.True(WaitForRow(form, "3", r => r["status"] == "NOT COMPATIBLE"));
                 Close(form);
             });

@@ -53,6 +53,17 @@ namespace FCU_Updater.Widgets
         }
 
         /// <summary>
+        /// Runs the discovery and disposes the form once it has closed: a closed discovery is
+        /// finished, and the main form starts the next one only when this one is disposed.
+        /// </summary>
+        public new DialogResult ShowDialog()
+        {
+            DialogResult result = base.ShowDialog();
+            Dispose();
+            return result;
+        }
+
+        /// <summary>
         /// Counts one more I-Am answer. Called from the BACnet receive thread.
         /// </summary>
         public void IncrementFoundDevices()
