@@ -35,8 +35,46 @@ namespace FCU_Updater.Tests
             Assert.Equal("12", project.Element("softwareBacnetId").Value);
             Assert.Equal("BACnet MSTP", project.Element("protocol").Value);
             Assert.NotNull(project.Element("devices"));
-            Assert.Contains(location + "\\Plant", Properties.Settings.Default.RecentProjects.Cast<string>());
+            Assert.Contains(Path.Combine(location, "Plant"), Properties.Settings.Default.RecentProjects.Cast<string>());
             Assert.Equal(location, Properties.Settings.Default.NewProjectLocation);
+        }
+
+        [Fact]
+        public void RecentProjects_OneEntryAProjectKeptOnDiskAndAMissingOneRemovedOnYes()
+        {
+            var location = NewTempFolder();
+            var project = Path.Combine(location, "Recent");
+            // The entries of this project, as the settings read them back from disk.
+            Func<string[]> entries = () =>
+            {
+                Properties.Settings.Default.Reload();
+                return Properties.Settings.Default.RecentProjects.Cast<string>().Where(p => p.Contains(Path.GetFileName(location))).ToArray();
+            };
+            Func<OpenProject> openNewest = () =>
+            {
+                var open = new OpenProject();
+                Get<RadioButton>(open, "rb_Recent").Checked = true;
+                Assert.Equal("Recent", Get<ComboBox>(open, "cb_RecentProjects").Text);
+                Click(open, "OK_Click");
+                return open;
+            };
+            RunOnUiThread(() =>
+            {
+                var form = new NewProject();
+                Get<TextBox>(form, "tb_Name").Text = "Recent";
+                Get<TextBox>(form, "tb_Location").Text = location;
+                Click(form, "OK_Click");
+                Assert.Equal(new[] { project }, entries());
+
+                Assert.Equal(DialogResult.OK, openNewest().DialogResult);
+                Assert.Equal(new[] { project }, entries());
+
+                Directory.Delete(project, true);
+                var messages = DismissMessageBoxes();
+                Assert.NotEqual(DialogResult.OK, openNewest().DialogResult);
+                Assert.Contains(messages, m => m.Contains("remove it from the recent projects list"));
+                Assert.Empty(entries());
+            });
         }
 
         [Theory]

@@ -288,7 +288,11 @@ namespace FCU_Updater.Widgets
 
                 if (CreateNecessaryFoldersAndXMLFile())
                 {
-                        Properties.Settings.Default.RecentProjects.Add(ProjectLocation);
+                        // Stored in the form Open Project reads back, one entry a project folder
+                        // (under Mono a backslash path reads back with '/').
+                        Properties.Settings.Default.RecentProjects.Add(Path.GetFullPath(ProjectLocation));
+                        // Assigned so that Mono writes it too: it saves no collection changed in place.
+                        Properties.Settings.Default.RecentProjects = Properties.Settings.Default.RecentProjects;
                         // The parent folder becomes the next default, e.g. "C:\Work\Pump" gives
                         // "C:\Work".
                         Properties.Settings.Default.NewProjectLocation = Directory.GetParent(ProjectLocation).ToString();

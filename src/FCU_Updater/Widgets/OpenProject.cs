@@ -153,6 +153,8 @@ namespace FCU_Updater.Widgets
                 Properties.Settings.Default.RecentProjects.Remove(ProjectLocation);
                 Properties.Settings.Default.RecentProjects.Add(ProjectLocation);
             }
+            // Assigned so that Mono writes it too: it saves no collection changed in place.
+            Properties.Settings.Default.RecentProjects = myStringCollection;
             Properties.Settings.Default.Save();
 
             DialogResult = DialogResult.OK;
@@ -303,6 +305,7 @@ namespace FCU_Updater.Widgets
                     // GetParent of the config file is the project folder, the same string stored
                     // in RecentProjects, so Remove finds it.
                     Properties.Settings.Default.RecentProjects.Remove(Directory.GetParent(filePath).ToString());
+                    Properties.Settings.Default.RecentProjects = Properties.Settings.Default.RecentProjects;
                     Properties.Settings.Default.Save();
                     // Reload so the combo and listOfRecentProjects stay aligned after the removal.
                     AddRecentProjectsFromSettingsToComboBox();
