@@ -196,7 +196,7 @@ namespace FCU_Updater.Widgets
 					if(MessageBox.Show("Do you want to cancel the update process and close this window?", "Are you sure?",
 					                   MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes)
 					{
-						// Cancel is disabled so a second request cannot start during the wait.
+						// Cancel is disabled so a second request cannot start while the run winds down.
 						this.Invoke(new Action(() => { this.Cancel.Enabled = false; }));
 						this.SetInformationLabel("CANCELLING PROCEDURE... PLEASE WAIT");
 						this.bw_UploadProcess.CancelAsync();
