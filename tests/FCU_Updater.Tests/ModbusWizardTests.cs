@@ -81,17 +81,11 @@ namespace FCU_Updater.Tests
         [Fact]
         public void CancelDuringAnUpload_StopsTheRunAndClosesItsWindow()
         {
-            string config = WriteProject(fixture.Bus.Port, "Modbus RTU", 0, "1:0", "2:0");
+            string config = WriteProject(fixture.Bus.Port, "Modbus RTU", 0, "1:0");
             string project = Path.GetDirectoryName(config);
-            RunOnUiThread(() =>
+            RunOnDevice(config, "1", "ONLINE", form =>
             {
-                DismissMessageBoxes();
-                var form = Start(config);
-                Press(form, "btn_StartTransmission");
-                // Another test of this bus may have brought 2 up to date already.
-                Assert.True(WaitForRow(form, "2", r => r["status"] == "OUTDATED" || r["status"] == "ONLINE"));
-                Check(form, "1", "2");
-                // Cancel once the run has gone past its first backup, as a user would press it.
+                // Cancel once the upload phase has begun, as a user would press it.
                 WhenOpens<FCU_Updater.Widgets.BackupRestoreUploadForm>(upload =>
                 {
                     var timer = new Timer { Interval = 100 };
@@ -112,8 +106,7 @@ namespace FCU_Updater.Tests
                 Press(form, "btn_UpdateWizard");
                 Assert.True(form.Enabled, "the main window stayed disabled");
                 Assert.Contains(Shown, text => text.Contains("cancel the update"));
-                Close(form);
-            });
+            }, "ONLINE");
 
             string log = File.ReadAllText(Path.Combine(project, "UploadDownload.log"));
             Assert.Contains("Process cancelled by user.", log);
