@@ -98,14 +98,7 @@ namespace FCU_Updater.Tests
                     };
                     timer.Start();
                 });
-                WhenOpens<UploadFormFCU>(dialog =>
-                {
-                    Get<RadioButton>(dialog, "rb_UploadFirmware").Checked = true;
-                    Click(dialog, "OK_Click");
-                });
-                Press(form, "btn_UpdateWizard");
-                Assert.True(form.Enabled, "the main window stayed disabled");
-                Assert.Contains(Shown, text => text.Contains("cancel the update"));
+                RunWizard(form, "rb_UploadFirmware", cancelled: true);
             }, "ONLINE");
 
             string log = File.ReadAllText(Path.Combine(project, "UploadDownload.log"));

@@ -97,8 +97,9 @@ namespace FCU_Updater.Tests
         /// <summary>
         /// Runs the Update Wizard on the checked devices with the option the radio button names;
         /// returns when the upload window has closed, which it does by itself once the run has ended.
+        /// The question whether to cancel comes only when the test cancels the run.
         /// </summary>
-        public static void RunWizard(MainForm form, string option, string customApplication = null)
+        public static void RunWizard(MainForm form, string option, string customApplication = null, bool cancelled = false)
         {
             WhenOpens<UploadFormFCU>(dialog =>
             {
@@ -113,7 +114,7 @@ namespace FCU_Updater.Tests
             });
             Press(form, "btn_UpdateWizard");
             lock (Shown)
-                Assert.DoesNotContain(Shown, text => text.Contains("cancel the update"));
+                Assert.Equal(cancelled, Shown.Any(text => text.Contains("cancel the update")));
             Assert.True(form.Enabled, "the main window stayed disabled");
         }
 
