@@ -99,6 +99,9 @@ namespace FCU_Updater.Tests
         /// <summary>The texts of the message boxes since the last DismissMessageBoxes.</summary>
         public static List<string> Shown { get; private set; } = new List<string>();
 
+        /// <summary>While it holds for a box's text, the dismisser leaves that box open.</summary>
+        public static Func<string, bool> LeaveOpen { get; set; } = text => false;
+
         /// <summary>
         /// Starts a UI timer that closes every message box; returns the list their texts go to.
         /// Call it on the UI thread before the code that shows them. Questions are answered Yes, but
@@ -107,6 +110,7 @@ namespace FCU_Updater.Tests
         public static List<string> DismissMessageBoxes()
         {
             var texts = Shown = new List<string>();
+            LeaveOpen = text => false;
             var timer = new System.Windows.Forms.Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
@@ -125,6 +129,8 @@ namespace FCU_Updater.Tests
                     lock (texts)
                         if (!texts.Contains(text))
                             texts.Add(text);
+                    if (LeaveOpen(text))
+                        continue;
                     // A box shown by a worker thread runs that thread's loop: close it there.
                     if (form.InvokeRequired)
                         form.BeginInvoke(close);

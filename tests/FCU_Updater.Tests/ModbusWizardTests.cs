@@ -107,6 +107,31 @@ namespace FCU_Updater.Tests
         }
 
         [Fact]
+        public void CancelQuestionLeftOpenUntilTheRunEnds_ClosesTheWindowOnceAnswered()
+        {
+            string config = WriteProject(fixture.Bus.Port, "Modbus RTU", 0, "1:0");
+            string project = Path.GetDirectoryName(config);
+            Form wizard = null;
+            RunOnDevice(config, "1", "ONLINE", form =>
+            {
+                WhenOpens<FCU_Updater.Widgets.BackupRestoreUploadForm>(upload =>
+                {
+                    wizard = upload;
+                    var worker = Get<System.ComponentModel.BackgroundWorker>(upload, "bw_UploadProcess");
+                    // The question is answered Yes only once the run has ended.
+                    LeaveOpen = text => text.Contains("cancel the update") && !upload.IsDisposed && worker.IsBusy;
+                    Call(upload, "Cancel_Click", Get<Button>(upload, "Cancel"), System.EventArgs.Empty);
+                });
+                RunWizard(form, "rb_BackupApplicationsFromDevices", cancelled: true);
+                Assert.True(wizard.IsDisposed);
+            }, "ONLINE");
+
+            string log = File.ReadAllText(Path.Combine(project, "UploadDownload.log"));
+            Assert.Contains("PROCESS FINISHED (succedded: 1, failed: 0)", log);
+            Assert.DoesNotContain("Process cancelled by user.", log);
+        }
+
+        [Fact]
         public void UploadToAnAbsentAddress_IsCountedFailedAndLogged()
         {
             string config = WriteProject(fixture.Bus.Port, "Modbus RTU", 0, "9:0");

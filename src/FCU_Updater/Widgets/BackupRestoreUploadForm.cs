@@ -94,6 +94,11 @@ namespace FCU_Updater.Widgets
 		private int uploadDownloadActionFailedDevicesCount = 0; private Dictionary<short, uint> listOfDevices;
 		private int option;
 		private string customApplicationPath;
+		/// <summary>
+		/// True while the question whether to cancel is open. A run that ends meanwhile leaves the
+		/// window to the handler that asked, since disposing it would leave that question's loop running.
+		/// </summary>
+		private bool cancelQuestionOpen;
 		private BacnetClient MSTPBacnetClient;
 		private Modbus modbus;
 		private MainForm mainForm;
@@ -193,8 +198,18 @@ namespace FCU_Updater.Widgets
 				// The question is for a run still going; a finished run has disposed the window.
 				if(!string.IsNullOrEmpty((sender as Form).Text) && this.bw_UploadProcess.IsBusy)
 				{
-					if(MessageBox.Show("Do you want to cancel the update process and close this window?", "Are you sure?",
-					                   MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes)
+					this.cancelQuestionOpen = true;
+					DialogResult answer = MessageBox.Show("Do you want to cancel the update process and close this window?", "Are you sure?",
+					                   MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
+					this.cancelQuestionOpen = false;
+					if(!this.bw_UploadProcess.IsBusy)
+					{
+						// The run ended while the question was open: nothing is left to cancel, and the
+						// window goes once this close request has been handled.
+						e.Cancel = true;
+						this.BeginInvoke(new Action(this.Dispose));
+					}
+					else if(answer == DialogResult.Yes)
 					{
 						// Cancel is disabled so a second request cannot start while the run winds down.
 						this.Invoke(new Action(() => { this.Cancel.Enabled = false; }));
@@ -279,8 +294,16 @@ namespace FCU_Updater.Widgets
 		/// </summary>
 		private void Cancel_Click(object sender, EventArgs e)
 		{
-			if(MessageBox.Show("Do you want to cancel the update process and close this window?", "Are you sure?",
-			                   MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes)
+			this.cancelQuestionOpen = true;
+			DialogResult answer = MessageBox.Show("Do you want to cancel the update process and close this window?", "Are you sure?",
+			                   MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
+			this.cancelQuestionOpen = false;
+			if(!this.bw_UploadProcess.IsBusy)
+			{
+				// The run ended while the question was open, so there is nothing left to cancel.
+				this.Dispose();
+			}
+			else if(answer == DialogResult.Yes)
 			{
 				(sender as Button).Enabled = false;
 				this.SetInformationLabel("CANCELLING PROCEDURE... PLEASE WAIT");
@@ -391,13 +414,16 @@ namespace FCU_Updater.Widgets
 					}
 				}
 			}
-			// The form disposes itself once the run ends, so nothing may touch its controls
-			// afterwards.
+			// The form disposes itself once the run ends, or the handler of an open cancel question
+			// does, so nothing may touch its controls afterwards.
 			this.Invoke(new Action(() =>
 			                       {
 			                       	this.progressBar.Value = 0;
 			                       	this.SetInformationLabel(string.Empty);
+			                       	if(!this.cancelQuestionOpen)
+			                       	{
 																this.Dispose();
+			                       	}
 															}));
 		}
 
