@@ -2365,6 +2365,9 @@ namespace FCU_Updater
 
         private void devicesDataGridView_RowsRemoved(object sender, DataGridViewRowsRemovedEventArgs e)
         {
+            // Mono's DataGridView clears its rows while the window is disposed; no device is removed then.
+            if (this.Disposing)
+                return;
             #region Set table actions buttons enabled if rows exists
             if (devicesDataGridView.Rows.Count > 0)
             {

@@ -27,9 +27,9 @@ namespace FCU_Updater.Tests
             var ready = new ManualResetEvent(false);
             var thread = new Thread(() =>
             {
-                // The main window's handlers still touch its controls while it is being disposed;
-                // without a handler Mono would stop the thread on an exception dialog.
-                Application.ThreadException += (s, e) => System.Diagnostics.Debug.WriteLine(e.Exception);
+                // The exceptions the message loop catches are kept for the tests to check; without a
+                // handler Mono would stop the thread on an exception dialog.
+                Application.ThreadException += (s, e) => { lock (Caught) Caught.Add(e.Exception); };
                 uiThread = new Control();
                 uiThread.CreateControl();
                 ready.Set();
@@ -40,6 +40,9 @@ namespace FCU_Updater.Tests
             thread.Start();
             ready.WaitOne();
         }
+
+        /// <summary>The exceptions the UI thread's message loop has caught.</summary>
+        public static List<Exception> Caught { get; } = new List<Exception>();
 
         public static void RunOnUiThread(Action action, int timeoutMs = 300000)
         {

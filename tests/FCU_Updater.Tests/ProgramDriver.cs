@@ -132,7 +132,7 @@ namespace FCU_Updater.Tests
             global.SelectedItem = global.Items.Cast<string>().Single(b => b.EndsWith(kind));
         }
 
-        /// <summary>Closes the main window and waits until its workers have stopped.</summary>
+        /// <summary>Closes the main window, which must not throw, and waits until its workers have stopped.</summary>
         public static void Close(MainForm form)
         {
             // Stopping the transmission also lets go of the BACnet client's serial port.
@@ -144,7 +144,10 @@ namespace FCU_Updater.Tests
                 worker.CancelAsync();
                 StandIns.PumpUntil(() => !worker.IsBusy, 30000);
             }
+            int caught = Caught.Count;
             form.Close();
+            lock (Caught)
+                Assert.True(Caught.Count == caught, "closing the main window threw: " + string.Join("\n", Caught.Skip(caught)));
         }
     }
 
