@@ -198,10 +198,7 @@ namespace FCU_Updater.Widgets
 				// The question is for a run still going; a finished run has disposed the window.
 				if(!string.IsNullOrEmpty((sender as Form).Text) && this.bw_UploadProcess.IsBusy)
 				{
-					this.cancelQuestionOpen = true;
-					DialogResult answer = MessageBox.Show("Do you want to cancel the update process and close this window?", "Are you sure?",
-					                   MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
-					this.cancelQuestionOpen = false;
+					DialogResult answer = this.AskToCancel();
 					if(!this.bw_UploadProcess.IsBusy)
 					{
 						// The run ended while the question was open: nothing is left to cancel, and the
@@ -290,14 +287,24 @@ namespace FCU_Updater.Widgets
 		}
 
 		/// <summary>
-		///     Cancels the form.
+		///     Asks whether to cancel the run. A run that ends while the question is open leaves the
+		///     window to the caller.
 		/// </summary>
-		private void Cancel_Click(object sender, EventArgs e)
+		private DialogResult AskToCancel()
 		{
 			this.cancelQuestionOpen = true;
 			DialogResult answer = MessageBox.Show("Do you want to cancel the update process and close this window?", "Are you sure?",
 			                   MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
 			this.cancelQuestionOpen = false;
+			return answer;
+		}
+
+		/// <summary>
+		///     Cancels the form.
+		/// </summary>
+		private void Cancel_Click(object sender, EventArgs e)
+		{
+			DialogResult answer = this.AskToCancel();
 			if(!this.bw_UploadProcess.IsBusy)
 			{
 				// The run ended while the question was open, so there is nothing left to cancel.
