@@ -57,6 +57,25 @@ namespace FCU_Updater.Tests
         }
 
         [Fact]
+        public void OneCheckerCheckingTwice_AnswersOnceEachTime()
+        {
+            using (new UpdateServerStandIn())
+            {
+                StandIns.ClearUserData();
+                var checker = new FirmwareChecker();
+                int answers = 0;
+                var done = new AutoResetEvent(false);
+                RunWorkerCompletedEventHandler completed = (s, e) => { Interlocked.Increment(ref answers); done.Set(); };
+                checker.PerformFirmwareCheck(completed, false);
+                Assert.True(done.WaitOne(60000), "first check did not finish");
+                checker.PerformFirmwareCheck(completed, true);
+                Assert.True(done.WaitOne(60000), "second check did not finish");
+                Thread.Sleep(1000);
+                Assert.Equal(2, answers);
+            }
+        }
+
+        [Fact]
         public void FirstStart_WithUpdateServerDown_ReportsNoNecessaryFiles()
         {
             StandIns.ClearUserData();

@@ -46,6 +46,9 @@ namespace FCU_Updater.Classes
 
         public void PerformFirmwareCheck()
         {
+            // Removed first so that a second check on this checker runs the work once.
+            worker.DoWork -=
+                new DoWorkEventHandler(FirmwareChecker_DoWork);
             worker.DoWork +=
                 new DoWorkEventHandler(FirmwareChecker_DoWork);
             worker.WorkerSupportsCancellation = true;
@@ -59,8 +62,12 @@ namespace FCU_Updater.Classes
         public void PerformFirmwareCheck(RunWorkerCompletedEventHandler completed, bool onlyCheck = false)
         {
             onlyCheckFirmwares = onlyCheck;
+            // Removed first so that a second check on this checker runs the work and answers once.
+            worker.DoWork -=
+                new DoWorkEventHandler(FirmwareChecker_DoWork);
             worker.DoWork +=
                 new DoWorkEventHandler(FirmwareChecker_DoWork);
+            worker.RunWorkerCompleted -= completed;
             worker.RunWorkerCompleted += completed;
             worker.WorkerSupportsCancellation = true;
 
@@ -290,6 +297,10 @@ namespace FCU_Updater.Classes
                         {
                             return false;
                         }
+                        finally
+                        {
+                            webClient.Dispose();
+                        }
 
 
                         if (firmConr.Value.LPFirmwarePath == null)
@@ -354,6 +365,10 @@ namespace FCU_Updater.Classes
                     {
                         return false;
                     }
+                    finally
+                    {
+                        webClient.Dispose();
+                    }
                     var manifests = new XElement[firmConr.Value.manifests.Count];
 
                     if (firmConr.Value.LPFirmwarePath == null)
@@ -412,6 +427,10 @@ namespace FCU_Updater.Classes
             catch
             {
                 return false;
+            }
+            finally
+            {
+                webClient.Dispose();
             }
         }
 

@@ -38,7 +38,8 @@ namespace FCU_Updater.Widgets
             btn_SOXBeginCommunication.Enabled = false;
             btn_SOXStopCommunication.Enabled = true;
 
-            if (!bw_Sox.IsBusy) bw_Sox.RunWorkerAsync();
+            // The port text is read here, on the UI thread, and handed to the worker.
+            if (!bw_Sox.IsBusy) bw_Sox.RunWorkerAsync(tb_SoxPort.Text);
         }
 
         /// <summary>
@@ -62,7 +63,7 @@ namespace FCU_Updater.Widgets
             // The socket listens on loopback only. Convert.ToUInt16 throws on text that is not a
             // number from 0 to 65535, which ends the worker before the loop starts.
             IPAddress IP = IPAddress.Parse("127.0.0.1");
-            int Port = Convert.ToUInt16(tb_SoxPort.Text);
+            int Port = Convert.ToUInt16((string)e.Argument);
             IPEndPoint RemoteIPEndPoint = new IPEndPoint(IP, Port);
             UdpClient udpServer = new UdpClient(RemoteIPEndPoint);
 
