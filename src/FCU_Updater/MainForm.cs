@@ -366,10 +366,10 @@ namespace FCU_Updater
                 switch (CurrentProject.Instance.Protocol)
                 {
                     case SelectedProtocol.ModbusRTU:
-                        PrepareModbusSpecialCommand(command);
+                        e.Result = PrepareModbusSpecialCommand(command);
                         break;
                     case SelectedProtocol.BACnetMSTP:
-                        PrepareBacnetSpecialCommand(command);
+                        e.Result = PrepareBacnetSpecialCommand(command);
                         break;
                 }
             }
@@ -380,7 +380,9 @@ namespace FCU_Updater
             #region Perform actions for UI
             this.Invoke((Action)(() =>
             {
-                MessageBox.Show(this, "Action finished.", "Finished", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                // The bus commands' result tells which devices took the command.
+                string response = e.Error == null ? e.Result as string : null;
+                MessageBox.Show(this, response ?? "Action finished.", "Finished", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 EnableCommunicationProtocolButtons();
             }));
             #endregion
@@ -2904,7 +2906,7 @@ namespace FCU_Updater
             #endregion
         }
 
-        private void PrepareBacnetSpecialCommand(CommunicationHelper.SpecialCommands specialCommand)
+        private string PrepareBacnetSpecialCommand(CommunicationHelper.SpecialCommands specialCommand)
         {
             #region Stop continuous refreshing, prepare actions to be taken, perform actions and start continuous refreshing
             StopContinuousRefreshing();
@@ -2918,6 +2920,7 @@ namespace FCU_Updater
             Thread.Sleep(150);
             StartContinuousRefreshing();
             #endregion
+            return response;
         }
 
         private string ParseSpecialCommandResponse(Dictionary<uint, bool> listOfResults, CommunicationHelper.SpecialCommands specialCommand)
@@ -3134,7 +3137,7 @@ namespace FCU_Updater
             transmissionStarted = false;
         }
 
-        private void PrepareModbusSpecialCommand(CommunicationHelper.SpecialCommands specialCommand)
+        private string PrepareModbusSpecialCommand(CommunicationHelper.SpecialCommands specialCommand)
         {
             #region Stop continuous refreshing, prepare actions to be taken, perform actions and start continuous refreshing
             StopContinuousRefreshing();
@@ -3148,6 +3151,7 @@ namespace FCU_Updater
             Thread.Sleep(150);
             StartContinuousRefreshing();
             #endregion
+            return response;
         }
 
         private Dictionary<uint, bool> SendModbusSpecialCommand(Dictionary<Int16, uint> listOfDevices, CommunicationHelper.SpecialCommands command)
@@ -3328,6 +3332,9 @@ namespace FCU_Updater
                         {
                             recipient.FwStatus = 0;
                             recipient.ApplicationStatus = -3;
+                            // The pass's devices are copied here too, so that the list kept at its end holds them all.
+                            this.ListOfDevices.Clear();
+                            this.ListOfDevices.AddRange(SortedListTmp);
                             this.Invoke((Action)(() =>
                             {
                                 UpdateCellValuesInDevicesTable(false, ListOfDevices);
@@ -3386,6 +3393,7 @@ namespace FCU_Updater
                     {
                         // FCU Rejestr 0 = 0, nie jest FCU
                         SortedListOfDevices.RemoveAt(numberOnTheList - 1);
+                        UpdateTableOfDevices();
                         return;
                     }
                     string firmwareVersionForCheck = (((rejestry[0] >> 8) & 0xFF) / maximumNumberOfNullsFromUsbCommunication).ToString() + "."
@@ -3462,7 +3470,7 @@ namespace FCU_Updater
                 SortedListOfDevices = SortedListOfDevices.OrderBy(o => Convert.ToUInt32(o.MacAddress)).ToList();
                 this.Invoke((Action)(() =>
                 {
-                    UpdateCellValuesInDevicesTable(false, ListOfDevices);
+                    UpdateCellValuesInDevicesTable(false);
                 }));
                 #endregion
             }

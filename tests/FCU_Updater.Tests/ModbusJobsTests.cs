@@ -48,6 +48,29 @@ namespace FCU_Updater.Tests
         }
     
         [Fact]
+        public void Transmission_PortThatCannotBeOpenedAtTheProjectsRate_KeepsTheDevices()
+        {
+            string config = WriteProject(fixture.Bus.Port, "Modbus RTU", 0, "1:0", "2:0");
+            // The start's check opens the port at its default rate; the refresh cannot open it at this one.
+            var project = XDocument.Load(config);
+            project.Root.Element("baudrate").Value = "76800";
+            project.Save(config);
+            RunOnUiThread(() =>
+            {
+                DismissMessageBoxes();
+                var form = Start(config);
+                Press(form, "btn_StartTransmission");
+                Assert.True(Get<bool>(form, "transmissionStarted"));
+                StandIns.PumpUntil(() => false, 3000);
+                Check(form, "1");
+                Press(form, "btn_RemoveDevice");
+                Assert.Equal(new[] { "2" }, Get<DataGridView>(form, "devicesDataGridView").Rows.Cast<DataGridViewRow>().Select(r => r.Cells["macAddressColumn"].Value.ToString()));
+                Close(form);
+            });
+            Assert.Equal(new[] { "2" }, XDocument.Load(config).Root.Element("devices").Elements("device").Select(d => d.Element("macAddress").Value));
+        }
+
+        [Fact]
         public void Backup_WritesEachDeviceApplicationIntoTheProject()
         {
             string config = WriteProject(fixture.Bus.Port, "Modbus RTU", 0, "1:0", "2:0");

@@ -179,6 +179,7 @@ namespace FCU_Updater.Widgets
             {
                 tb_Location.Text = fbd.SelectedPath;
             }
+            fbd.Dispose();
         }
 
         /// <summary>
@@ -303,6 +304,15 @@ namespace FCU_Updater.Widgets
                 }
                 else
                 {
+                    // The folder made above goes again, so that OK can be pressed once more.
+                    try
+                    {
+                        Directory.Delete(ProjectLocation, true);
+                    }
+                    catch (Exception exception)
+                    {
+                        Debug.WriteLine(exception.ToString());
+                    }
                     MessageBox.Show("Failed to create necessary files. Please ensure that it is possible to create the project in chosen folder.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }

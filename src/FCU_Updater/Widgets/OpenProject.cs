@@ -337,6 +337,7 @@ namespace FCU_Updater.Widgets
             {
                 tb_ProjectName.Text = ofd.FileName;
             }            
+            ofd.Dispose();
         }
 
         private void rb_Recent_CheckedChanged(object sender, EventArgs e)
