@@ -95,12 +95,14 @@ namespace FCU_Updater
                             // ApplicationPath is stored before the confirmation and keeps this
                             // value if the technician then answers No.
                             this.ApplicationPath = widget.ApplicationPath;
+                            widget.Dispose();
                             action = "Selected devices will have chosen application uploaded. If needed, the firmware will also be uploaded.";
                         }
                         else
                         {
                             // Cancelling the path chooser returns without setting DialogResult, so
                             // the dialog stays open.
+                            widget.Dispose();
                             return;
                         }
 

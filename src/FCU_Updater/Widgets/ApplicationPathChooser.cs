@@ -26,6 +26,7 @@ namespace FCU_Updater.Widgets
             {
                 tb_ApplicationPath.Text = ofd.FileName;
             }
+            ofd.Dispose();
         }
 
         private void OK_Click(object sender, EventArgs e)

@@ -399,6 +399,10 @@ namespace FCU_Updater.Widgets
 		{
 			if(this.sw != null)
 			{
+				if(e.Error != null)
+				{
+					this.AppendLineToLog("Process failed: " + e.Error.Message);
+				}
 				this.AppendLineToLog(string.Format("PROCESS FINISHED (succedded: {0}, failed: {1})", uploadDownloadActionSuccessDevicesCount, uploadDownloadActionFailedDevicesCount));
 				if(File.Exists(this.logPath))
 				{
@@ -762,6 +766,11 @@ namespace FCU_Updater.Widgets
 				this.SetPhaseLabel(this.upDownPhases.Phase, this.upDownPhases.CountPhase);
 				secondSuccessfulDeviceList = this.PerformRestoreBackupToDevices(remainingDeviceList, backupTimestamps);
 			}
+			if(this.bw_UploadProcess.CancellationPending)
+			{
+				this.AppendLineToLog("Process cancelled by user.");
+				return;
+			}
 			//add all succeeded to second list and read backup data
 			foreach(KeyValuePair<short, uint> device in successfulDeviceList)
 			{
@@ -856,6 +865,11 @@ namespace FCU_Updater.Widgets
 				}
 				secondSuccessfulDeviceList = this.PerformBackupFromSelectedDevices(remainingDeviceList, backupDirectoryPath, dateTimeOfBackup);
 			}
+			if(this.bw_UploadProcess.CancellationPending)
+			{
+				this.AppendLineToLog("Process cancelled by user.");
+				return null;
+			}
 			//add all succeeded to second list and read backup data
 			foreach(KeyValuePair<short, uint> device in successfulDeviceList)
 			{
@@ -863,11 +877,6 @@ namespace FCU_Updater.Widgets
 				{
 					secondSuccessfulDeviceList.Add(device.Key, device.Value);
 				}
-			}
-			if(this.bw_UploadProcess.CancellationPending)
-			{
-				this.AppendLineToLog("Process cancelled by user.");
-				return null;
 			}
 			this.AppendLineToLog("BACKUP FINSIHED");
 			// Counts are set here only for a manual backup. The other operations set their own
@@ -1781,6 +1790,11 @@ namespace FCU_Updater.Widgets
 			string folderContainingManifests)
 		{
 			var manifests = new Dictionary<string, KeyValuePair<Version, DateTime>>();
+			// A kit with no manifests folder gets no manifest, so its checksum is left empty.
+			if(!Directory.Exists(folderContainingManifests))
+			{
+				return manifests;
+			}
 			foreach(string xmlFileLocation in Directory.GetFiles(folderContainingManifests))
 			{
 				if(xmlFileLocation.EndsWith(".xml"))
@@ -2256,7 +2270,7 @@ namespace FCU_Updater.Widgets
 					if(fileOpenResult)
 					{
 						uint fileIndex = 0;
-						byte buffer = 200;
+						byte buffer = (byte)Math.Min(200, fileSize);
 						while(fileSize > 0)
 						{
 							if(this.bw_UploadProcess.CancellationPending)
@@ -2632,7 +2646,7 @@ namespace FCU_Updater.Widgets
 						// Reads go in 60-byte blocks, with the payload starting at reply byte 4,
 						// so replies must be at least 64 bytes. The last block shrinks to the
 						// remainder, so 130 bytes are read as 60, 60, 10.
-						byte buffSize = 60;
+						byte buffSize = (byte)Math.Min(60, fileSize);
 						while(fileSize > 0)
 						{
 							if(this.bw_UploadProcess.CancellationPending)
@@ -2978,11 +2992,11 @@ namespace FCU_Updater.Widgets
 					// the replace below has run the project log reads newest run first.
 					var textToAppend = File.ReadAllText(target);
 					File.AppendAllText(source, textToAppend);
-					FileInfo fileInfo = new FileInfo(finalLogPath);
+					FileInfo fileInfo = new FileInfo(source);
 					//Set max file upload 2.5mb
 					if(fileInfo.Length > 2500000)
 					{
-						using(FileStream fs = new FileStream(finalLogPath, FileMode.Open, FileAccess.Write))
+						using(FileStream fs = new FileStream(source, FileMode.Open, FileAccess.Write))
 						{
 							fs.SetLength(2500000);
 						}
