@@ -547,8 +547,8 @@ namespace FCU_Updater
                 if (fcuDevice.Name.Contains(" - USB"))
                 {
                     fcuDevice.Name = fcuDevice.Name.Replace(" - USB", string.Empty);
-                    fcuDevice.FwStatus = 0;
-                    fcuDevice.ApplicationStatus = -3;
+                    fcuDevice.FwStatus = (int)DeviceStatusHelper.DeviceStatus.OFFLINE;
+                    fcuDevice.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.EMPTY_STRING;
                 }
                 lastIndex++;
             }
@@ -952,7 +952,7 @@ namespace FCU_Updater
                             }
                             else
                             {
-                                usbDevice.ApplicationStatus = -2;
+                                usbDevice.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.NOT_AVAILABLE;
                                 countNullsFromUsbCommunication++;
                                 if (countNullsFromUsbCommunication >= maximumNumberOfNullsFromUsbCommunication)
                                 {
@@ -964,13 +964,13 @@ namespace FCU_Updater
                         }
                         else
                         {
-                            usbDevice.ApplicationStatus = -2;
+                            usbDevice.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.NOT_AVAILABLE;
                         }
                         #endregion
                     }
                     else
                     {
-                        usbDevice.ApplicationStatus = -3;
+                        usbDevice.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.EMPTY_STRING;
                     }
                     #endregion
                     if (bw_ReadUSB.CancellationPending)
@@ -1098,7 +1098,7 @@ namespace FCU_Updater
                         deviceBeforeConnectingLP.DeviceBacnetId = 826000 + deviceMacAdd;
                         deviceBeforeConnectingLP.FirmwareVersion = new Version("0.0");
                         deviceBeforeConnectingLP.Name = "iSMA-B-FCU";
-                        deviceBeforeConnectingLP.FwStatus = 0;
+                        deviceBeforeConnectingLP.FwStatus = (int)DeviceStatusHelper.DeviceStatus.OFFLINE;
                         try
                         {
                             int indexOfUsbDevice = SortedListOfDevices.FindIndex(o => !o.MacAddress.Equals(usbDevice.MacAddress) && o.Name.Contains("USB"));
@@ -1463,7 +1463,7 @@ namespace FCU_Updater
                             {
                                 if (SortedListOfDevices.FindIndex(o => Convert.ToByte(o.MacAddress) == device) >= 0)
                                     continue;
-                                FcuDevice newDevice = new FcuDevice() { FirmwareVersion = new Version("0.0"), MacAddress = device.ToString(), Name = "iSMA-B-FCU", DeviceBacnetId = 0, FwStatus = 1, ApplicationStatus = -3 };
+                                FcuDevice newDevice = new FcuDevice() { FirmwareVersion = new Version("0.0"), MacAddress = device.ToString(), Name = "iSMA-B-FCU", DeviceBacnetId = 0, FwStatus = (int)DeviceStatusHelper.DeviceStatus.ONLINE, ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.EMPTY_STRING };
                                 SortedListOfDevices.Add(newDevice);
                             }
                             #endregion
@@ -1493,7 +1493,7 @@ namespace FCU_Updater
                                 {
                                     continue;
                                 }
-                                FcuDevice newDevice = new FcuDevice() { FirmwareVersion = new Version("0.0"), MacAddress = deviceMac.ToString(), DeviceBacnetId = bacnetId, Name = "iSMA-B-FCU", FwStatus = 1, ApplicationStatus = -3 };
+                                FcuDevice newDevice = new FcuDevice() { FirmwareVersion = new Version("0.0"), MacAddress = deviceMac.ToString(), DeviceBacnetId = bacnetId, Name = "iSMA-B-FCU", FwStatus = (int)DeviceStatusHelper.DeviceStatus.ONLINE, ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.EMPTY_STRING };
                                 SortedListOfDevices.Add(newDevice);
                             }
                             #endregion
@@ -1590,8 +1590,8 @@ namespace FCU_Updater
                     MacAddress = addDeviceForm.MacAddress.ToString(),
                     DeviceBacnetId = addDeviceForm.BacnetId,
                     Name = "iSMA-B-FCU",
-                    FwStatus = 0,
-                    ApplicationStatus = -3,
+                    FwStatus = (int)DeviceStatusHelper.DeviceStatus.OFFLINE,
+                    ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.EMPTY_STRING,
                     FirmwareVersion = new Version("0.0")
                 };
                 lock (SortedListOfDevices)
@@ -1988,8 +1988,8 @@ namespace FCU_Updater
                 {
                     if (forceOfflineAllDevices)
                     {
-                        device.FwStatus = 0;
-                        device.ApplicationStatus = -3;
+                        device.FwStatus = (int)DeviceStatusHelper.DeviceStatus.OFFLINE;
+                        device.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.EMPTY_STRING;
                     }
                     string[] availableBackups = GetListOfBackupsForDevice(Convert.ToInt16(device.MacAddress));
                     devicesDataGridView.Invoke((Action)(() =>
@@ -2643,8 +2643,8 @@ namespace FCU_Updater
             #region Set offline for all
             foreach (FcuDevice device in SortedListOfDevices)
             {
-                device.FwStatus = 0;
-                device.ApplicationStatus = -3;
+                device.FwStatus = (int)DeviceStatusHelper.DeviceStatus.OFFLINE;
+                device.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.EMPTY_STRING;
             }
             #endregion
 
@@ -2700,12 +2700,12 @@ namespace FCU_Updater
                                 if (property[0].ToString().Equals("iSMA-B-FCU"))
                                 {
                                     recipient.Name = "iSMA-B-FCU";
-                                    recipient.FwStatus = 1;
+                                    recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.ONLINE;
                                 }
                                 else if (property[0].ToString().Equals("iSMA-B-FCU-BOOT"))
                                 {
                                     recipient.Name = "iSMA-B-FCU";
-                                    recipient.FwStatus = 3;
+                                    recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.BOOTLOADER;
                                 }
                                 #endregion
                                 Thread.Sleep(50);
@@ -2714,15 +2714,15 @@ namespace FCU_Updater
                                 if (SelectedClientTmp.ReadPropertyRequest(requestedAddres, new BacnetObjectId(BacnetObjectTypes.OBJECT_DEVICE, recipient.DeviceBacnetId), BacnetPropertyIds.PROP_FIRMWARE_REVISION, out property))
                                 {
                                     recipient.FirmwareVersion = new Version(property[0].ToString());
-                                    if (recipient.FwStatus != 3)
+                                    if (recipient.FwStatus != (int)DeviceStatusHelper.DeviceStatus.BOOTLOADER)
                                     {
                                         if (recipient.FirmwareVersion > actualVersionOfFcuFirmware)
                                         {
-                                            recipient.FwStatus = 4;
+                                            recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.NOTCOMPATIBLE;
                                         }
                                         else if (recipient.FirmwareVersion < actualVersionOfFcuFirmware)
                                         {
-                                            recipient.FwStatus = 2;
+                                            recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.OUTDATED;
                                         }
                                         #region Checking if device supports Sedona VM status property (it comes with firmware v1.3.1)
 
@@ -2740,39 +2740,39 @@ namespace FCU_Updater
                                                     recipient.ApplicationStatus = applicationStatus;
                                                 }
                                                 else
-                                                    recipient.ApplicationStatus = -1;
+                                                    recipient.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.UNKNOWN;
                                             }
                                             #endregion
                                         }
                                         else
                                         {
-                                            recipient.ApplicationStatus = -2;
+                                            recipient.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.NOT_AVAILABLE;
                                         }
                                         #endregion
                                     }
                                     else
                                     {
-                                        recipient.ApplicationStatus = -3;
+                                        recipient.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.EMPTY_STRING;
                                     }
                                 }
                                 #endregion
                                 else
                                 {
-                                    recipient.FwStatus = 0;
-                                    recipient.ApplicationStatus = -3;
+                                    recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.OFFLINE;
+                                    recipient.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.EMPTY_STRING;
                                 }
                             }
                             #endregion
                             else
                             {
-                                recipient.FwStatus = 0;
-                                recipient.ApplicationStatus = -3;
+                                recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.OFFLINE;
+                                recipient.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.EMPTY_STRING;
                             }
                         }
                         catch (Exception e)
                         {
                             MessageLogger.LogMessageFromApplication("BACnet continuous refreshing: " + Environment.NewLine + e.ToString());
-                            recipient.FwStatus = 0;
+                            recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.OFFLINE;
                             Debug.WriteLine(e.ToString());
                         }
                         #region Copying data read in the loop
@@ -2822,17 +2822,17 @@ namespace FCU_Updater
                     if (property[0].ToString().Equals("iSMA-B-FCU"))
                     {
                         recipient.Name = "iSMA-B-FCU";
-                        recipient.FwStatus = 1;
+                        recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.ONLINE;
                     }
                     else if (property[0].ToString().Equals("iSMA-B-FCU-BOOT"))
                     {
                         recipient.Name = "iSMA-B-FCU";
-                        recipient.FwStatus = 3;
+                        recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.BOOTLOADER;
                     }
                     #endregion
 
                     Thread.Sleep(50);
-                    if (recipient.FwStatus != 3)
+                    if (recipient.FwStatus != (int)DeviceStatusHelper.DeviceStatus.BOOTLOADER)
                     {
                         #region Trying to read device firmware version
                         if (SelectedClientTmp.ReadPropertyRequest(requestedAddres, new BacnetObjectId(BacnetObjectTypes.OBJECT_DEVICE, recipient.DeviceBacnetId), BacnetPropertyIds.PROP_FIRMWARE_REVISION, out property))
@@ -2840,11 +2840,11 @@ namespace FCU_Updater
                             recipient.FirmwareVersion = new Version(property[0].ToString());
                             if (recipient.FirmwareVersion > actualVersionOfFcuFirmware)
                             {
-                                recipient.FwStatus = 4;
+                                recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.NOTCOMPATIBLE;
                             }
                             else if (recipient.FirmwareVersion < actualVersionOfFcuFirmware)
                             {
-                                recipient.FwStatus = 2;
+                                recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.OUTDATED;
                             }
                             #region Checking if device supports Sedona VM status property (it comes with firmware v1.3.1)
                             if (recipient.FirmwareVersion > new Version("1.3"))
@@ -2861,39 +2861,39 @@ namespace FCU_Updater
                                         recipient.ApplicationStatus = applicationStatus;
                                     }
                                     else
-                                        recipient.ApplicationStatus = -1;
+                                        recipient.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.UNKNOWN;
                                 }
                                 #endregion
                             }
                             else
                             {
-                                recipient.ApplicationStatus = -2;
+                                recipient.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.NOT_AVAILABLE;
                             }
                         }
                         #endregion
                         else
                         {
-                            recipient.FwStatus = 0;
-                            recipient.ApplicationStatus = -3;
+                            recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.OFFLINE;
+                            recipient.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.EMPTY_STRING;
                         }
                     }
                     #endregion
                     else
                     {
-                        recipient.ApplicationStatus = -3;
+                        recipient.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.EMPTY_STRING;
                     }
                 }
                 #endregion
                 else
                 {
-                    recipient.FwStatus = 0;
-                    recipient.ApplicationStatus = -3;
+                    recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.OFFLINE;
+                    recipient.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.EMPTY_STRING;
                 }
             }
             catch (Exception e)
             {
                 MessageLogger.LogMessageFromApplication("Ping BACnet device: " + Environment.NewLine + e.ToString());
-                recipient.FwStatus = 0;
+                recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.OFFLINE;
                 Debug.WriteLine(e.ToString());
             }
             #region Copying data
@@ -3127,8 +3127,8 @@ namespace FCU_Updater
             #region Set offline for all
             foreach (FcuDevice device in SortedListOfDevices)
             {
-                device.FwStatus = 0;
-                device.ApplicationStatus = -3;
+                device.FwStatus = (int)DeviceStatusHelper.DeviceStatus.OFFLINE;
+                device.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.EMPTY_STRING;
             }
             #endregion
 
@@ -3233,38 +3233,38 @@ namespace FCU_Updater
                                 if (firmwareStatus == 110)
                                 {
                                     recipient.Name = "iSMA-B-FCU";
-                                    recipient.FwStatus = 1;
+                                    recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.ONLINE;
                                 }
                                 else if (firmwareStatus == BOOT)
                                 {
                                     recipient.Name = "iSMA-B-FCU";
-                                    recipient.FwStatus = 3;
+                                    recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.BOOTLOADER;
                                 }
                                 string firmwareVersionForCheck = (((rejestry[0] >> 8) & 0xFF) / maximumNumberOfNullsFromUsbCommunication).ToString() + "."
                                     + (((rejestry[0] >> 8) & 0xFF) % maximumNumberOfNullsFromUsbCommunication).ToString();
                                 #endregion
                                 recipient.FirmwareVersion = new Version(firmwareVersionForCheck);
-                                if (recipient.FwStatus != 3)
+                                if (recipient.FwStatus != (int)DeviceStatusHelper.DeviceStatus.BOOTLOADER)
                                 {
                                     #region Set device status: updated, outdated, not compatible with firmware
                                     if (recipient.FirmwareVersion > actualVersionOfFcuFirmware)
                                     {
-                                        recipient.FwStatus = 4;
+                                        recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.NOTCOMPATIBLE;
                                     }
                                     else if (recipient.FirmwareVersion < actualVersionOfFcuFirmware)
                                     {
-                                        recipient.FwStatus = 2;
+                                        recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.OUTDATED;
                                     }
                                     #endregion
                                     #region Checking if device supports Sedona VM status function
                                     if (recipient.FirmwareVersion > new Version("1.3"))
                                     {
                                         Thread.Sleep(50);
-                                        recipient.ApplicationStatus = !mb.SendFc3(Convert.ToByte(recipient.MacAddress), 99, 1, ref rejestry) ? -1 : rejestry[0];
+                                        recipient.ApplicationStatus = !mb.SendFc3(Convert.ToByte(recipient.MacAddress), 99, 1, ref rejestry) ? (int)SedonaVirtualMachineStatusHelper.SvmStatus.UNKNOWN : rejestry[0];
                                     }
                                     else
                                     {
-                                        recipient.ApplicationStatus = -2;
+                                        recipient.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.NOT_AVAILABLE;
                                     }
 
                                     #endregion
@@ -3295,20 +3295,20 @@ namespace FCU_Updater
                                     }
                                     else
                                     {
-                                        recipient.FwStatus = 0;
-                                        recipient.ApplicationStatus = -3;
+                                        recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.OFFLINE;
+                                        recipient.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.EMPTY_STRING;
                                     }
                                     #endregion
                                 }
                                 else
                                 {
-                                    recipient.ApplicationStatus = -3;
+                                    recipient.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.EMPTY_STRING;
                                 }
                             }
                             else
                             {
-                                recipient.FwStatus = 0;
-                                recipient.ApplicationStatus = -3;
+                                recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.OFFLINE;
+                                recipient.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.EMPTY_STRING;
                             }
                             #endregion
                             #region Copying data read in the loop
@@ -3330,8 +3330,8 @@ namespace FCU_Updater
                         }
                         else
                         {
-                            recipient.FwStatus = 0;
-                            recipient.ApplicationStatus = -3;
+                            recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.OFFLINE;
+                            recipient.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.EMPTY_STRING;
                             // The pass's devices are copied here too, so that the list kept at its end holds them all.
                             this.ListOfDevices.Clear();
                             this.ListOfDevices.AddRange(SortedListTmp);
@@ -3382,12 +3382,12 @@ namespace FCU_Updater
                     if (firmwareStatus == 110)
                     {
                         recipient.Name = "iSMA-B-FCU";
-                        recipient.FwStatus = 1;
+                        recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.ONLINE;
                     }
                     else if (firmwareStatus == BOOT)
                     {
                         recipient.Name = "iSMA-B-FCU";
-                        recipient.FwStatus = 3;
+                        recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.BOOTLOADER;
                     }
                     else
                     {
@@ -3401,26 +3401,26 @@ namespace FCU_Updater
                     #endregion
                     recipient.FirmwareVersion = new Version(firmwareVersionForCheck);
                     Version actualVersionOfFcuFirmware = new Version(firmwareChecker.FCUActualFirmwareVersion());
-                    if (recipient.FwStatus != 3)
+                    if (recipient.FwStatus != (int)DeviceStatusHelper.DeviceStatus.BOOTLOADER)
                     {
                         #region Set device status: updated, outdated, not compatible with firmware
                         if (recipient.FirmwareVersion > actualVersionOfFcuFirmware)
                         {
-                            recipient.FwStatus = 4;
+                            recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.NOTCOMPATIBLE;
                         }
                         else if (recipient.FirmwareVersion < actualVersionOfFcuFirmware)
                         {
-                            recipient.FwStatus = 2;
+                            recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.OUTDATED;
                         }
                         #endregion
                         #region Checking if device supports Sedona VM status function
                         if (recipient.FirmwareVersion > new Version("1.3"))
                         {
                             Thread.Sleep(50);
-                            recipient.ApplicationStatus = !mb.SendFc3(Convert.ToByte(recipient.MacAddress), 99, 1, ref rejestry) ? -1 : rejestry[0];
+                            recipient.ApplicationStatus = !mb.SendFc3(Convert.ToByte(recipient.MacAddress), 99, 1, ref rejestry) ? (int)SedonaVirtualMachineStatusHelper.SvmStatus.UNKNOWN : rejestry[0];
                         }
                         else
-                            recipient.ApplicationStatus = -2;
+                            recipient.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.NOT_AVAILABLE;
                         #endregion
                         Thread.Sleep(50);
 
@@ -3449,20 +3449,20 @@ namespace FCU_Updater
                         }
                         else
                         {
-                            recipient.FwStatus = 0;
-                            recipient.ApplicationStatus = -3;
+                            recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.OFFLINE;
+                            recipient.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.EMPTY_STRING;
                         }
                         #endregion
                     }
                     else
                     {
-                        recipient.ApplicationStatus = -3;
+                        recipient.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.EMPTY_STRING;
                     }
                 }
                 else
                 {
-                    recipient.FwStatus = 0;
-                    recipient.ApplicationStatus = -3;
+                    recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.OFFLINE;
+                    recipient.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.EMPTY_STRING;
                 }
                 #endregion
                 #region Copying data
@@ -3476,8 +3476,8 @@ namespace FCU_Updater
             }
             else
             {
-                recipient.FwStatus = 0;
-                recipient.ApplicationStatus = -3;
+                recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.OFFLINE;
+                recipient.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.EMPTY_STRING;
             }
             Thread.Sleep(100);
             #endregion

@@ -1,4 +1,5 @@
 using FCU_Updater.Classes;
+using FCU_Updater.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -210,7 +211,7 @@ namespace FCU_Updater.Widgets
                         FirmwareVersion = new Version(device.Element("firmwareVersion").Value.ToString()),
                         MacAddress = device.Element("macAddress").Value.ToString(),
                         DeviceBacnetId = Convert.ToUInt32(device.Element("bacnetId").Value.ToString()),
-                        ApplicationStatus = -3
+                        ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.EMPTY_STRING
                     };
 
                     ListOfDevices.Add(fcuDevice);
