@@ -731,8 +731,8 @@ namespace FCU_Updater
                     if ((typeOfDevice & 0b01111111) == 0b01101110)
                     {
                         usbDevice.Name = "iSMA-B-FCU - USB";
-                        string firmwareVersionForCheck = ((dataFromDevice[1] / maximumNumberOfNullsFromUsbCommunication).ToString() + "."
-                           + (dataFromDevice[1] % maximumNumberOfNullsFromUsbCommunication).ToString());
+                        string firmwareVersionForCheck = ((dataFromDevice[1] / 10).ToString() + "."
+                           + (dataFromDevice[1] % 10).ToString());
                         Version firmwareVersionOfDevice;
                         if (Version.TryParse(firmwareVersionForCheck, out firmwareVersionOfDevice))
                         {
@@ -893,8 +893,8 @@ namespace FCU_Updater
                     }
                     #endregion
                 }
-                string deviceFirmwareVersion = ((dataFromDevice[1] / maximumNumberOfNullsFromUsbCommunication).ToString() + "."
-                            + (dataFromDevice[1] % maximumNumberOfNullsFromUsbCommunication).ToString());
+                string deviceFirmwareVersion = ((dataFromDevice[1] / 10).ToString() + "."
+                            + (dataFromDevice[1] % 10).ToString());
                 try
                 {
                     if(!CheckIfFirmwareVersionOfTheDeviceHasProperValue(deviceFirmwareVersion))
@@ -1323,7 +1323,7 @@ namespace FCU_Updater
                     BackupRestoreUploadForm updateFirmwareForm = null;
                     blockedUsbRefreshing = true;
                     StopContinuousRefreshing();
-                    UsbUploadDownloadProperties upDownloadProperties = new UsbUploadDownloadProperties(null, 6, firmwareChecker, usbHidPort, receivedData, receiveDataWait, deviceArrived);
+                    UsbUploadDownloadProperties upDownloadProperties = new UsbUploadDownloadProperties(null, BackupRestoreUploadForm.UploadOptions.UploadFirmwareWithoutApplicationToGetFcuOutOfBootloader, firmwareChecker, usbHidPort, receivedData, receiveDataWait, deviceArrived);
                     updateFirmwareForm = new BackupRestoreUploadForm(upDownloadProperties, null);
                     if (updateFirmwareForm != null)
                     {
@@ -1628,7 +1628,7 @@ namespace FCU_Updater
                             uploadProcessInProgress = true;
                             blockedUsbRefreshing = true;
                             BackupRestoreUploadForm updateFirmwareForm = null;
-                            UsbUploadDownloadProperties upDownloadProperties = new UsbUploadDownloadProperties(listOfDevices, 5, firmwareChecker, usbHidPort, receivedData, receiveDataWait, deviceArrived);
+                            UsbUploadDownloadProperties upDownloadProperties = new UsbUploadDownloadProperties(listOfDevices, BackupRestoreUploadForm.UploadOptions.UploadFirmwareToLP, firmwareChecker, usbHidPort, receivedData, receiveDataWait, deviceArrived);
                             updateFirmwareForm = new BackupRestoreUploadForm(upDownloadProperties, null);
                             if (updateFirmwareForm != null)
                             {
@@ -1660,7 +1660,7 @@ namespace FCU_Updater
                 if (usbConnected)
                 {
                     UsbUploadDownloadProperties upDownloadProperties = new UsbUploadDownloadProperties(listOfDevices, form.Option, firmwareChecker, usbHidPort, receivedData, receiveDataWait, deviceArrived);
-                    if (upDownloadProperties.option != 2)
+                    if (upDownloadProperties.option != BackupRestoreUploadForm.UploadOptions.UploadCustomApplicationAndFirmwareOptionally)
                     {
                         updateFirmwareForm = new BackupRestoreUploadForm(upDownloadProperties, null);
                     }
@@ -1677,7 +1677,7 @@ namespace FCU_Updater
                         case SelectedProtocol.ModbusRTU:
                             ModbusUploadDownloadProperties upDownloadProperties = new ModbusUploadDownloadProperties(listOfDevices, form.Option, firmwareChecker, mb);
 
-                            if (upDownloadProperties.option != 2)
+                            if (upDownloadProperties.option != BackupRestoreUploadForm.UploadOptions.UploadCustomApplicationAndFirmwareOptionally)
                             {
                                 updateFirmwareForm = new BackupRestoreUploadForm(upDownloadProperties, null);
                             }
@@ -1689,7 +1689,7 @@ namespace FCU_Updater
                         case SelectedProtocol.BACnetMSTP:
                             BacnetUploadDownloadProperties uploadProperties = new BacnetUploadDownloadProperties(listOfDevices, form.Option, firmwareChecker, MSTPBacnetClient);
 
-                            if (uploadProperties.option != 2)
+                            if (uploadProperties.option != BackupRestoreUploadForm.UploadOptions.UploadCustomApplicationAndFirmwareOptionally)
                             {
                                 updateFirmwareForm = new BackupRestoreUploadForm(uploadProperties, null);
                             }
@@ -1836,10 +1836,10 @@ namespace FCU_Updater
             }));
             switch ((int)e.Result)
             {
-                case (int)FirmwareChecker.FirmwareCheckerWorkFinishedMessages.NoNewFirmwares:
+                case FirmwareChecker.FirmwareCheckerWorkFinishedMessages.NoNewFirmwares:
                     MessageBox.Show("No new firmware available.", "Done", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     break;
-                case (int)FirmwareChecker.FirmwareCheckerWorkFinishedMessages.OperationCompleted:
+                case FirmwareChecker.FirmwareCheckerWorkFinishedMessages.OperationCompleted:
                     MessageBox.Show("Latest firmware versions downloaded.", "Done", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     break;
             }
@@ -1849,18 +1849,18 @@ namespace FCU_Updater
         {
             switch ((int)e.Result)
             {
-                case (int)FirmwareChecker.FirmwareCheckerWorkFinishedMessages.NoFirmwareFiles:
-                case (int)FirmwareChecker.FirmwareCheckerWorkFinishedMessages.NoNecessaryFiles:
+                case FirmwareChecker.FirmwareCheckerWorkFinishedMessages.NoFirmwareFiles:
+                case FirmwareChecker.FirmwareCheckerWorkFinishedMessages.NoNecessaryFiles:
                     NoNecessaryFilesPerformActions();
                     break;
-                case (int)FirmwareChecker.FirmwareCheckerWorkFinishedMessages.NewFirmwaresAvailableToDownload:
+                case FirmwareChecker.FirmwareCheckerWorkFinishedMessages.NewFirmwaresAvailableToDownload:
                     necessaryFilesAvailable = true;
                     FirmwaresAvailableActions();
                     break;
-                case (int)FirmwareChecker.FirmwareCheckerWorkFinishedMessages.NoNewFirmwares:
+                case FirmwareChecker.FirmwareCheckerWorkFinishedMessages.NoNewFirmwares:
                     necessaryFilesAvailable = true;
                     break;
-                case (int)FirmwareChecker.FirmwareCheckerWorkFinishedMessages.OperationCompleted:
+                case FirmwareChecker.FirmwareCheckerWorkFinishedMessages.OperationCompleted:
                     necessaryFilesAvailable = true;
                     MessageBox.Show("It seems that the FCU Updater is started for the first time.\n" 
                         + "Firmwares have been downloaded successfully.", 
@@ -3240,8 +3240,8 @@ namespace FCU_Updater
                                     recipient.Name = "iSMA-B-FCU";
                                     recipient.FwStatus = (int)DeviceStatusHelper.DeviceStatus.BOOTLOADER;
                                 }
-                                string firmwareVersionForCheck = (((rejestry[0] >> 8) & 0xFF) / maximumNumberOfNullsFromUsbCommunication).ToString() + "."
-                                    + (((rejestry[0] >> 8) & 0xFF) % maximumNumberOfNullsFromUsbCommunication).ToString();
+                                string firmwareVersionForCheck = (((rejestry[0] >> 8) & 0xFF) / 10).ToString() + "."
+                                    + (((rejestry[0] >> 8) & 0xFF) % 10).ToString();
                                 #endregion
                                 recipient.FirmwareVersion = new Version(firmwareVersionForCheck);
                                 if (recipient.FwStatus != (int)DeviceStatusHelper.DeviceStatus.BOOTLOADER)
@@ -3396,8 +3396,8 @@ namespace FCU_Updater
                         UpdateTableOfDevices();
                         return;
                     }
-                    string firmwareVersionForCheck = (((rejestry[0] >> 8) & 0xFF) / maximumNumberOfNullsFromUsbCommunication).ToString() + "."
-                        + (((rejestry[0] >> 8) & 0xFF) % maximumNumberOfNullsFromUsbCommunication).ToString();
+                    string firmwareVersionForCheck = (((rejestry[0] >> 8) & 0xFF) / 10).ToString() + "."
+                        + (((rejestry[0] >> 8) & 0xFF) % 10).ToString();
                     #endregion
                     recipient.FirmwareVersion = new Version(firmwareVersionForCheck);
                     Version actualVersionOfFcuFirmware = new Version(firmwareChecker.FCUActualFirmwareVersion());

@@ -125,7 +125,7 @@ namespace FCU_Updater.Widgets
                             new XElement("baudrate", Baudrate),
                             new XElement("parityBits", ParityBits),
                             new XElement("softwareBacnetId", SoftwareBacnetId),
-                            new XElement("protocol", (SelectedProtocol == 0 ? "Modbus RTU" : "BACnet MSTP")),
+                            new XElement("protocol", (SelectedProtocol == MainForm.SelectedProtocol.ModbusRTU ? "Modbus RTU" : "BACnet MSTP")),
                             new XElement("devices"),
                             new XElement("backups"));
                     xDoc.Save(ProjectLocation + @"\" + "config.ELDALIO");
@@ -261,9 +261,7 @@ namespace FCU_Updater.Widgets
                     SoftwareBacnetId = 0;
                 }
 
-                // 0 means Modbus RTU and 1 means BACnet MSTP, matching the protocol text written
-                // to the config file.
-                SelectedProtocol = rb_ModbusRTU.Checked ? 0 : 1;
+                SelectedProtocol = rb_ModbusRTU.Checked ? MainForm.SelectedProtocol.ModbusRTU : MainForm.SelectedProtocol.BACnetMSTP;
 
                 // An existing folder is refused rather than reused, so an earlier project is never
                 // overwritten. It also means the config file check in

@@ -188,8 +188,8 @@ namespace FCU_Updater.Widgets
                 Baudrate = Convert.ToUInt32(xmlDoc.Element("project").Element("baudrate").Value.ToString());
                 ParityBits = xmlDoc.Element("project").Element("parityBits").Value.ToString();
                 SoftwareBacnetId = Convert.ToInt16(xmlDoc.Element("project").Element("softwareBacnetId").Value.ToString());
-                // Only the exact text "BACnet MSTP" maps to 1; any other protocol value gives 0.
-                SelectedProtocol = xmlDoc.Element("project").Element("protocol").Value.ToString().Equals("BACnet MSTP") ? 1 : 0;
+                // Only the exact text "BACnet MSTP" maps to BACnet; any other protocol value gives Modbus RTU.
+                SelectedProtocol = xmlDoc.Element("project").Element("protocol").Value.ToString().Equals("BACnet MSTP") ? MainForm.SelectedProtocol.BACnetMSTP : MainForm.SelectedProtocol.ModbusRTU;
                 // The project name is the folder holding the config file:
                 // "C:\Work\PlantA\config.ELDALIO" gives name "PlantA" and location
                 // "C:\Work\PlantA".
