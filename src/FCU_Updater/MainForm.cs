@@ -38,7 +38,6 @@ namespace FCU_Updater
         static List<BacNode> devicesListMSTP = new List<BacNode>();
         private string appSabPath = Application.UserAppDataPath + "\\sedona\\apps\\app.sab";
         private string appSaxPath = Application.UserAppDataPath + "\\sedona\\apps\\app.sax";
-        private string manifestsPath = Application.UserAppDataPath + "\\sedona\\manifests\\";
         #endregion
         #region Objects and variables used in the class
         EVMEMEX.Modbus.Modbus mb = new EVMEMEX.Modbus.Modbus();
@@ -67,7 +66,6 @@ namespace FCU_Updater
         private bool blockedUsbRefreshing = false;
         private bool uploadProcessInProgress = false;
         FcuDevice deviceBeforeConnectingLP;
-        private TextBox textBox2;
         private int countNullsFromUsbCommunication = 0;
         #endregion
         public class BacNode
@@ -1053,12 +1051,10 @@ namespace FCU_Updater
                         #region Copying currently used FCU or LP
                         if (deviceBeforeConnectingLP == null && usbDevice.Name.Contains("LP"))
                         {
-                            deviceBeforeConnectingLP = new FcuDevice();
                             deviceBeforeConnectingLP = SortedListOfDevices[indexOfDevice];
                         }
                         else if (deviceBeforeConnectingLP != null && !usbDevice.MacAddress.Equals(deviceBeforeConnectingLP.MacAddress))
                         {
-                            deviceBeforeConnectingLP = new FcuDevice();
                             deviceBeforeConnectingLP = SortedListOfDevices[indexOfDevice];
                         }
                         #endregion
@@ -1202,8 +1198,7 @@ namespace FCU_Updater
                 Debug.Write(Encoding.ASCII.GetString(args.data, 2, args.data.Length - 2));
                 if (args.data[2] == 0x73)
                 {
-                    string result = String.Empty;
-                    result = Encoding.ASCII.GetString(args.data, 4, args.data[3]);
+                    string result = Encoding.ASCII.GetString(args.data, 4, args.data[3]);
 
                     if (console != null)
                     {
@@ -1600,7 +1595,7 @@ namespace FCU_Updater
                     SortedListOfDevices = SortedListOfDevices.OrderBy(o => Convert.ToUInt32(o.MacAddress)).ToList();
                 }
                 UpdateTableOfDevices();
-                UpdateCellValuesInDevicesTable(bw_TransmissionListRefresh.IsBusy ? false : true);
+                UpdateCellValuesInDevicesTable(!bw_TransmissionListRefresh.IsBusy);
                 StartContinuousRefreshing();
             }
         }
@@ -1801,7 +1796,7 @@ namespace FCU_Updater
                 }
             }
             UpdateTableOfDevices();
-            UpdateCellValuesInDevicesTable(bw_TransmissionListRefresh.IsBusy ? false : true);
+            UpdateCellValuesInDevicesTable(!bw_TransmissionListRefresh.IsBusy);
             StartContinuousRefreshing();
         }
 
@@ -2060,7 +2055,7 @@ namespace FCU_Updater
                     if (device.Name != null)
                     {
                         devicesDataGridView.Rows[i].Cells["deviceNameColumn"].Value =
-                            device.Name.ToString();
+                            device.Name;
                     }
                 }
                 if (devicesDataGridView.Rows[i].Cells["sedonaVirtualMachineStatusColumn"] != null)
@@ -2337,8 +2332,6 @@ namespace FCU_Updater
             int numberOfDevicesChecked = GetCheckedDevicesFromDeviceList().Count;
             SetTextOfSelectedDevicesLabel(numberOfDevicesChecked.ToString(), devicesDataGridView.Rows.Count.ToString());
 
-            string iSMAFilePath = string.Format("{0}\\config.ELDALIO", CurrentProject.Instance.ProjectFolder);
-
             foreach (DataGridViewRow row in devicesDataGridView.Rows)
             {
                 var tmp = row.Cells["availableBackupColumn"];
@@ -2424,7 +2417,7 @@ namespace FCU_Updater
                     if (SortedListOfDevices[e.RowIndex].Name.Contains("USB"))
                     {
                         int numberOfDevicesChecked = GetCheckedDevicesFromDeviceList().Count;
-                        SetTextOfSelectedDevicesLabel(numberOfDevicesChecked.ToString(), 1.ToString());
+                        SetTextOfSelectedDevicesLabel(numberOfDevicesChecked.ToString(), "1");
                         if (numberOfDevicesChecked > 0)
                         {
                             EnableButtonsAvailableAfterDeviceCheck(transmissionStarted);
@@ -3020,7 +3013,6 @@ namespace FCU_Updater
             string comPortName = CurrentProject.Instance.ComPort;
             int baudrateValue = (int)CurrentProject.Instance.Baudrate;
             short softwareBacnetId = CurrentProject.Instance.SoftwareBacnetId;
-            Properties.Settings mySets = Properties.Settings.Default;
             byte maximumMasterValue = BacnetProtocolTransportProperties.Instance.MaxMasterValue;
             byte maximumInfoFramesValue = BacnetProtocolTransportProperties.Instance.MaxInfoFramesValue;
             int timeoutValue = BacnetProtocolTransportProperties.Instance.TimeoutValue;
@@ -3228,7 +3220,7 @@ namespace FCU_Updater
                             if (mb.SendFc3(Convert.ToByte(recipient.MacAddress), 0, 1, ref rejestry))
                             {
                                 #region Firmware status of device (boot/normal)
-                                int BOOT = 0x00ee & 0xFF;
+                                int BOOT = 0xEE;
                                 int firmwareStatus = rejestry[0] & 0xFF;
                                 if (firmwareStatus == 110)
                                 {
@@ -3377,7 +3369,7 @@ namespace FCU_Updater
                 if (mb.SendFc3(Convert.ToByte(recipient.MacAddress), 0, 1, ref rejestry))
                 {
                     #region Firmware status of device (boot/normal)
-                    int BOOT = 0x00ee & 0xFF;
+                    int BOOT = 0xEE;
                     int firmwareStatus = rejestry[0] & 0xFF;
                     if (firmwareStatus == 110)
                     {
@@ -3514,7 +3506,7 @@ namespace FCU_Updater
         private void PrepareUsbSpecialCommand(CommunicationHelper.SpecialCommands specialCommand)
         {
             #region Perform special command
-            bool sucess = SendUsbSpecialCommand(specialCommand);
+            SendUsbSpecialCommand(specialCommand);
             #endregion
         }
 

@@ -77,14 +77,14 @@ namespace FCU_Updater.Widgets
                 {
                     XDocument xDoc = XDocument.Load(this.configurationFilePath);
 
-                    string baudrate = xDoc.Element("project").Element("baudrate").Value.ToString();
+                    string baudrate = xDoc.Element("project").Element("baudrate").Value;
                     if (!cb_Baudrate.Items.Contains(baudrate))
                     { //If baudrate from the file is not among the items that user can select - add it
                         cb_Baudrate.Items.Add(baudrate);
                     }
                     this.cb_Baudrate.Text = baudrate;
 
-                    this.tb_SoftwareBACnetID.Text = xDoc.Element("project").Element("softwareBacnetId").Value.ToString();
+                    this.tb_SoftwareBACnetID.Text = xDoc.Element("project").Element("softwareBacnetId").Value;
 
                     //Add COM Ports
                     string[] portNames = SerialPort.GetPortNames();
@@ -92,14 +92,14 @@ namespace FCU_Updater.Widgets
                     // already listed.
                     this.cb_ComPort.Items.AddRange(portNames);
 
-                    string comPort = xDoc.Element("project").Element("comPort").Value.ToString();
+                    string comPort = xDoc.Element("project").Element("comPort").Value;
                     if (!cb_ComPort.Items.Contains(comPort))
                     { //If COM Port name from the file is not among the items that user can select - add it
                         cb_ComPort.Items.Add(comPort);
                     }
                     this.cb_ComPort.Text = comPort;
 
-                    string parityBits = xDoc.Element("project").Element("parityBits").Value.ToString();
+                    string parityBits = xDoc.Element("project").Element("parityBits").Value;
                     // The indices follow the designer item order None, Even, Odd. The match is
                     // case-sensitive, and any other value selects None.
                     switch (parityBits)
@@ -114,7 +114,7 @@ namespace FCU_Updater.Widgets
                             break;
                     }
 
-                    string protocol = xDoc.Element("project").Element("protocol").Value.ToString();
+                    string protocol = xDoc.Element("project").Element("protocol").Value;
                     // The match is case-sensitive. The "BACnet MSTP" written on save matches, and
                     // any other value, including empty, means Modbus RTU.
                     if (protocol.Contains("BACnet"))

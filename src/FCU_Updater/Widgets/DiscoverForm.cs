@@ -21,7 +21,6 @@ namespace FCU_Updater.Widgets
         private byte startAddress;
         private byte stopAddress;
         private BacnetClient bacnetClient;
-        private int timeout;
         private int foundDevices = 0;
         private BackgroundWorker bw_Discover = new BackgroundWorker();
 
@@ -46,7 +45,6 @@ namespace FCU_Updater.Widgets
             StartPosition = FormStartPosition.CenterScreen;
             ListOfFoundModbusDevices = new List<byte>();
             bacnetClient = client;
-            this.timeout = timeout;
             bw_Discover.DoWork += DiscoverBacnet;
             progressBar.Maximum = Math.Max(1, timeout / 100);
             Shown += (s, e) => bw_Discover.RunWorkerAsync();

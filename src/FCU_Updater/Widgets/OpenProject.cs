@@ -141,10 +141,9 @@ namespace FCU_Updater.Widgets
             }
 
             StringCollection myStringCollection = Properties.Settings.Default.RecentProjects;
-            var projectLocation = ProjectLocation;
             // RecentProjects is ordered oldest first, so appending makes this the newest entry.
             // The list is only updated after a successful parse.
-            if (!myStringCollection.Contains(projectLocation))
+            if (!myStringCollection.Contains(ProjectLocation))
             {                
                 Properties.Settings.Default.RecentProjects.Add(ProjectLocation);
             }
@@ -184,12 +183,12 @@ namespace FCU_Updater.Widgets
                 XDocument xmlDoc = LoadXmlDocument(filePath);
                 // A missing element makes .Value throw. The catch below turns any malformed file
                 // into a false result.
-                ComPort = xmlDoc.Element("project").Element("comPort").Value.ToString();
-                Baudrate = Convert.ToUInt32(xmlDoc.Element("project").Element("baudrate").Value.ToString());
-                ParityBits = xmlDoc.Element("project").Element("parityBits").Value.ToString();
-                SoftwareBacnetId = Convert.ToInt16(xmlDoc.Element("project").Element("softwareBacnetId").Value.ToString());
+                ComPort = xmlDoc.Element("project").Element("comPort").Value;
+                Baudrate = Convert.ToUInt32(xmlDoc.Element("project").Element("baudrate").Value);
+                ParityBits = xmlDoc.Element("project").Element("parityBits").Value;
+                SoftwareBacnetId = Convert.ToInt16(xmlDoc.Element("project").Element("softwareBacnetId").Value);
                 // Only the exact text "BACnet MSTP" maps to BACnet; any other protocol value gives Modbus RTU.
-                SelectedProtocol = xmlDoc.Element("project").Element("protocol").Value.ToString().Equals("BACnet MSTP") ? MainForm.SelectedProtocol.BACnetMSTP : MainForm.SelectedProtocol.ModbusRTU;
+                SelectedProtocol = xmlDoc.Element("project").Element("protocol").Value.Equals("BACnet MSTP") ? MainForm.SelectedProtocol.BACnetMSTP : MainForm.SelectedProtocol.ModbusRTU;
                 // The project name is the folder holding the config file:
                 // "C:\Work\PlantA\config.ELDALIO" gives name "PlantA" and location
                 // "C:\Work\PlantA".
@@ -207,10 +206,10 @@ namespace FCU_Updater.Widgets
 
                     var fcuDevice = new FcuDevice
                     {
-                        Name = device.Element("name").Value.ToString(),
-                        FirmwareVersion = new Version(device.Element("firmwareVersion").Value.ToString()),
-                        MacAddress = device.Element("macAddress").Value.ToString(),
-                        DeviceBacnetId = Convert.ToUInt32(device.Element("bacnetId").Value.ToString()),
+                        Name = device.Element("name").Value,
+                        FirmwareVersion = new Version(device.Element("firmwareVersion").Value),
+                        MacAddress = device.Element("macAddress").Value,
+                        DeviceBacnetId = Convert.ToUInt32(device.Element("bacnetId").Value),
                         ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.EMPTY_STRING
                     };
 
@@ -245,7 +244,7 @@ namespace FCU_Updater.Widgets
             var backupFoldersList = new List<string>();
             foreach (var backup in doc.Element("project").Element("backups").Descendants("backup"))
             {
-                backupFoldersList.Add(backup.Value.ToString());
+                backupFoldersList.Add(backup.Value);
             }
 
             foreach (var backupFolderLocation in backupFoldersList)
@@ -264,13 +263,13 @@ namespace FCU_Updater.Widgets
                         var singleDeviceBackup = new Backup();
                         // MAC is parsed as Int16 here, while FcuDevice keeps it as a string. A
                         // non-numeric MAC throws.
-                        short macAddress = Convert.ToInt16(element.Element("macAddress").Value.ToString());
+                        short macAddress = Convert.ToInt16(element.Element("macAddress").Value);
                         var indexOfBackup = fileList.FindIndex(o => o.macAddress == macAddress);
                         var backupAppLocation = ProjectLocation + "\\" + backupFolderLocation + "\\" + macAddress + ".sab";
 
                         if (File.Exists(backupAppLocation))
                         {
-                            var firmwareVersion = new Version(element.Element("firmwareVersion").Value.ToString());
+                            var firmwareVersion = new Version(element.Element("firmwareVersion").Value);
                             if (indexOfBackup < 0)
                             {
                                 singleDeviceBackup.macAddress = macAddress;
