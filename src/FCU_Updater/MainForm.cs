@@ -305,13 +305,13 @@ namespace FCU_Updater
             #region Set values for each row in the table
             foreach (DataGridViewRow row in devicesDataGridView.Rows)
             {
-                var tmp = row.Cells["availableBackupColumn"];
-                if (tmp is DataGridViewComboBoxCell)
+                var backupCell = row.Cells["availableBackupColumn"];
+                if (backupCell is DataGridViewComboBoxCell)
                 {
-                    var indexOfCommonBackupDate = (tmp as DataGridViewComboBoxCell).Items.IndexOf(cb_GlobalBackupTimestamp.Text);
+                    var indexOfCommonBackupDate = (backupCell as DataGridViewComboBoxCell).Items.IndexOf(cb_GlobalBackupTimestamp.Text);
                     if (indexOfCommonBackupDate >= 0)
                     {
-                        (tmp as DataGridViewComboBoxCell).Value = (tmp as DataGridViewComboBoxCell).Items[indexOfCommonBackupDate];
+                        (backupCell as DataGridViewComboBoxCell).Value = (backupCell as DataGridViewComboBoxCell).Items[indexOfCommonBackupDate];
                     }
                 }
             }
@@ -1616,8 +1616,8 @@ namespace FCU_Updater
                 {
                     if (Convert.ToBoolean((devicesDataGridView.Rows[indexOfLp].Cells[0] as DataGridViewCheckBoxCell).Value))
                     {
-                        UploadFormLP form1 = new UploadFormLP(firmwareChecker.LPActualFirmwareVersion());
-                        if (form1.ShowDialog() == DialogResult.OK)
+                        UploadFormLP lpForm = new UploadFormLP(firmwareChecker.LPActualFirmwareVersion());
+                        if (lpForm.ShowDialog() == DialogResult.OK)
                         {
                             StopContinuousRefreshing();
                             uploadProcessInProgress = true;
@@ -1780,11 +1780,11 @@ namespace FCU_Updater
                         }
                         break;
                     case SelectedProtocol.BACnetMSTP:
-                        int tmpDIndex = SortedListOfDevices.FindIndex(o => o.DeviceBacnetId == device.Value);
-                        int mainDIndex = SortedListOfDevices.FindIndex(o => o.MacAddress.Equals(device.Key.ToString()));
-                        if (tmpDIndex == mainDIndex)
+                        int bacnetIdIndex = SortedListOfDevices.FindIndex(o => o.DeviceBacnetId == device.Value);
+                        int macAddressIndex = SortedListOfDevices.FindIndex(o => o.MacAddress.Equals(device.Key.ToString()));
+                        if (bacnetIdIndex == macAddressIndex)
                         {
-                            SortedListOfDevices.RemoveAt(tmpDIndex);
+                            SortedListOfDevices.RemoveAt(bacnetIdIndex);
                             try
                             {
                                 var removeBacnetDevice = devicesListMSTP.Single(o => o.getAdd(o.device_id).ToString().Equals(device.Key.ToString()));
@@ -2182,10 +2182,10 @@ namespace FCU_Updater
                 #region Adding common backups to ComboBox
                 foreach (DataGridViewRow row in devicesDataGridView.Rows)
                 {
-                    var tmp = row.Cells["availableBackupColumn"];
-                    if (tmp is DataGridViewComboBoxCell)
+                    var backupCell = row.Cells["availableBackupColumn"];
+                    if (backupCell is DataGridViewComboBoxCell)
                     {
-                        foreach (string item in (tmp as DataGridViewComboBoxCell).Items)
+                        foreach (string item in (backupCell as DataGridViewComboBoxCell).Items)
                         {
                             if (!cb_GlobalBackupTimestamp.Items.Contains(item) && !item.Equals("N\\A"))
                             {
@@ -2334,10 +2334,10 @@ namespace FCU_Updater
 
             foreach (DataGridViewRow row in devicesDataGridView.Rows)
             {
-                var tmp = row.Cells["availableBackupColumn"];
-                if (tmp is DataGridViewComboBoxCell)
+                var backupCell = row.Cells["availableBackupColumn"];
+                if (backupCell is DataGridViewComboBoxCell)
                 {
-                    foreach (string item in (tmp as DataGridViewComboBoxCell).Items)
+                    foreach (string item in (backupCell as DataGridViewComboBoxCell).Items)
                     {
                         if (!cb_GlobalBackupTimestamp.Items.Contains(item) && !item.Equals("N\\A"))
                         {
@@ -2386,18 +2386,18 @@ namespace FCU_Updater
                 }
 
                 XElement[] devices = new XElement[SortedListOfDevices.Count];
-                int h = 0;
+                int deviceIndex = 0;
                 foreach (FcuDevice device in SortedListOfDevices)
                 {
                     if (device.Name.Contains("LP"))
                         continue;
                     string deviceName = GetDeviceNameWithoutUSB(device.Name);
-                    devices[h] = new XElement("device",
+                    devices[deviceIndex] = new XElement("device",
                                     new XElement("name", deviceName),
                                     new XElement("macAddress", device.MacAddress),
                                     new XElement("bacnetId", device.DeviceBacnetId),
                                     new XElement("firmwareVersion", device.FirmwareVersion));
-                    h++;
+                    deviceIndex++;
                 }
 
                 configDoc.Element("project").Element("devices").ReplaceAll(devices.ToList());
@@ -2463,7 +2463,7 @@ namespace FCU_Updater
                     }
 
                     XElement[] devices = new XElement[SortedListOfDevices.Count];
-                    int h = 0;
+                    int deviceIndex = 0;
                     foreach (FcuDevice device in SortedListOfDevices)
                     {
                         if (device.Name == null)
@@ -2471,12 +2471,12 @@ namespace FCU_Updater
                         if (device.Name.Contains("LP"))
                             continue;
                         string deviceName = GetDeviceNameWithoutUSB(device.Name);
-                        devices[h] = new XElement("device",
+                        devices[deviceIndex] = new XElement("device",
                                         new XElement("name", deviceName),
                                         new XElement("macAddress", device.MacAddress),
                                         new XElement("bacnetId", device.DeviceBacnetId),
                                         new XElement("firmwareVersion", device.FirmwareVersion));
-                        h++;
+                        deviceIndex++;
                     }
 
                     configDoc.Element("project").Element("devices").ReplaceAll(devices.ToList());
@@ -2659,17 +2659,17 @@ namespace FCU_Updater
                 }
 
                 #region Creating lists and variables for loop
-                List<FcuDevice> SortedListTmp = new List<FcuDevice>();
-                SortedListTmp.AddRange(SortedListOfDevices);
-                BacnetClient SelectedClientTmp = MSTPBacnetClient;
+                List<FcuDevice> sortedListCopy = new List<FcuDevice>();
+                sortedListCopy.AddRange(SortedListOfDevices);
+                BacnetClient selectedClient = MSTPBacnetClient;
                 this.ListOfDevices.Clear();
                 Version actualVersionOfFcuFirmware = new Version(firmwareChecker.FCUActualFirmwareVersion());
                 #endregion
 
-                lock (SortedListTmp)
+                lock (sortedListCopy)
                 {
                     #region Creating loop
-                    foreach (FcuDevice recipient in SortedListTmp)
+                    foreach (FcuDevice recipient in sortedListCopy)
                     {
                         if (bw_TransmissionListRefresh.CancellationPending)
                         {
@@ -2679,11 +2679,11 @@ namespace FCU_Updater
                         {
                             #region Initialize variables
                             IList<BacnetValue> property;
-                            BacnetAddress requestedAddres = new BacnetAddress(BacnetAddressTypes.MSTP, 0, new byte[] { Convert.ToByte(recipient.MacAddress) });
+                            BacnetAddress requestedAddress = new BacnetAddress(BacnetAddressTypes.MSTP, 0, new byte[] { Convert.ToByte(recipient.MacAddress) });
                             #endregion
 
                             #region Trying to read device model
-                            if (SelectedClientTmp.ReadPropertyRequest(requestedAddres, new BacnetObjectId(BacnetObjectTypes.OBJECT_DEVICE, recipient.DeviceBacnetId), BacnetPropertyIds.PROP_MODEL_NAME, out property))
+                            if (selectedClient.ReadPropertyRequest(requestedAddress, new BacnetObjectId(BacnetObjectTypes.OBJECT_DEVICE, recipient.DeviceBacnetId), BacnetPropertyIds.PROP_MODEL_NAME, out property))
                             {
                                 if (bw_TransmissionListRefresh.CancellationPending)
                                 {
@@ -2704,7 +2704,7 @@ namespace FCU_Updater
                                 Thread.Sleep(50);
 
                                 #region Trying to read device firmware version
-                                if (SelectedClientTmp.ReadPropertyRequest(requestedAddres, new BacnetObjectId(BacnetObjectTypes.OBJECT_DEVICE, recipient.DeviceBacnetId), BacnetPropertyIds.PROP_FIRMWARE_REVISION, out property))
+                                if (selectedClient.ReadPropertyRequest(requestedAddress, new BacnetObjectId(BacnetObjectTypes.OBJECT_DEVICE, recipient.DeviceBacnetId), BacnetPropertyIds.PROP_FIRMWARE_REVISION, out property))
                                 {
                                     recipient.FirmwareVersion = new Version(property[0].ToString());
                                     if (recipient.FwStatus != (int)DeviceStatusHelper.DeviceStatus.BOOTLOADER)
@@ -2723,7 +2723,7 @@ namespace FCU_Updater
                                         {
                                             Thread.Sleep(50);
                                             #region Trying to read Sedona virtual machine status
-                                            if (SelectedClientTmp.ReadPropertyRequest(requestedAddres,
+                                            if (selectedClient.ReadPropertyRequest(requestedAddress,
                                                 new BacnetObjectId(BacnetObjectTypes.OBJECT_DEVICE, recipient.DeviceBacnetId),
                                                 BacnetPropertyIds.MYPROP_SEDONA_VM_STATUS, out property))
                                             {
@@ -2770,7 +2770,7 @@ namespace FCU_Updater
                         }
                         #region Copying data read in the loop
                         this.ListOfDevices.Clear();
-                        this.ListOfDevices.AddRange(SortedListTmp);
+                        this.ListOfDevices.AddRange(sortedListCopy);
 
 
                         if (bw_TransmissionListRefresh.CancellationPending)
@@ -2795,7 +2795,7 @@ namespace FCU_Updater
 
         private void PingBacnetDevice(int numberOnTheList)
         {
-            BacnetClient SelectedClientTmp = MSTPBacnetClient;
+            BacnetClient selectedClient = MSTPBacnetClient;
             Version actualVersionOfFcuFirmware = new Version(firmwareChecker.FCUActualFirmwareVersion());
             #region Selecting recipient from list
             if (SortedListOfDevices.Count < numberOnTheList)
@@ -2806,10 +2806,10 @@ namespace FCU_Updater
             try
             {
                 IList<BacnetValue> property;
-                BacnetAddress requestedAddres = new BacnetAddress(BacnetAddressTypes.MSTP, 0, new byte[] { Convert.ToByte(recipient.MacAddress) });
+                BacnetAddress requestedAddress = new BacnetAddress(BacnetAddressTypes.MSTP, 0, new byte[] { Convert.ToByte(recipient.MacAddress) });
 
                 #region Trying to read device model
-                if (SelectedClientTmp.ReadPropertyRequest(requestedAddres, new BacnetObjectId(BacnetObjectTypes.OBJECT_DEVICE, recipient.DeviceBacnetId), BacnetPropertyIds.PROP_MODEL_NAME, out property))
+                if (selectedClient.ReadPropertyRequest(requestedAddress, new BacnetObjectId(BacnetObjectTypes.OBJECT_DEVICE, recipient.DeviceBacnetId), BacnetPropertyIds.PROP_MODEL_NAME, out property))
                 {
                     #region Device answer to ReadModelRequest
                     if (property[0].ToString().Equals("iSMA-B-FCU"))
@@ -2828,7 +2828,7 @@ namespace FCU_Updater
                     if (recipient.FwStatus != (int)DeviceStatusHelper.DeviceStatus.BOOTLOADER)
                     {
                         #region Trying to read device firmware version
-                        if (SelectedClientTmp.ReadPropertyRequest(requestedAddres, new BacnetObjectId(BacnetObjectTypes.OBJECT_DEVICE, recipient.DeviceBacnetId), BacnetPropertyIds.PROP_FIRMWARE_REVISION, out property))
+                        if (selectedClient.ReadPropertyRequest(requestedAddress, new BacnetObjectId(BacnetObjectTypes.OBJECT_DEVICE, recipient.DeviceBacnetId), BacnetPropertyIds.PROP_FIRMWARE_REVISION, out property))
                         {
                             recipient.FirmwareVersion = new Version(property[0].ToString());
                             if (recipient.FirmwareVersion > actualVersionOfFcuFirmware)
@@ -2844,7 +2844,7 @@ namespace FCU_Updater
                             {
                                 Thread.Sleep(50);
                                 #region Trying to read Sedona virtual machine status
-                                if (SelectedClientTmp.ReadPropertyRequest(requestedAddres,
+                                if (selectedClient.ReadPropertyRequest(requestedAddress,
                                     new BacnetObjectId(BacnetObjectTypes.OBJECT_DEVICE, recipient.DeviceBacnetId),
                                     BacnetPropertyIds.MYPROP_SEDONA_VM_STATUS, out property))
                                 {
@@ -2969,16 +2969,16 @@ namespace FCU_Updater
             IList<BacnetValue> specialCommandValue = new BacnetValue[1] { new BacnetValue(Convert.ToUInt32(command)) };
             #endregion
 
-            BacnetAddress requestedAddres;
+            BacnetAddress requestedAddress;
             BacnetClient selectedClient = MSTPBacnetClient;
             #region Set device restart commands for each device
             foreach (Int16 macAddress in listOfBacnetDevices.Keys)
             {
-                requestedAddres = new BacnetAddress(BacnetAddressTypes.MSTP, 0, new byte[] { Convert.ToByte(macAddress) });
+                requestedAddress = new BacnetAddress(BacnetAddressTypes.MSTP, 0, new byte[] { Convert.ToByte(macAddress) });
                 var bacnetId = listOfBacnetDevices[macAddress];
                 try
                 {
-                    bool success = selectedClient.WritePropertyRequest(requestedAddres, new BacnetObjectId(BacnetObjectTypes.OBJECT_DEVICE, bacnetId),
+                    bool success = selectedClient.WritePropertyRequest(requestedAddress, new BacnetObjectId(BacnetObjectTypes.OBJECT_DEVICE, bacnetId),
                                                           BacnetPropertyIds.MYPROP_MODBUS_REG_0, specialCommandValue);
                     listOfResults.Add(bacnetId, success);
                 }
@@ -3182,8 +3182,8 @@ namespace FCU_Updater
             while (true)
             {
                 #region Create variables
-                string portNameTmp = CurrentProject.Instance.ComPort;
-                int baudrateTmp = (int)CurrentProject.Instance.Baudrate;
+                string portName = CurrentProject.Instance.ComPort;
+                int baudrate = (int)CurrentProject.Instance.Baudrate;
                 Parity parityBits;
                 short[] rejestry = new short[2];
                 #endregion
@@ -3198,15 +3198,15 @@ namespace FCU_Updater
                 }
 
                 #region Creating lists and variables for loop
-                List<FcuDevice> SortedListTmp = new List<FcuDevice>();
-                SortedListTmp.AddRange(SortedListOfDevices);
+                List<FcuDevice> sortedListCopy = new List<FcuDevice>();
+                sortedListCopy.AddRange(SortedListOfDevices);
                 Version actualVersionOfFcuFirmware = new Version(firmwareChecker.FCUActualFirmwareVersion());
                 #endregion
 
-                lock (SortedListTmp)
+                lock (sortedListCopy)
                 {
                     #region Creating loop
-                    foreach (FcuDevice recipient in SortedListTmp)
+                    foreach (FcuDevice recipient in sortedListCopy)
                     {
                         if (bw_TransmissionListRefresh.CancellationPending)
                         {
@@ -3214,7 +3214,7 @@ namespace FCU_Updater
                         }
 
                         if (mb.serialPortOpen || //If COM port was previously open then no need to open it again
-                            mb.Open(portNameTmp, baudrateTmp, 8, parityBits, StopBits.One, 1000)) //Trying to open COM port
+                            mb.Open(portName, baudrate, 8, parityBits, StopBits.One, 1000)) //Trying to open COM port
                         {
                             #region Trying to read device type and firmware version
                             if (mb.SendFc3(Convert.ToByte(recipient.MacAddress), 0, 1, ref rejestry))
@@ -3305,7 +3305,7 @@ namespace FCU_Updater
                             #endregion
                             #region Copying data read in the loop
                             this.ListOfDevices.Clear();
-                            this.ListOfDevices.AddRange(SortedListTmp);
+                            this.ListOfDevices.AddRange(sortedListCopy);
 
 
                             if (bw_TransmissionListRefresh.CancellationPending)
@@ -3326,7 +3326,7 @@ namespace FCU_Updater
                             recipient.ApplicationStatus = (int)SedonaVirtualMachineStatusHelper.SvmStatus.EMPTY_STRING;
                             // The pass's devices are copied here too, so that the list kept at its end holds them all.
                             this.ListOfDevices.Clear();
-                            this.ListOfDevices.AddRange(SortedListTmp);
+                            this.ListOfDevices.AddRange(sortedListCopy);
                             this.Invoke((Action)(() =>
                             {
                                 UpdateCellValuesInDevicesTable(false, ListOfDevices);
@@ -3334,7 +3334,7 @@ namespace FCU_Updater
                         }
                     }
                     #region Copying data read in the loop (if there is no device on the list)
-                    if (SortedListTmp.Count == 0)
+                    if (sortedListCopy.Count == 0)
                     {
                         this.ListOfDevices.Clear();
                     }
@@ -3349,8 +3349,8 @@ namespace FCU_Updater
 
         private void PingModbusDevice(int numberOnTheList)
         {
-            string portNameTmp = CurrentProject.Instance.ComPort;
-            int baudrateTmp = (int)CurrentProject.Instance.Baudrate;
+            string portName = CurrentProject.Instance.ComPort;
+            int baudrate = (int)CurrentProject.Instance.Baudrate;
             Parity parityBits;
             short[] rejestry = new short[2];
             #region Choosing how parity bits were set in the configuration file
@@ -3363,7 +3363,7 @@ namespace FCU_Updater
             #endregion
             #region Try to open COM port to communicate device
             if (mb.serialPortOpen || //If COM port was previously open then no need to open it again
-                                                 mb.Open(portNameTmp, baudrateTmp, 8, parityBits, StopBits.One, 1000)) //Trying to open COM port
+                                                 mb.Open(portName, baudrate, 8, parityBits, StopBits.One, 1000)) //Trying to open COM port
             {
                 #region Trying to read device type and firmware version
                 if (mb.SendFc3(Convert.ToByte(recipient.MacAddress), 0, 1, ref rejestry))

@@ -60,14 +60,14 @@ namespace FCU_Updater.Widgets
 
         private void UpdateValuesInBacnetTextBox()
         {
-            byte a;
-            if (byte.TryParse(macAddressTextBox.Text, out a))
+            byte macAddress;
+            if (byte.TryParse(macAddressTextBox.Text, out macAddress))
             {
                 if (CurrentProject.Instance.Protocol == MainForm.SelectedProtocol.BACnetMSTP)
                 {
                     // The BACnet ID is 826000 plus the MAC address, so MAC 5 gives 826005, and the
                     // designer default "1" gives "826001". The range is 826000 to 826255.
-                    bacnetIdTextBox.Text = (826000 + a).ToString();
+                    bacnetIdTextBox.Text = (826000 + macAddress).ToString();
                 }
             }
             else

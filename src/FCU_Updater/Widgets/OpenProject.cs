@@ -79,12 +79,12 @@ namespace FCU_Updater.Widgets
 
         private void AddRecentProjectsFromSettingsToComboBox()
         {
-            StringCollection myStringCollection = Properties.Settings.Default.RecentProjects;
-            listOfRecentProjects = new string[myStringCollection.Count];
-            myStringCollection.CopyTo(listOfRecentProjects, 0);
+            StringCollection recentProjects = Properties.Settings.Default.RecentProjects;
+            listOfRecentProjects = new string[recentProjects.Count];
+            recentProjects.CopyTo(listOfRecentProjects, 0);
 
-            // myStringCollection has paths in the order of oldest as first item, newer items are added with 
-            // myStringCollection.Add(ProjectLocation) and when loading the items into combobox, we need them in the order newest first.
+            // recentProjects has paths in the order of oldest as first item, newer items are added with 
+            // recentProjects.Add(ProjectLocation) and when loading the items into combobox, we need them in the order newest first.
             Array.Reverse(listOfRecentProjects);
 
             var onlyProjectNameList = new List<string>();
@@ -140,10 +140,10 @@ namespace FCU_Updater.Widgets
                 return;
             }
 
-            StringCollection myStringCollection = Properties.Settings.Default.RecentProjects;
+            StringCollection recentProjects = Properties.Settings.Default.RecentProjects;
             // RecentProjects is ordered oldest first, so appending makes this the newest entry.
             // The list is only updated after a successful parse.
-            if (!myStringCollection.Contains(ProjectLocation))
+            if (!recentProjects.Contains(ProjectLocation))
             {                
                 Properties.Settings.Default.RecentProjects.Add(ProjectLocation);
             }
@@ -154,7 +154,7 @@ namespace FCU_Updater.Widgets
                 Properties.Settings.Default.RecentProjects.Add(ProjectLocation);
             }
             // Assigned so that Mono writes it too: it saves no collection changed in place.
-            Properties.Settings.Default.RecentProjects = myStringCollection;
+            Properties.Settings.Default.RecentProjects = recentProjects;
             Properties.Settings.Default.Save();
 
             DialogResult = DialogResult.OK;
