@@ -53,23 +53,23 @@ namespace FCU_Updater
         {
             if (this.rb_UploadFirmware.Checked)
             {
-                return 0;
+                return BackupRestoreUploadForm.UploadOptions.UploadFirmware;
             }
             if (this.rb_UploadFirmwareAndDefaultApplication.Checked)
             {
-                return 1;
+                return BackupRestoreUploadForm.UploadOptions.UploadFirmwareAndDefaultApplication;
             }
             if (this.rb_UploadCustomApplicationAndFirmwareOptionally.Checked)
             {
-                return 2;
+                return BackupRestoreUploadForm.UploadOptions.UploadCustomApplicationAndFirmwareOptionally;
             }
             if (this.rb_RestoreBackupToDevices.Checked)
             {
-                return 3;
+                return BackupRestoreUploadForm.UploadOptions.RestoreBackupToDevices;
             }
             if (this.rb_BackupApplicationsFromDevices.Checked)
             {
-                return 4;
+                return BackupRestoreUploadForm.UploadOptions.BackupApplicationFromDevices;
             }
             return -1;
         }
@@ -82,13 +82,13 @@ namespace FCU_Updater
                 string action = string.Empty;
                 switch (option)
                 {
-                    case 0:
+                    case BackupRestoreUploadForm.UploadOptions.UploadFirmware:
                         action = "Chosen devices will be updated to the latest version of firmware.";
                         break;
-                    case 1:
+                    case BackupRestoreUploadForm.UploadOptions.UploadFirmwareAndDefaultApplication:
                         action = "Chosen devices will be updated to the latest version of firmware that contains default application.";
                         break;
-                    case 2:
+                    case BackupRestoreUploadForm.UploadOptions.UploadCustomApplicationAndFirmwareOptionally:
                         var widget = new ApplicationPathChooser();
                         if (widget.ShowDialog() == DialogResult.OK)
                         {
@@ -107,10 +107,10 @@ namespace FCU_Updater
                         }
 
                         break;
-                    case 3:
+                    case BackupRestoreUploadForm.UploadOptions.RestoreBackupToDevices:
                         action = "Selected devices will be restored with chosen backups.";
                         break;
-                    case 4:
+                    case BackupRestoreUploadForm.UploadOptions.BackupApplicationFromDevices:
                         action = "Chosen devices will have application backup created.";
                         break;
                 }

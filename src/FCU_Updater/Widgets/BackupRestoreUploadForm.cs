@@ -1051,11 +1051,11 @@ namespace FCU_Updater.Widgets
 				{
 					switch(CurrentProject.Instance.Protocol)
 					{
-							case 0: //Modbus RTU
+							case MainForm.SelectedProtocol.ModbusRTU:
 								bool portOpenResult = this.SendModbusDeviceToBootloader((byte)device.Key);
 								result = this.ModbusUploadFirmware(device.Key, firmwarePath);
 								break;
-							case 1: //BACnet
+							case MainForm.SelectedProtocol.BACnetMSTP:
 								bool sendingSuccessful = this.SendBacnetDeviceToBootloader(device.Key, device.Value);
 								this.WaitForBacnetDeviceToGoToBootloader(device.Key, device.Value);
 								result = this.BacnetUploadFirmware(device.Key, device.Value, firmwarePath);
@@ -1313,10 +1313,10 @@ namespace FCU_Updater.Widgets
 				{
 					switch(CurrentProject.Instance.Protocol)
 					{
-							case 0: //Modbus RTU
+							case MainForm.SelectedProtocol.ModbusRTU:
 								result = this.ModbusDownloadFile((byte)device.Key, pathToFile);
 								break;
-							case 1: //BACnet
+							case MainForm.SelectedProtocol.BACnetMSTP:
 								// After a bootloader recovery over BACnet, the application read
 								// waits another 11.5 s. This is on top of the 11.5 s already spent
 								// inside UploadFirmwareWithoutApplication.
@@ -1360,13 +1360,13 @@ namespace FCU_Updater.Widgets
 				{
 					switch(CurrentProject.Instance.Protocol)
 					{
-							case 0: //Modbus RTU
+							case MainForm.SelectedProtocol.ModbusRTU:
 								// Sends the device to the bootloader and waits for an answer;
 								// ModbusUploadFirmware checks the state again itself.
 								bool portOpenResult = this.SendModbusDeviceToBootloader((byte)macAddress);
 								result = this.ModbusUploadFirmware(macAddress, filePath);
 								break;
-							case 1: //BACnet
+							case MainForm.SelectedProtocol.BACnetMSTP:
 								bool successfulSend = this.SendBacnetDeviceToBootloader(macAddress, bacnetId);
 								this.WaitForBacnetDeviceToGoToBootloader(macAddress, bacnetId);
 								result = this.BacnetUploadFirmware(macAddress, bacnetId, filePath);
@@ -1402,10 +1402,10 @@ namespace FCU_Updater.Widgets
 				// For Modbus, ModbusUploadFirmware sends the device to the bootloader itself.
 				switch(CurrentProject.Instance.Protocol)
 				{
-						case 0: //Modbus RTU
+						case MainForm.SelectedProtocol.ModbusRTU:
 							uploadFirmwareResult = this.ModbusUploadFirmware(macAddress, firmwareFilePath);
 							break;
-						case 1: //BACnet
+						case MainForm.SelectedProtocol.BACnetMSTP:
 							bool successfulSend = this.SendBacnetDeviceToBootloader(macAddress, bacnetId);
 							this.WaitForBacnetDeviceToGoToBootloader(macAddress, bacnetId);
 							uploadFirmwareResult = this.BacnetUploadFirmware(macAddress, bacnetId, firmwareFilePath);
@@ -1429,10 +1429,10 @@ namespace FCU_Updater.Widgets
 			{
 				switch(CurrentProject.Instance.Protocol)
 				{
-						case 0: //Modbus RTU
+						case MainForm.SelectedProtocol.ModbusRTU:
 							result = this.ModbusUploadApplication((byte)macAddress, applicationPath);
 							break;
-						case 1: //BACnet
+						case MainForm.SelectedProtocol.BACnetMSTP:
 							// After a BACnet upload there is an 11.5 s wait, labelled as the
 							// device closing its file and restarting.
 							result = this.BacnetUploadApplication(macAddress, bacnetId, applicationPath);
@@ -1477,7 +1477,7 @@ namespace FCU_Updater.Widgets
 			{
 				switch(CurrentProject.Instance.Protocol)
 				{
-						case 0: //Modbus RTU
+						case MainForm.SelectedProtocol.ModbusRTU:
 							string portName = CurrentProject.Instance.ComPort;
 							int baudrate = (int)CurrentProject.Instance.Baudrate;
 							Parity parity = mainForm.GetParity(CurrentProject.Instance.ParityBits);
@@ -1508,7 +1508,7 @@ namespace FCU_Updater.Widgets
 								}
 							}
 							break;
-						case 1: //BACnet
+						case MainForm.SelectedProtocol.BACnetMSTP:
 							BacnetClient MSTPBacClnt = this.MSTPBacnetClient;
 							// The address is MS/TP on network 0 with the MAC as its one-byte
 							// address. Convert.ToByte throws OverflowException for a MAC outside
@@ -1559,7 +1559,7 @@ namespace FCU_Updater.Widgets
 			{
 				switch(CurrentProject.Instance.Protocol)
 				{
-						case 0: //Modbus RTU
+						case MainForm.SelectedProtocol.ModbusRTU:
 							string portName = CurrentProject.Instance.ComPort;
 							int baudrate = (int)CurrentProject.Instance.Baudrate;
 							Parity parity = mainForm.GetParity(CurrentProject.Instance.ParityBits);
@@ -1585,7 +1585,7 @@ namespace FCU_Updater.Widgets
 								}
 							}
 							break;
-						case 1: //BACnet
+						case MainForm.SelectedProtocol.BACnetMSTP:
 							BacnetClient MSTPBacClnt = this.MSTPBacnetClient;
 							var bacnetAddress = new BacnetAddress(BacnetAddressTypes.MSTP, 0, new[] { Convert.ToByte(macAddress) });
 							IList<BacnetValue> answer;
@@ -2250,10 +2250,9 @@ namespace FCU_Updater.Widgets
 			if(this.modbus.serialPortOpen || this.modbus.Open(portName, baudrate, 8, parity, StopBits.One, 1000))
 			{
 				//send start in save mode so it saves vars
-				short[] data = { 1535 };
-				// 1535 equals SpecialCommands.SAVE_APPLICATION, written to register 0 just as the
-				// BACnet path writes it to MYPROP_MODBUS_REG_0. The device then gets 1 s before
-				// the size query.
+				short[] data = { (short)SpecialCommands.SAVE_APPLICATION };
+				// Written to register 0 just as the BACnet path writes it to MYPROP_MODBUS_REG_0. The
+				// device then gets 1 s before the size query.
 				this.modbus.SendFc16(macAddress, 0, 1, data);
 				Thread.Sleep(1000);
 				fileSize = this.modbus.SendFc74(macAddress, "app.sab");
@@ -2393,10 +2392,9 @@ namespace FCU_Updater.Widgets
 					//send reset command - blocks file, stops app and inits variables from app to EEPROM
 					var data2 = new short[]
 					            {
-				            		511
+				            		(short)SpecialCommands.RESET_DEVICE
 					            };
-					// 511 equals SpecialCommands.RESET_DEVICE. Unlike the download, this path
-					// leaves the port open.
+					// Unlike the download, this path leaves the port open.
 					this.modbus.SendFc16(macAddress, 0, 1, data2);
 					this.bw_UploadProcess.ReportProgress(0);
 					this.AppendLineToLog(string.Format("Application uploaded successfully to device with MAC Address {0}.", macAddress));
@@ -2565,13 +2563,12 @@ namespace FCU_Updater.Widgets
 			{
 				return false;
 			}
-			// Frame layout is [1] 0x02, [2..5] offset 0, [6] 2, [7..10] value 1535, which equals
-			// SpecialCommands.SAVE_APPLICATION.
+			// Frame layout is [1] 0x02, [2..5] offset 0, [6] 2, [7..10] SpecialCommands.SAVE_APPLICATION.
 			buffer[1] = 0x02; //Commmand in save mode
 			BitConverter.GetBytes(0).CopyTo(buffer, 2);
 			//SET TO SAVE MODE
 			buffer[6] = 0x2;
-			BitConverter.GetBytes(1535).CopyTo(buffer, 7);
+			BitConverter.GetBytes((int)SpecialCommands.SAVE_APPLICATION).CopyTo(buffer, 7);
 			// Each wait is armed before its request, so only a reply arriving after the send
 			// releases it.
 			this.receiveDataWait.Reset();
@@ -2886,9 +2883,8 @@ namespace FCU_Updater.Widgets
 			buffer[1] = 0x02; //Commmand in save mode
 			BitConverter.GetBytes(0).CopyTo(buffer, 2);
 			buffer[6] = 0x2;
-			// 511 equals SpecialCommands.RESET_DEVICE, the same value the Modbus path writes to
-			// register 0. No reply is awaited.
-			BitConverter.GetBytes(511).CopyTo(buffer, 7);
+			// The same command the Modbus path writes to register 0. No reply is awaited.
+			BitConverter.GetBytes((int)SpecialCommands.RESET_DEVICE).CopyTo(buffer, 7);
 			this.receiveDataWait.Reset();
 			try
 			{
