@@ -87,11 +87,12 @@ namespace FCU_Updater.Widgets
 		/// bw_UploadProcess_RunWorkerCompleted after the worker has finished.
 		/// </summary>
 		private int uploadDownloadActionSuccessDevicesCount = 0;
+		private int uploadDownloadActionFailedDevicesCount = 0;
 		/// <summary>
 		/// The key is the device MAC address and the value its BACnet device instance. The Modbus
 		/// and USB paths use only the key.
 		/// </summary>
-		private int uploadDownloadActionFailedDevicesCount = 0; private Dictionary<short, uint> listOfDevices;
+		private Dictionary<short, uint> listOfDevices;
 		private int option;
 		private string customApplicationPath;
 		/// <summary>
@@ -461,7 +462,6 @@ namespace FCU_Updater.Widgets
 			// needs its fresh .sab from the backup folder.
 			Dictionary<short, uint> successfulDeviceList = new Dictionary<short, uint>(backupFromDevices[backupDirectoryPath]);
 			Dictionary<short, uint> secondSuccessfulDeviceList = new Dictionary<short, uint>();
-			Dictionary<short, uint> failedDeviceList = new Dictionary<short, uint>();
 			Dictionary<short, uint> remainingDeviceList = new Dictionary<short, uint>();
 			if(this.bw_UploadProcess.CancellationPending)
 			{
@@ -507,7 +507,7 @@ namespace FCU_Updater.Widgets
 			Thread.Sleep(5000);
 			this.upDownPhases.IncrementPhase();
 			this.SetPhaseLabel(this.upDownPhases.Phase, this.upDownPhases.CountPhase);
-			var backupData = this.BackupApplicationFromDevices(secondSuccessfulDeviceList, false);
+			this.BackupApplicationFromDevices(secondSuccessfulDeviceList, false);
 			this.upDownPhases.BlockIncrementWhileBackupCalledFromOtherMethod = false;
 			uploadDownloadActionSuccessDevicesCount = secondSuccessfulDeviceList.Count;
 			// Failures are counted against the full selection, so a device dropped at the Before
@@ -533,7 +533,6 @@ namespace FCU_Updater.Widgets
 			string backupDirectoryPath = backupFromDevices.ElementAt(0).Key;
 			Dictionary<short, uint> successfulDeviceList = new Dictionary<short, uint>(backupFromDevices[backupDirectoryPath]);
 			Dictionary<short, uint> secondSuccessfulDeviceList = new Dictionary<short, uint>();
-			Dictionary<short, uint> failedDeviceList = new Dictionary<short, uint>();
 			Dictionary<short, uint> remainingDeviceList = new Dictionary<short, uint>();
 			string firmwarePath = firmwareChecker.FCUGetLatestFirmwareFile(true);
 			if(this.bw_UploadProcess.CancellationPending)
@@ -577,7 +576,7 @@ namespace FCU_Updater.Widgets
 			Thread.Sleep(5000);
 			this.upDownPhases.IncrementPhase();
 			this.SetPhaseLabel(this.upDownPhases.Phase, this.upDownPhases.CountPhase);
-			var backupData = this.BackupApplicationFromDevices(secondSuccessfulDeviceList, false);
+			this.BackupApplicationFromDevices(secondSuccessfulDeviceList, false);
 			this.upDownPhases.BlockIncrementWhileBackupCalledFromOtherMethod = false;
 			uploadDownloadActionSuccessDevicesCount = secondSuccessfulDeviceList.Count;
 			uploadDownloadActionFailedDevicesCount = this.listOfDevices.Count - secondSuccessfulDeviceList.Count;
@@ -598,14 +597,13 @@ namespace FCU_Updater.Widgets
 			}
 			// String.Replace changes every ".sab" in the path, not only the extension.
 			string applicationSaxPath = this.customApplicationPath.Replace(".sab", ".sax");
-			var addKitsResult = false;
 			var updateChecksumsResult = false;
 			if(File.Exists(applicationSaxPath))
 			{
 				// Kits are added before checksums are updated, so a kit added here with an empty
 				// checksum gets filled by the next call. Only the checksum result decides whether
 				// the operation goes on.
-				addKitsResult = this.AddNewKitsToSaxFileIfAvailable(applicationSaxPath);
+				this.AddNewKitsToSaxFileIfAvailable(applicationSaxPath);
 				updateChecksumsResult = this.UpdateChecksumsInSaxFile(applicationSaxPath);
 			}
 			else
@@ -640,7 +638,6 @@ namespace FCU_Updater.Widgets
 			KeyValuePair<string, Dictionary<short, uint>> backup = backupFromDevices.First();
 			Dictionary<short, uint> successfulDeviceList = backup.Value;
 			Dictionary<short, uint> secondSuccessfulDeviceList = new Dictionary<short, uint>();
-			Dictionary<short, uint> failedDeviceList = new Dictionary<short, uint>();
 			Dictionary<short, uint> remainingDeviceList = new Dictionary<short, uint>();
 			if(this.bw_UploadProcess.CancellationPending)
 			{
@@ -683,7 +680,7 @@ namespace FCU_Updater.Widgets
 			Thread.Sleep(5000);
 			this.upDownPhases.IncrementPhase();
 			this.SetPhaseLabel(this.upDownPhases.Phase, this.upDownPhases.CountPhase);
-			var backupData = this.BackupApplicationFromDevices(secondSuccessfulDeviceList, false);
+			this.BackupApplicationFromDevices(secondSuccessfulDeviceList, false);
 			this.upDownPhases.BlockIncrementWhileBackupCalledFromOtherMethod = false;
 			uploadDownloadActionSuccessDevicesCount = secondSuccessfulDeviceList.Count;
 			uploadDownloadActionFailedDevicesCount = this.listOfDevices.Count - secondSuccessfulDeviceList.Count;
@@ -782,7 +779,7 @@ namespace FCU_Updater.Widgets
 			Thread.Sleep(5000);
 			this.upDownPhases.IncrementPhase();
 			this.SetPhaseLabel(this.upDownPhases.Phase, this.upDownPhases.CountPhase);
-			var backupData = this.BackupApplicationFromDevices(secondSuccessfulDeviceList, false);
+			this.BackupApplicationFromDevices(secondSuccessfulDeviceList, false);
 			this.upDownPhases.BlockIncrementWhileBackupCalledFromOtherMethod = false;
 			uploadDownloadActionSuccessDevicesCount = secondSuccessfulDeviceList.Count;
 			uploadDownloadActionFailedDevicesCount = this.listOfDevices.Count - secondSuccessfulDeviceList.Count;
@@ -816,7 +813,7 @@ namespace FCU_Updater.Widgets
 			}
 			Dictionary<string, Dictionary<short, uint>> returnValue = new Dictionary<string, Dictionary<short, uint>>();
 			//get formatted date "20141106_150244" + description what kind of backup it is
-			string dateTimeOfBackup = DateTime.Now.ToString("yyyyMMdd_HHmmss").Replace(' ', '_').Replace(":", string.Empty).Replace("-", string.Empty) + "_" + backupDescription;
+			string dateTimeOfBackup = DateTime.Now.ToString("yyyyMMdd_HHmmss") + "_" + backupDescription;
 			//create backup folder
 			string backupDirectoryPath = string.Format("{0}\\Backup_{1}",
 			                                           CurrentProject.Instance.ProjectFolder,
@@ -827,7 +824,7 @@ namespace FCU_Updater.Widgets
 			// listed in the project.
 			if(!Directory.Exists(backupDirectoryPath))
 			{
-				Directory.CreateDirectory(string.Format(backupDirectoryPath, string.Empty));
+				Directory.CreateDirectory(backupDirectoryPath);
 			}
 			//add info about backup to project XML
 			this.UpdateProjectXML(dateTimeOfBackup);
@@ -962,13 +959,12 @@ namespace FCU_Updater.Widgets
 					continue;
 				}
 				var appShadowSax = appShadow.Replace(".sab", ".sax");
-				var addKitsOperationResult = false;
 				var updateChecksumsOperationResult = false;
 				if(File.Exists(appShadowSax))
 				{
 					// The same order applies here: adding kits first lets the checksum update fill
 					// the kits just added. The kit result itself is not checked.
-					addKitsOperationResult = this.AddNewKitsToSaxFileIfAvailable(appShadowSax);
+					this.AddNewKitsToSaxFileIfAvailable(appShadowSax);
 					updateChecksumsOperationResult = this.UpdateChecksumsInSaxFile(appShadowSax);
 				}
 				else
@@ -1052,11 +1048,11 @@ namespace FCU_Updater.Widgets
 					switch(CurrentProject.Instance.Protocol)
 					{
 							case MainForm.SelectedProtocol.ModbusRTU:
-								bool portOpenResult = this.SendModbusDeviceToBootloader((byte)device.Key);
+								this.SendModbusDeviceToBootloader((byte)device.Key);
 								result = this.ModbusUploadFirmware(device.Key, firmwarePath);
 								break;
 							case MainForm.SelectedProtocol.BACnetMSTP:
-								bool sendingSuccessful = this.SendBacnetDeviceToBootloader(device.Key, device.Value);
+								this.SendBacnetDeviceToBootloader(device.Key, device.Value);
 								this.WaitForBacnetDeviceToGoToBootloader(device.Key, device.Value);
 								result = this.BacnetUploadFirmware(device.Key, device.Value, firmwarePath);
 								SetInformationLabel(string.Format("Waiting for device with MAC Address {0} and BACnet ID {1} to close file and restart.",
@@ -1192,17 +1188,17 @@ namespace FCU_Updater.Widgets
 				uint bacnetId = 0;
 				foreach(XElement deviceInXml in devices)
 				{
-					var macAddressFromXml = deviceInXml.Element("macAddress").Value.ToString();
+					var macAddressFromXml = deviceInXml.Element("macAddress").Value;
 					if(Int16.TryParse(macAddressFromXml, out macAddress))
 					{
 						if(macAddress == device.Key)
 						{
-							var firmwareVersionMade = deviceInXml.Element("firmwareVersion").Value.ToString();
+							var firmwareVersionMade = deviceInXml.Element("firmwareVersion").Value;
 							if(Version.TryParse(firmwareVersionMade, out firmwareVersion))
 							{
-								var appPath = deviceInXml.Element("appPath").Value.ToString();
+								var appPath = deviceInXml.Element("appPath").Value;
 								applicationPath = backupDirectory + "\\" + appPath;
-								UInt32.TryParse(deviceInXml.Element("bacnetId").Value.ToString(), out bacnetId);
+								UInt32.TryParse(deviceInXml.Element("bacnetId").Value, out bacnetId);
 								break;
 							}
 						}
@@ -1363,11 +1359,11 @@ namespace FCU_Updater.Widgets
 							case MainForm.SelectedProtocol.ModbusRTU:
 								// Sends the device to the bootloader and waits for an answer;
 								// ModbusUploadFirmware checks the state again itself.
-								bool portOpenResult = this.SendModbusDeviceToBootloader((byte)macAddress);
+								this.SendModbusDeviceToBootloader((byte)macAddress);
 								result = this.ModbusUploadFirmware(macAddress, filePath);
 								break;
 							case MainForm.SelectedProtocol.BACnetMSTP:
-								bool successfulSend = this.SendBacnetDeviceToBootloader(macAddress, bacnetId);
+								this.SendBacnetDeviceToBootloader(macAddress, bacnetId);
 								this.WaitForBacnetDeviceToGoToBootloader(macAddress, bacnetId);
 								result = this.BacnetUploadFirmware(macAddress, bacnetId, filePath);
 								SetInformationLabel(string.Format("Waiting for device with MAC Address {0} and BACnet ID {1} to close file and restart.",
@@ -1406,7 +1402,7 @@ namespace FCU_Updater.Widgets
 							uploadFirmwareResult = this.ModbusUploadFirmware(macAddress, firmwareFilePath);
 							break;
 						case MainForm.SelectedProtocol.BACnetMSTP:
-							bool successfulSend = this.SendBacnetDeviceToBootloader(macAddress, bacnetId);
+							this.SendBacnetDeviceToBootloader(macAddress, bacnetId);
 							this.WaitForBacnetDeviceToGoToBootloader(macAddress, bacnetId);
 							uploadFirmwareResult = this.BacnetUploadFirmware(macAddress, bacnetId, firmwareFilePath);
 							SetInformationLabel(string.Format("Waiting for device with MAC Address {0} and BACnet ID {1} to close file and restart.",
@@ -1498,8 +1494,8 @@ namespace FCU_Updater.Widgets
 									// register 0, so a register whose high byte is 0x17 (23) gives
 									// "2.3". The low byte of the same register is what
 									// IsDeviceInBootloader tests.
-									var surfaceValue = ((ushort)((((short)variable[0] >> 8) & 0xFF) / 10)).ToString() + "." +
-									                   ((ushort)((((short)variable[0] >> 8) & 0xFF) % 10)).ToString();
+									var surfaceValue = (((variable[0] >> 8) & 0xFF) / 10).ToString() + "." +
+									                   (((variable[0] >> 8) & 0xFF) % 10).ToString();
 
 									if(!Version.TryParse(surfaceValue, out firmwareVersion))
 									{
@@ -1509,7 +1505,6 @@ namespace FCU_Updater.Widgets
 							}
 							break;
 						case MainForm.SelectedProtocol.BACnetMSTP:
-							BacnetClient MSTPBacClnt = this.MSTPBacnetClient;
 							// The address is MS/TP on network 0 with the MAC as its one-byte
 							// address. Convert.ToByte throws OverflowException for a MAC outside
 							// 0..255. Inside the try, a reply that does not parse as a Version
@@ -1519,7 +1514,7 @@ namespace FCU_Updater.Widgets
 							try
 							{
 								//GET FIRMWARE VERSION
-								MSTPBacClnt.ReadPropertyRequest(bacnetAddress,
+								this.MSTPBacnetClient.ReadPropertyRequest(bacnetAddress,
 								                                new BacnetObjectId(BacnetObjectTypes.OBJECT_DEVICE, bacnetId),
 								                                BacnetPropertyIds.PROP_FIRMWARE_REVISION, out answer);
 								//put obtained value of firmware into the Version object
@@ -1586,10 +1581,9 @@ namespace FCU_Updater.Widgets
 							}
 							break;
 						case MainForm.SelectedProtocol.BACnetMSTP:
-							BacnetClient MSTPBacClnt = this.MSTPBacnetClient;
 							var bacnetAddress = new BacnetAddress(BacnetAddressTypes.MSTP, 0, new[] { Convert.ToByte(macAddress) });
 							IList<BacnetValue> answer;
-							if(MSTPBacClnt.ReadPropertyRequest(bacnetAddress,
+							if(this.MSTPBacnetClient.ReadPropertyRequest(bacnetAddress,
 							                                   new BacnetObjectId(BacnetObjectTypes.OBJECT_DEVICE, bacnetId),
 							                                   BacnetPropertyIds.PROP_MODEL_NAME, out answer))
 							{
@@ -1682,7 +1676,7 @@ namespace FCU_Updater.Widgets
 					// A manifest folder whose name matches an existing kit is left alone.
 					// Otherwise a kit with an empty checksum is appended, for
 					// UpdateChecksumsInSaxFile to fill.
-					if(sabdocKits.Find(o => (o as XElement).Attribute("name").Value.ToString().Equals(manifest)) != null)
+					if(sabdocKits.Find(o => (o as XElement).Attribute("name").Value.Equals(manifest)) != null)
 					{
 					}
 					else
@@ -1908,13 +1902,9 @@ namespace FCU_Updater.Widgets
 			                       	this.progressBar.Maximum = fileSize;
 			                       	this.progressBar.Value = 0;
 			                       }));
-			DateTime start = DateTime.Now;
-			double kb_per_sec = 0.0;
 			FileTransfers transfer = new FileTransfers();
-			EventHandler evtCancel = (s, a) => transfer.Cancel = true;
 			Action<int> prg = position =>
 			                  {
-			                  	kb_per_sec = position / 1024 / (DateTime.Now - start).TotalSeconds;
 			                  	this.Invoke(new Action(() => this.progressBar.Value = position));
 			                  };
 			Application.DoEvents();
@@ -1936,7 +1926,6 @@ namespace FCU_Updater.Widgets
 		private bool BacnetUploadFirmware(short macAddress, uint bacnetId,string pathToFile)
 		{
 			this.SetInformationLabel(string.Format("Uploading firmware to device with BACnet ID {0}.", bacnetId));
-			DateTime start = DateTime.Now;
 			bool result = false;
 			//Convert MAC address of device to BACnet address
 			var destAdr = new BacnetAddress(BacnetAddressTypes.MSTP, 0, new[] { Convert.ToByte(macAddress) });
@@ -1948,7 +1937,6 @@ namespace FCU_Updater.Widgets
 					              macAddress));
 				return false;
 			}
-			uint destId = bacnetId;
 			ushort fileInstance = 0;
 			var objId = new BacnetObjectId(BacnetObjectTypes.OBJECT_FILE, fileInstance);
 			int fileSize = (int)new FileInfo(pathToFile).Length;
@@ -1958,11 +1946,8 @@ namespace FCU_Updater.Widgets
 			                       	this.progressBar.Value = 0;
 			                       }));
 			FileTransfers transferFile = new FileTransfers();
-			double kbPerSec = 0.0;
-			EventHandler evtCancel = (s, a) => transferFile.Cancel = true;
 			Action<int> prg = position =>
 			                  {
-			                  	kbPerSec = position / 1024 / (DateTime.Now - start).TotalSeconds;
 			                  	this.Invoke(new Action(() => this.progressBar.Value = position));
 			                  };
 			try
@@ -2015,7 +2000,6 @@ namespace FCU_Updater.Widgets
 				return false;
 			}
 			this.SetInformationLabel(string.Format("Uploading application to device with MAC Address {0} and BACnet ID {1}.", macAddress, bacnetId));
-			DateTime start = DateTime.Now;
 			bool result = false;
 			//Convert MAC address of device to BACnet address
 			var destAdr = new BacnetAddress(BacnetAddressTypes.MSTP, 0, new[] { Convert.ToByte(macAddress) });
@@ -2027,7 +2011,6 @@ namespace FCU_Updater.Widgets
 					              macAddress));
 				return false;
 			}
-			uint destId = bacnetId;
 			ushort fileInstance = 1;
 			var objId = new BacnetObjectId(BacnetObjectTypes.OBJECT_FILE, fileInstance);
 			int fileSize = (int)new FileInfo(pathToFile).Length;
@@ -2037,11 +2020,8 @@ namespace FCU_Updater.Widgets
 			                       	this.progressBar.Value = 0;
 			                       }));
 			FileTransfers transferFile = new FileTransfers();
-			double kbPerSec = 0.0;
-			EventHandler evtCancel = (s, a) => transferFile.Cancel = true;
 			Action<int> prg = position =>
 			                  {
-			                  	kbPerSec = position / 1024 / (DateTime.Now - start).TotalSeconds;
 			                  	this.Invoke(new Action(() => this.progressBar.Value = position));
 			                  };
 			try
@@ -2065,7 +2045,7 @@ namespace FCU_Updater.Widgets
 			var specialCommandValue = new BacnetValue[] { new BacnetValue(Convert.ToUInt32(SpecialCommands.RESET_DEVICE)) };
 			try
 			{
-				this.MSTPBacnetClient.WritePropertyRequest(destAdr, new BacnetObjectId(BacnetObjectTypes.OBJECT_DEVICE, destId),
+				this.MSTPBacnetClient.WritePropertyRequest(destAdr, new BacnetObjectId(BacnetObjectTypes.OBJECT_DEVICE, bacnetId),
 				                                           BacnetPropertyIds.MYPROP_MODBUS_REG_0,
 				                                           specialCommandValue);
 				this.AppendLineToLog(string.Format("Upload application to device with MAC Address {0} and BACnet ID {1} successful.",
@@ -2167,7 +2147,6 @@ namespace FCU_Updater.Widgets
 			}
 			if(this.modbus.serialPortOpen || this.modbus.Open(portName, baudrate, 8, parity, StopBits.One, 1000))
 			{
-				var bootloaderResponse = new short[1];
 				var bootloaderStateDevice = IsDeviceInBootloader(macAddress);
 				var attempt = 0;
 				//send device to bootloader first
@@ -2650,11 +2629,10 @@ namespace FCU_Updater.Widgets
 							{
 								return false;
 							}
-							var buffer2 = new byte[buffSize];
 							Array.Clear(buffer, 0, buffer.Length);
 							buffer[1] = 0x67;
 							BitConverter.GetBytes(index).CopyTo(buffer, 2);
-							buffer[6] = (byte)buffSize;
+							buffer[6] = buffSize;
 							this.receiveDataWait.Reset();
 							try
 							{
