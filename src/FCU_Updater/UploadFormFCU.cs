@@ -89,20 +89,20 @@ namespace FCU_Updater
                         action = "Chosen devices will be updated to the latest version of firmware that contains default application.";
                         break;
                     case BackupRestoreUploadForm.UploadOptions.UploadCustomApplicationAndFirmwareOptionally:
-                        var widget = new ApplicationPathChooser();
-                        if (widget.ShowDialog() == DialogResult.OK)
+                        var pathChooser = new ApplicationPathChooser();
+                        if (pathChooser.ShowDialog() == DialogResult.OK)
                         {
                             // ApplicationPath is stored before the confirmation and keeps this
                             // value if the technician then answers No.
-                            this.ApplicationPath = widget.ApplicationPath;
-                            widget.Dispose();
+                            this.ApplicationPath = pathChooser.ApplicationPath;
+                            pathChooser.Dispose();
                             action = "Selected devices will have chosen application uploaded. If needed, the firmware will also be uploaded.";
                         }
                         else
                         {
                             // Cancelling the path chooser returns without setting DialogResult, so
                             // the dialog stays open.
-                            widget.Dispose();
+                            pathChooser.Dispose();
                             return;
                         }
 

@@ -373,13 +373,13 @@ namespace FCU_Updater.Widgets
 					this.AppendLineToLog("PERFORM UPLOAD FIRMWARE TO FCU IN BOOTLOADER");
 					// UsbUploadFirmware uses the MAC only in its status label, so 0 is passed. One
 					// more attempt follows after 2 s.
-					bool secondUploadResult = this.UsbUploadFirmware(0,firmwareChecker.FCUGetLatestFirmwareFile(false));
+					bool fcuUploadResult = this.UsbUploadFirmware(0,firmwareChecker.FCUGetLatestFirmwareFile(false));
 					Thread.Sleep(2000);
-					if (!secondUploadResult)
+					if (!fcuUploadResult)
 					{
-						secondUploadResult = this.UsbUploadFirmware(0, firmwareChecker.FCUGetLatestFirmwareFile(false));
+						fcuUploadResult = this.UsbUploadFirmware(0, firmwareChecker.FCUGetLatestFirmwareFile(false));
 					}
-					if(secondUploadResult)
+					if(fcuUploadResult)
 					{
 						uploadDownloadActionSuccessDevicesCount = 1;
 					}
@@ -1458,8 +1458,8 @@ namespace FCU_Updater.Widgets
 					// The second status byte holds the version as major * 10 + minor, so 23 gives
 					// "2.3" and 105 gives "10.5". No reply or an unparsable result falls back to
 					// 0.0.
-					var variable = ((response[1] / 10).ToString() + "." + (response[1] % 10).ToString());
-					if(!Version.TryParse(variable, out firmwareVersion))
+					var versionText = ((response[1] / 10).ToString() + "." + (response[1] % 10).ToString());
+					if(!Version.TryParse(versionText, out firmwareVersion))
 					{
 						firmwareVersion = new Version("0.0");
 					}
@@ -1485,19 +1485,19 @@ namespace FCU_Updater.Widgets
 							if(portOpened)
 							{
 								//object to store response from device
-								short[] variable = new short[2];
-								variable[0] = 0;
-								var response = modbus.SendFc3(Convert.ToByte(macAddress), 0, 1, ref variable);
+								short[] registers = new short[2];
+								registers[0] = 0;
+								var response = modbus.SendFc3(Convert.ToByte(macAddress), 0, 1, ref registers);
 								if(response)
 								{
 									// This uses the same encoding, taken from the high byte of
 									// register 0, so a register whose high byte is 0x17 (23) gives
 									// "2.3". The low byte of the same register is what
 									// IsDeviceInBootloader tests.
-									var surfaceValue = (((variable[0] >> 8) & 0xFF) / 10).ToString() + "." +
-									                   (((variable[0] >> 8) & 0xFF) % 10).ToString();
+									var versionText = (((registers[0] >> 8) & 0xFF) / 10).ToString() + "." +
+									                   (((registers[0] >> 8) & 0xFF) % 10).ToString();
 
-									if(!Version.TryParse(surfaceValue, out firmwareVersion))
+									if(!Version.TryParse(versionText, out firmwareVersion))
 									{
 										firmwareVersion = new Version("0.0");
 									}
@@ -1566,14 +1566,14 @@ namespace FCU_Updater.Widgets
 							if(portOpened)
 							{
 								//object to store response from device
-								short[] variable = new short[1];
-								var response = modbus.SendFc3(Convert.ToByte(macAddress), 0, 1, ref variable);
+								short[] registers = new short[1];
+								var response = modbus.SendFc3(Convert.ToByte(macAddress), 0, 1, ref registers);
 								if(response)
 								{
 									// Only the low byte of register 0 is compared here. The high
 									// byte carries the firmware version read by
 									// GetFirmwareVersionFromDevice.
-									if((variable[0] & 0xFF) == 238)
+									if((registers[0] & 0xFF) == 238)
 									{
 										deviceInBootloader = true;
 									}
@@ -2369,12 +2369,12 @@ namespace FCU_Updater.Widgets
 					Thread.Sleep(100);
 					this.modbus.SendFcCloseFile(macAddress);
 					//send reset command - blocks file, stops app and inits variables from app to EEPROM
-					var data2 = new short[]
+					var resetCommand = new short[]
 					            {
 				            		(short)SpecialCommands.RESET_DEVICE
 					            };
 					// Unlike the download, this path leaves the port open.
-					this.modbus.SendFc16(macAddress, 0, 1, data2);
+					this.modbus.SendFc16(macAddress, 0, 1, resetCommand);
 					this.bw_UploadProcess.ReportProgress(0);
 					this.AppendLineToLog(string.Format("Application uploaded successfully to device with MAC Address {0}.", macAddress));
 					return true;
@@ -2398,21 +2398,21 @@ namespace FCU_Updater.Widgets
 			this.modbus.SendFc90(macAddress);
 			this.modbus.SendFc100(macAddress);
 			this.SetInformationLabel(string.Format("Waiting for device with MAC Address {0} to restart and enter bootloader.", macAddress));
-			var index = new short[1];
+			var registers = new short[1];
 			short timeCount = 0;
-			var respo = false;
+			var answered = false;
 			// Polls register 0 up to 10 times, 100 ms apart (about 1 s). Any answer counts,
 			// whether or not the device reports the bootloader.
-			while(timeCount++ < 10 && !respo)
+			while(timeCount++ < 10 && !answered)
 			{
 				if(this.bw_UploadProcess.CancellationPending)
 				{
 					return false;
 				}
-				respo = this.modbus.SendFc3(macAddress, 0, 1, ref index);
+				answered = this.modbus.SendFc3(macAddress, 0, 1, ref registers);
 				Thread.Sleep(100);
 			}
-			return respo;
+			return answered;
 		}
 
 		#endregion
