@@ -14,7 +14,6 @@ namespace FCU_Updater.Classes
         BackgroundWorker worker = new BackgroundWorker();
         string FCUfirmwaresOnlinePath = "http://updates.example/fcu/FCU_Updater/FCUFirmwares.xml";
         string LPfirmwaresOnlinePath = "http://updates.example/fcu/FCU_Updater/LPFirmwares.xml";
-        string localPath = Application.UserAppDataPath;
         string FCUfirmwareXmlLocalPath = Application.UserAppDataPath + "\\FCUFirmwares.xml";
         string LPfirmwareXmlLocalPath = Application.UserAppDataPath + "\\LPFirmwares.xml";
 
@@ -81,8 +80,7 @@ namespace FCU_Updater.Classes
         {
             if (onlyCheckFirmwares && File.Exists(FCUfirmwareXmlLocalPath) && File.Exists(LPfirmwareXmlLocalPath))
             {
-                bool onlineFCUFirmwaresAreDifferentThanLocal = false;
-                onlineFCUFirmwaresAreDifferentThanLocal = CheckIfThereIsNewFCUFirmware();
+                bool onlineFCUFirmwaresAreDifferentThanLocal = CheckIfThereIsNewFCUFirmware();
                 if (onlineFCUFirmwaresAreDifferentThanLocal)
                 {
                     e.Result = FirmwareCheckerWorkFinishedMessages.NewFirmwaresAvailableToDownload;
@@ -90,8 +88,7 @@ namespace FCU_Updater.Classes
                 }
                 else
                 {
-                    bool onlineLPFirmwaresAreDifferentThanLocal = false;
-                    onlineLPFirmwaresAreDifferentThanLocal = CheckIfThereIsNewLPFirmware();
+                    bool onlineLPFirmwaresAreDifferentThanLocal = CheckIfThereIsNewLPFirmware();
                     if (onlineLPFirmwaresAreDifferentThanLocal)
                     {
                         e.Result = FirmwareCheckerWorkFinishedMessages.NewFirmwaresAvailableToDownload;
@@ -114,9 +111,8 @@ namespace FCU_Updater.Classes
 
             CheckFolders();
 
-            bool onlineFCUFirmwaresAreDifferentThanLocalIn = false;
-            onlineFCUFirmwaresAreDifferentThanLocalIn = CheckIfThereIsNewFCUFirmware();
-            if (onlineFCUFirmwaresAreDifferentThanLocalIn)
+            bool fcuFirmwaresToDownload = CheckIfThereIsNewFCUFirmware();
+            if (fcuFirmwaresToDownload)
             {
                 ret = CheckAndDownloadFCUFirmwares();
                 if (ret == false)
@@ -133,9 +129,8 @@ namespace FCU_Updater.Classes
                 }
             }
 
-            bool onlineLPFirmwaresAreDifferentThanLocaln = false;
-            onlineLPFirmwaresAreDifferentThanLocaln = CheckIfThereIsNewLPFirmware();
-            if (onlineLPFirmwaresAreDifferentThanLocaln)
+            bool lpFirmwaresToDownload = CheckIfThereIsNewLPFirmware();
+            if (lpFirmwaresToDownload)
             {
                 ret = CheckAndDownloadLPFirmwares();
                 if (ret == false)
@@ -152,7 +147,7 @@ namespace FCU_Updater.Classes
                 }
             }
 
-            if (!onlineFCUFirmwaresAreDifferentThanLocalIn && !onlineLPFirmwaresAreDifferentThanLocaln)
+            if (!fcuFirmwaresToDownload && !lpFirmwaresToDownload)
             {
                 e.Result = FirmwareCheckerWorkFinishedMessages.NoNewFirmwares;
                 return;
@@ -208,9 +203,9 @@ namespace FCU_Updater.Classes
                 ParseXml(reader, cfp.firmwaresLocal);
                 reader.Close();
 
-                foreach (KeyValuePair<Version, Firmware> firmConr in cfp.firmwaresOnline)
+                foreach (KeyValuePair<Version, Firmware> onlineFirmware in cfp.firmwaresOnline)
                 {
-                    if (!cfp.firmwaresLocal.ContainsKey(firmConr.Key))
+                    if (!cfp.firmwaresLocal.ContainsKey(onlineFirmware.Key))
                     {
                         return true;
                     }
@@ -273,21 +268,21 @@ namespace FCU_Updater.Classes
                 reader.Close();
 
                 //Sprawdz czy istnieje firmware która nie jest pobrana, jesli tak ->pobierz
-                foreach (KeyValuePair<Version, Firmware> firmConr in cfp.firmwaresOnline)
+                foreach (KeyValuePair<Version, Firmware> onlineFirmware in cfp.firmwaresOnline)
                 {
-                    if (!cfp.firmwaresLocal.ContainsKey(firmConr.Key))
+                    if (!cfp.firmwaresLocal.ContainsKey(onlineFirmware.Key))
                     {
                         XDocument doc = XDocument.Load(cfp.firmwaresLocalPath);
 
                         WebClient webClient = new WebClient();
 
-                        if (!Directory.Exists(cfp.firmwareFolderLocalPath + "\\" + firmConr.Key)) Directory.CreateDirectory(cfp.firmwareFolderLocalPath + "\\" + firmConr.Key);
+                        if (!Directory.Exists(cfp.firmwareFolderLocalPath + "\\" + onlineFirmware.Key)) Directory.CreateDirectory(cfp.firmwareFolderLocalPath + "\\" + onlineFirmware.Key);
                         try
                         {
-                            if (firmConr.Value.LPFirmwarePath != null) webClient.DownloadFile(firmConr.Value.LPFirmwarePath, cfp.firmwareFolderLocalPath + "\\" + firmConr.Key + "\\" + Path.GetFileName(firmConr.Value.LPFirmwarePath));
-                            if (firmConr.Value.firmwareWithApplication != null) webClient.DownloadFile(firmConr.Value.firmwareWithApplication, cfp.firmwareFolderLocalPath + "\\" + firmConr.Key + "\\" + Path.GetFileName(firmConr.Value.firmwareWithApplication));
-                            if (firmConr.Value.firmwareWithoutApplication != null) webClient.DownloadFile(firmConr.Value.firmwareWithoutApplication, cfp.firmwareFolderLocalPath + "\\" + firmConr.Key + "\\" + Path.GetFileName(firmConr.Value.firmwareWithoutApplication));                       
-                            foreach (KeyValuePair<string, string> manifest in firmConr.Value.manifests)
+                            if (onlineFirmware.Value.LPFirmwarePath != null) webClient.DownloadFile(onlineFirmware.Value.LPFirmwarePath, cfp.firmwareFolderLocalPath + "\\" + onlineFirmware.Key + "\\" + Path.GetFileName(onlineFirmware.Value.LPFirmwarePath));
+                            if (onlineFirmware.Value.firmwareWithApplication != null) webClient.DownloadFile(onlineFirmware.Value.firmwareWithApplication, cfp.firmwareFolderLocalPath + "\\" + onlineFirmware.Key + "\\" + Path.GetFileName(onlineFirmware.Value.firmwareWithApplication));
+                            if (onlineFirmware.Value.firmwareWithoutApplication != null) webClient.DownloadFile(onlineFirmware.Value.firmwareWithoutApplication, cfp.firmwareFolderLocalPath + "\\" + onlineFirmware.Key + "\\" + Path.GetFileName(onlineFirmware.Value.firmwareWithoutApplication));                       
+                            foreach (KeyValuePair<string, string> manifest in onlineFirmware.Value.manifests)
                             {
                                 if (!Directory.Exists(manifestsLocalPath + "\\" + manifest.Key)) Directory.CreateDirectory(manifestsLocalPath + "\\" + manifest.Key);
                                 webClient.DownloadFile(manifest.Value, manifestsLocalPath + "\\" + manifest.Key + "\\" + Path.GetFileName(manifest.Value));
@@ -303,29 +298,29 @@ namespace FCU_Updater.Classes
                         }
 
 
-                        if (firmConr.Value.LPFirmwarePath == null)
+                        if (onlineFirmware.Value.LPFirmwarePath == null)
                         {
-                            var manifests = new XElement[firmConr.Value.manifests.Count];
+                            var manifests = new XElement[onlineFirmware.Value.manifests.Count];
                             int i = 0;
-                            foreach (KeyValuePair<string, string> manifest in firmConr.Value.manifests)
+                            foreach (KeyValuePair<string, string> manifest in onlineFirmware.Value.manifests)
                             {
                                 manifests[i] = new XElement(manifest.Key, manifestsLocalPath + "\\" + manifest.Key + "\\" + Path.GetFileName(manifest.Value));
                                 i++;
                             }
                             XElement firmware = new XElement("firmware",
-                                new XElement("version", firmConr.Key),
-                                new XElement("minHwVersion", firmConr.Value.minHwVersion),
-                                new XElement("firmwareWithApplication", cfp.firmwareFolderLocalPath + "\\" + firmConr.Key + "\\" + Path.GetFileName(firmConr.Value.firmwareWithApplication)),
-                                new XElement("firmwareWithoutApplication", cfp.firmwareFolderLocalPath + "\\" + firmConr.Key + "\\" + Path.GetFileName(firmConr.Value.firmwareWithoutApplication)),
+                                new XElement("version", onlineFirmware.Key),
+                                new XElement("minHwVersion", onlineFirmware.Value.minHwVersion),
+                                new XElement("firmwareWithApplication", cfp.firmwareFolderLocalPath + "\\" + onlineFirmware.Key + "\\" + Path.GetFileName(onlineFirmware.Value.firmwareWithApplication)),
+                                new XElement("firmwareWithoutApplication", cfp.firmwareFolderLocalPath + "\\" + onlineFirmware.Key + "\\" + Path.GetFileName(onlineFirmware.Value.firmwareWithoutApplication)),
                                 manifests);
                             doc.Element("firmwares").Add(firmware);
                         }
                         else
                         {
                             XElement firmware = new XElement("firmware",
-                                new XElement("version", firmConr.Key),
-                                new XElement("minHwVersion", firmConr.Value.minHwVersion),
-                                new XElement("firmwarePath", cfp.firmwareFolderLocalPath + "\\" + firmConr.Key + "\\" + Path.GetFileName(firmConr.Value.LPFirmwarePath)));
+                                new XElement("version", onlineFirmware.Key),
+                                new XElement("minHwVersion", onlineFirmware.Value.minHwVersion),
+                                new XElement("firmwarePath", cfp.firmwareFolderLocalPath + "\\" + onlineFirmware.Key + "\\" + Path.GetFileName(onlineFirmware.Value.LPFirmwarePath)));
                             doc.Element("firmwares").Add(firmware);
                         }
                         doc.Save(cfp.firmwaresLocalPath);
@@ -344,18 +339,18 @@ namespace FCU_Updater.Classes
 
                 // srpawdzonego dostepnego firmware
 
-                foreach (KeyValuePair<Version, Firmware> firmConr in cfp.firmwaresOnline)
+                foreach (KeyValuePair<Version, Firmware> onlineFirmware in cfp.firmwaresOnline)
                 {
                     WebClient webClient = new WebClient();
 
-                    if (!Directory.Exists(cfp.firmwareFolderLocalPath + "\\" + firmConr.Key)) Directory.CreateDirectory(cfp.firmwareFolderLocalPath + "\\" + firmConr.Key);
+                    if (!Directory.Exists(cfp.firmwareFolderLocalPath + "\\" + onlineFirmware.Key)) Directory.CreateDirectory(cfp.firmwareFolderLocalPath + "\\" + onlineFirmware.Key);
 
                     try
                     {
-                        if (firmConr.Value.LPFirmwarePath != null) webClient.DownloadFile(firmConr.Value.LPFirmwarePath, cfp.firmwareFolderLocalPath + "\\" + firmConr.Key + "\\" + Path.GetFileName(firmConr.Value.LPFirmwarePath));
-                        if (firmConr.Value.firmwareWithApplication != null) webClient.DownloadFile(firmConr.Value.firmwareWithApplication, cfp.firmwareFolderLocalPath + "\\" + firmConr.Key + "\\" + Path.GetFileName(firmConr.Value.firmwareWithApplication));                       
-                        if (firmConr.Value.firmwareWithoutApplication != null) webClient.DownloadFile(firmConr.Value.firmwareWithoutApplication, cfp.firmwareFolderLocalPath + "\\" + firmConr.Key + "\\" + Path.GetFileName(firmConr.Value.firmwareWithoutApplication));                       
-                        foreach (KeyValuePair<string, string> manifest in firmConr.Value.manifests)
+                        if (onlineFirmware.Value.LPFirmwarePath != null) webClient.DownloadFile(onlineFirmware.Value.LPFirmwarePath, cfp.firmwareFolderLocalPath + "\\" + onlineFirmware.Key + "\\" + Path.GetFileName(onlineFirmware.Value.LPFirmwarePath));
+                        if (onlineFirmware.Value.firmwareWithApplication != null) webClient.DownloadFile(onlineFirmware.Value.firmwareWithApplication, cfp.firmwareFolderLocalPath + "\\" + onlineFirmware.Key + "\\" + Path.GetFileName(onlineFirmware.Value.firmwareWithApplication));                       
+                        if (onlineFirmware.Value.firmwareWithoutApplication != null) webClient.DownloadFile(onlineFirmware.Value.firmwareWithoutApplication, cfp.firmwareFolderLocalPath + "\\" + onlineFirmware.Key + "\\" + Path.GetFileName(onlineFirmware.Value.firmwareWithoutApplication));                       
+                        foreach (KeyValuePair<string, string> manifest in onlineFirmware.Value.manifests)
                         {
                             if (!Directory.Exists(manifestsLocalPath + "\\" + manifest.Key)) Directory.CreateDirectory(manifestsLocalPath + "\\" + manifest.Key);
                             webClient.DownloadFile(manifest.Value, manifestsLocalPath + "\\" + manifest.Key + "\\" + Path.GetFileName(manifest.Value));
@@ -369,22 +364,22 @@ namespace FCU_Updater.Classes
                     {
                         webClient.Dispose();
                     }
-                    var manifests = new XElement[firmConr.Value.manifests.Count];
+                    var manifests = new XElement[onlineFirmware.Value.manifests.Count];
 
-                    if (firmConr.Value.LPFirmwarePath == null)
+                    if (onlineFirmware.Value.LPFirmwarePath == null)
                     {
                         int i = 0;
-                        foreach(KeyValuePair<string, string> manifest in firmConr.Value.manifests)
+                        foreach(KeyValuePair<string, string> manifest in onlineFirmware.Value.manifests)
                         {
                             manifests[i] = new XElement(manifest.Key, manifestsLocalPath + "\\" + manifest.Key + "\\" + Path.GetFileName(manifest.Value));
                             i++;
                         }
                         
                         XElement firmware = new XElement("firmware",
-                            new XElement("version", firmConr.Key),
-                            new XElement("minHwVersion", firmConr.Value.minHwVersion),
-                            new XElement("firmwareWithApplication", cfp.firmwareFolderLocalPath + "\\" + firmConr.Key + "\\" + Path.GetFileName(firmConr.Value.firmwareWithApplication)),
-                            new XElement("firmwareWithoutApplication", cfp.firmwareFolderLocalPath + "\\" + firmConr.Key + "\\" + Path.GetFileName(firmConr.Value.firmwareWithoutApplication)),
+                            new XElement("version", onlineFirmware.Key),
+                            new XElement("minHwVersion", onlineFirmware.Value.minHwVersion),
+                            new XElement("firmwareWithApplication", cfp.firmwareFolderLocalPath + "\\" + onlineFirmware.Key + "\\" + Path.GetFileName(onlineFirmware.Value.firmwareWithApplication)),
+                            new XElement("firmwareWithoutApplication", cfp.firmwareFolderLocalPath + "\\" + onlineFirmware.Key + "\\" + Path.GetFileName(onlineFirmware.Value.firmwareWithoutApplication)),
                             manifests);
                         
                         xdoc.Element("firmwares").Add(firmware);
@@ -392,9 +387,9 @@ namespace FCU_Updater.Classes
                     else
                     {
                         XElement firmware = new XElement("firmware",
-                            new XElement("version", firmConr.Key),
-                            new XElement("minHwVersion", firmConr.Value.minHwVersion),
-                            new XElement("firmwarePath", cfp.firmwareFolderLocalPath + "\\" + firmConr.Key + "\\" + Path.GetFileName(firmConr.Value.LPFirmwarePath)));
+                            new XElement("version", onlineFirmware.Key),
+                            new XElement("minHwVersion", onlineFirmware.Value.minHwVersion),
+                            new XElement("firmwarePath", cfp.firmwareFolderLocalPath + "\\" + onlineFirmware.Key + "\\" + Path.GetFileName(onlineFirmware.Value.LPFirmwarePath)));
                         xdoc.Element("firmwares").Add(firmware);
                     }
                 }
@@ -442,12 +437,12 @@ namespace FCU_Updater.Classes
             {
                 CheckAndCreateFolder(FCUfirmwareLocalPath + $"\\{firm.Key}");
 
-                CheckAndCreateFolder(sedonaLocalPath + $"\\apps");
-                CheckAndCreateFolder(sedonaLocalPath + $"\\bin");
-                CheckAndCreateFolder(sedonaLocalPath + $"\\lib");
+                CheckAndCreateFolder(sedonaLocalPath + "\\apps");
+                CheckAndCreateFolder(sedonaLocalPath + "\\bin");
+                CheckAndCreateFolder(sedonaLocalPath + "\\lib");
                 foreach (KeyValuePair<string, string> manifest in firm.Value.manifests)
                 {
-                    CheckAndCreateFolder(sedonaLocalPath + $"\\manifests\\" + manifest.Key);
+                    CheckAndCreateFolder(sedonaLocalPath + "\\manifests\\" + manifest.Key);
                 }
             }
         }
@@ -692,14 +687,12 @@ namespace FCU_Updater.Classes
                 XmlTextReader reader = new XmlTextReader(FCUfirmwareXmlLocalPath);
                 ParseXml(reader, FCUFirmwaresLocal);
                 reader.Close();
-                Version actualFirmware = versionOfFirmware;
                 string firmwareFile = string.Empty;
                 foreach (KeyValuePair<Version, Firmware> firm in FCUFirmwaresLocal)
                 {
-                    if (firm.Key == actualFirmware)
+                    if (firm.Key == versionOfFirmware)
                     {
                         firmwareFile = firm.Value.firmwareWithoutApplication;
-                        actualFirmware = firm.Key;
                         break;
                     }
                 }
