@@ -17,8 +17,6 @@ namespace FCU_Updater.Classes
         /// </summary>
         static string logFromConsole = String.Empty;
 
-        static string logFromApplication = String.Empty;
-
         static string pathToLogFile = Application.UserAppDataPath;
 
         public static void LogMessageFromConsole(string message, string deviceMacAddress)
@@ -67,7 +65,7 @@ namespace FCU_Updater.Classes
                 {
                     using (StreamWriter sw = new StreamWriter(filePath))
                     {
-                        var lineToWrite = String.Format("{0}", ("Time: " + DateTime.Now.ToString("yyyy.MM.dd HH:mm:ss")));
+                        var lineToWrite = "Time: " + DateTime.Now.ToString("yyyy.MM.dd HH:mm:ss");
                         sw.WriteLine(lineToWrite);
                         // Each '\n' becomes the platform line break.
                         foreach (var c in message)
@@ -87,7 +85,7 @@ namespace FCU_Updater.Classes
                 {
                     using (StreamWriter sw = new StreamWriter(tempFilePath))
                     {
-                        var lineToWrite = String.Format("{0}", ("Time: " + DateTime.Now.ToString("yyyy.MM.dd HH:mm:ss")));
+                        var lineToWrite = "Time: " + DateTime.Now.ToString("yyyy.MM.dd HH:mm:ss");
                         sw.WriteLine(lineToWrite);
                         foreach (var c in message)
                             if (c == '\n')

@@ -17,13 +17,11 @@ namespace FCU_Updater.Helpers
         {
             switch (firmwareStatus)
             {
-                // These two colours repeat OfflineColor and OnlineColor and must be changed
-                // together with them.
                 case (int)DeviceStatusHelper.DeviceStatus.OFFLINE:
-                    return Color.LightGray;
+                    return OfflineColor;
 
                 case (int)DeviceStatusHelper.DeviceStatus.ONLINE:
-                    return Color.White;
+                    return OnlineColor;
 
                 case (int)DeviceStatusHelper.DeviceStatus.OUTDATED:
                     return Color.Orange;

@@ -2,10 +2,6 @@ namespace FCU_Updater.Helpers
 {
     class SedonaVirtualMachineStatusHelper
     {
-        /// <summary>
-        /// The numbers match the first four cases of GetSvmStatusFromValue and must stay in step
-        /// with them.
-        /// </summary>
         public enum SvmStatus
         {
             EMPTY_STRING = -3,
@@ -23,10 +19,10 @@ namespace FCU_Updater.Helpers
         {
             switch (value)
             {
-                case -3: return string.Empty;
-                case -2: return "N/A";
-                case -1: return "UNKNOWN";
-                case 0: return "OK";
+                case (int)SvmStatus.EMPTY_STRING: return string.Empty;
+                case (int)SvmStatus.NOT_AVAILABLE: return "N/A";
+                case (int)SvmStatus.UNKNOWN: return "UNKNOWN";
+                case (int)SvmStatus.OK: return "OK";
                 case 1: return "MALLOC IMAGE";
                 case 2: return "MALLOC STACK";
                 case 3: return "MALLOC STATIC DATA";
