@@ -58,14 +58,14 @@ namespace FCU_Updater.Widgets
         private void bw_Sox_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
             sw = new Stopwatch();
-            byte[] acceptedBytes = new byte[64];
+            byte[] acceptedBytes;
 
             // The socket listens on loopback only. Convert.ToUInt16 throws on text that is not a
             // number from 0 to 65535, which ends the worker before the loop starts.
-            IPAddress IP = IPAddress.Parse("127.0.0.1");
-            int Port = Convert.ToUInt16((string)e.Argument);
-            IPEndPoint RemoteIPEndPoint = new IPEndPoint(IP, Port);
-            UdpClient udpServer = new UdpClient(RemoteIPEndPoint);
+            IPAddress ip = IPAddress.Parse("127.0.0.1");
+            int port = Convert.ToUInt16((string)e.Argument);
+            IPEndPoint localEndPoint = new IPEndPoint(ip, port);
+            UdpClient udpServer = new UdpClient(localEndPoint);
 
             Invoke((Action)delegate
             {
@@ -75,7 +75,7 @@ namespace FCU_Updater.Widgets
 
             // Receive overwrites this with the sender's address and port, and replies always go to
             // the most recent sender.
-            IPEndPoint udpClient = new IPEndPoint(IP, 0);
+            IPEndPoint remoteEndPoint = new IPEndPoint(ip, 0);
 
             while (true)
             {
@@ -85,10 +85,10 @@ namespace FCU_Updater.Widgets
 
                     try
                     {
-                        acceptedBytes = udpServer.Receive(ref udpClient);
+                        acceptedBytes = udpServer.Receive(ref remoteEndPoint);
                         // The report buffer needs at least 65 bytes: a leading byte left zero, the
                         // 0x70 marker, a length byte and 62 payload bytes.
-                        byte[] txb = new byte[usbHid.SpecifiedDevice.OutputReportLength];
+                        byte[] report = new byte[usbHid.SpecifiedDevice.OutputReportLength];
 
                         Debug.WriteLine($"{sw.ElapsedMilliseconds}: rec from UDP {acceptedBytes.Length}B");
 
@@ -118,37 +118,37 @@ namespace FCU_Updater.Widgets
                         // 0xBE, 0xBE and 0x1A. An empty datagram sends no report.
                         for (int i = 0; i < acceptedBytes.Length; i += 62)
                         {
-                            txb[1] = 0x70;
+                            report[1] = 0x70;
 
                             // The 0x80 bit in the length byte marks that more chunks follow; only
                             // the last chunk carries a plain length.
                             if (acceptLen > 62)
                             {
-                                txb[2] = 0x80 + 62;
-                                Array.Copy(acceptedBytes, i, txb, 3, 62);
+                                report[2] = 0x80 + 62;
+                                Array.Copy(acceptedBytes, i, report, 3, 62);
 
                                 Debug.WriteLine($"{sw.ElapsedMilliseconds}: do FCU");
 
-                                usbHid.SpecifiedDevice.SendData(txb);
+                                usbHid.SpecifiedDevice.SendData(report);
 
-                                Debug.WriteLine($"{sw.ElapsedMilliseconds}: wysłano do FCU({62}): {BitConverter.ToString(txb, 0, 62)}");
+                                Debug.WriteLine($"{sw.ElapsedMilliseconds}: wysłano do FCU({62}): {BitConverter.ToString(report, 0, 62)}");
                             }
                             else
                             {
-                                txb[2] = (byte)(acceptLen);
-                                Array.Copy(acceptedBytes, i, txb, 3, acceptLen);
+                                report[2] = (byte)(acceptLen);
+                                Array.Copy(acceptedBytes, i, report, 3, acceptLen);
 
                                 Debug.WriteLine($"{sw.ElapsedMilliseconds}: do FCU");
 
-                                usbHid.SpecifiedDevice.SendData(txb);
+                                usbHid.SpecifiedDevice.SendData(report);
 
-                                Debug.WriteLine($"{sw.ElapsedMilliseconds}: wysłano do FCU({acceptLen}): {BitConverter.ToString(txb, 0, acceptLen + 3)}");
+                                Debug.WriteLine($"{sw.ElapsedMilliseconds}: wysłano do FCU({acceptLen}): {BitConverter.ToString(report, 0, acceptLen + 3)}");
                             }
 
                             acceptLen -= 62;
                             // Clearing stops bytes of a longer chunk from trailing behind a
                             // shorter last one.
-                            Array.Clear(txb, 0, txb.Length);
+                            Array.Clear(report, 0, report.Length);
                         }
                     }
                     catch (Exception ex)
@@ -194,7 +194,7 @@ namespace FCU_Updater.Widgets
 
                     if (dataToSend != null)
                     {
-                        udpServer.Send(dataToSend.data, dataToSend.len, udpClient);
+                        udpServer.Send(dataToSend.data, dataToSend.len, remoteEndPoint);
 
                         Debug.WriteLine($"{sw.ElapsedMilliseconds}: do WOR({dataToSend.len}): {BitConverter.ToString(dataToSend.data, 0, dataToSend.len)}");
                     }
