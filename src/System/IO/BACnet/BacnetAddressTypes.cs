@@ -1,7 +1,7 @@
 namespace System.IO.BACnet
 {
     /// <summary>
-    /// Bacnet Address scructure
+    /// Each member names the data link a BACnet address belongs to.
     /// </summary>
     public enum BacnetAddressTypes
     {
@@ -9,9 +9,6 @@ namespace System.IO.BACnet
         /// Bacnet Broadcast address
         /// </summary>
         None = 0,
-        /// <summary>
-        /// Each member names the data link a BACnet address belongs to.
-        /// </summary>
         IP = 1,
         MSTP = 2,
         Ethernet = 3,

@@ -1,12 +1,11 @@
 namespace System.IO.BACnet
 {
-    /// enum BacnetBvlcV6Results
+    /// <summary>
+    /// Result codes of a BACnet/IPv6 BVLC Result message. Zero means success, and each other
+    /// value rejects one kind of request.
+    /// </summary>
     public enum BacnetBvlcV6Results : ushort
     {
-        /// <summary>
-        /// Result codes of a BACnet/IPv6 BVLC Result message. Zero means success, and each other
-        /// value rejects one kind of request.
-        /// </summary>
         SUCCESSFUL_COMPLETION = 0x0000,
         ADDRESS_RESOLUTION_NAK = 0x30,
         VIRTUAL_ADDRESS_RESOLUTION_NAK = 0x60,
