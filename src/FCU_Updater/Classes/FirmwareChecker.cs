@@ -40,18 +40,14 @@ namespace FCU_Updater.Classes
 
         public FirmwareChecker()
         {
-
+            // Attached once, so that every check on this checker runs the work once.
+            worker.DoWork +=
+                new DoWorkEventHandler(FirmwareChecker_DoWork);
+            worker.WorkerSupportsCancellation = true;
         }
 
         public void PerformFirmwareCheck()
         {
-            // Removed first so that a second check on this checker runs the work once.
-            worker.DoWork -=
-                new DoWorkEventHandler(FirmwareChecker_DoWork);
-            worker.DoWork +=
-                new DoWorkEventHandler(FirmwareChecker_DoWork);
-            worker.WorkerSupportsCancellation = true;
-
             if (!worker.IsBusy)
             {
                 worker.RunWorkerAsync();
@@ -61,14 +57,9 @@ namespace FCU_Updater.Classes
         public void PerformFirmwareCheck(RunWorkerCompletedEventHandler completed, bool onlyCheck = false)
         {
             onlyCheckFirmwares = onlyCheck;
-            // Removed first so that a second check on this checker runs the work and answers once.
-            worker.DoWork -=
-                new DoWorkEventHandler(FirmwareChecker_DoWork);
-            worker.DoWork +=
-                new DoWorkEventHandler(FirmwareChecker_DoWork);
+            // Removed first so that a second check with the same handler answers once.
             worker.RunWorkerCompleted -= completed;
             worker.RunWorkerCompleted += completed;
-            worker.WorkerSupportsCancellation = true;
 
             if (!worker.IsBusy)
             {
